@@ -1,0 +1,31 @@
+namespace AnimationOrTween
+{
+    /// <summary>
+    /// The sign of each value gives the play direction, and Toggle is zero so it sits between the
+    /// two.
+    /// </summary>
+    public enum Direction
+    {
+        Reverse = -1,
+
+        Toggle = 0,
+
+        Forward = 1,
+    }
+
+    public enum DisableCondition
+    {
+        DisableAfterReverse = -1, 
+
+        DoNotDisable = 0, 
+
+        DisableAfterForward = 1,
+    }
+
+    public enum EnableCondition
+    {
+        DoNothing = 0,
+
+        EnableThenPlay = 1,
+    }
+}

@@ -1,0 +1,85 @@
+using UnityEngine;
+using System.Collections;
+using DG.Tweening;
+
+/// <summary>
+/// Pulses and wiggles the watch-video button in a loop for as long as the object stays enabled.
+/// </summary>
+public class VedioButtonAnimation : MonoBehaviour
+{
+    private bool isStartTween = false;
+    private RectTransform rect;
+    Coroutine _corotine = null;
+
+    void OnEnable()
+    {
+        rect = transform.GetComponent<RectTransform>();
+        isStartTween = true;
+        // The coroutine handle is kept so that OnDisable can stop this exact loop.
+        _corotine = this.StartCoroutine(VedioTweenConutine());
+    }
+
+    void OnDisable()
+    {
+        if (_corotine!=null)
+        {
+            this.StopCoroutine(_corotine);
+        }
+    }
+    private IEnumerator VedioTweenConutine()
+    {
+        while (isStartTween)
+        {
+            // Waits the full sequence length before starting the next one, so successive sequences
+            // do not overlap on the same transform.
+            float intervalTime =  VedioButtonDoTween();
+            yield return new WaitForSeconds(intervalTime);
+        }
+
+    }
+
+    private float VedioButtonDoTween()
+    {
+        Sequence s = DOTween.Sequence();
+        Tween t4 = rect.DOScale(1.0f, 0.5f);
+        s.Append(t4);
+
+        Tween t1 = rect.DOScale(1.3f, 0.2f);
+        s.Append(t1);
+
+        float angle = 5;
+
+        Tween t9 = rect.DORotate(Vector3.forward * angle, 0.05f);
+        s.Append(t9);
+
+        Tween t10 = rect.DORotate(Vector3.back * angle, 0.1f);
+        s.Append(t10);
+
+        Tween t11 = rect.DORotate(Vector3.forward * angle, 0.1f);
+        s.Append(t11);
+
+        Tween t12 = rect.DORotate(Vector3.back * angle, 0.1f);
+        s.Append(t12);
+
+        Tween t13 = rect.DORotate(Vector3.forward * angle, 0.1f);
+        s.Append(t13);
+
+        Tween t14 = rect.DORotate(Vector3.back * angle, 0.1f);
+        s.Append(t14);
+
+        // Vector3.zero times any angle is still zero, so this step returns the button to upright.
+        Tween t15 = rect.DORotate(Vector3.zero * angle, 0.05f);
+        s.Append(t15);
+
+        Tween ttt = rect.DOScale(1.0f, 0.2f);
+        s.Append(ttt);
+
+        // Tweening to the scale it already has acts as a 1.5 second rest before the next pulse.
+        Tween t2 = this.transform.DOScale(1.0f, 1.5f);
+        s.Append(t2);
+
+        // Includes loops; the steps add up to 3.0 seconds (0.5+0.2+0.05+0.1*5+0.05+0.2+1.5).
+        return s.Duration(true);
+    }
+
+}
