@@ -1,13 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-public enum BuffShowType
-{
-    Normal,
-    Left,
-    Right
-}
-
 [System.Serializable]
 public class BuffShowInfo
 {

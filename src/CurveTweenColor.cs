@@ -59,7 +59,7 @@ public class CurveTweenColor : MonoBehaviour
         curTimer = 0;
 
         // Any style other than PlayOnce or Loop plays forward and then back.
-        if (_playType == PlayStyle.PlayOnce)
+        if (_playType == PlayStyle.Once)
         {
             yield return StartCoroutine(Step_Start_TO_Target(fromColor, toColor));
         }
@@ -75,7 +75,7 @@ public class CurveTweenColor : MonoBehaviour
 
         // Repeats by starting a fresh coroutine once this pass ends, so every pass begins again
         // from the start colour.
-        if (_playType != PlayStyle.PlayOnce)
+        if (_playType != PlayStyle.Once)
         {
             StartCoroutine(AnimationCurveMove());
         }

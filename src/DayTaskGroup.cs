@@ -49,7 +49,7 @@ public class DayTaskGroup : MonoBehaviour
         for (int i = 0; i < TaskMgr.Instance.GetTaskNumber(); i++)
         {   
             // 一次性任务
-            if (groupType == TaskGroupType.OnceTask && TaskMgr.Instance.GetTaskInfo(i + 1).mergeLevel == 0)
+            if (groupType == TaskGroupType.DayTask && TaskMgr.Instance.GetTaskInfo(i + 1).mergeLevel == 0)
             {
                 // A task with mergeLevel 0 belongs to the one-off group and any non-zero
                 // mergeLevel to the achievement group, so each task lands in exactly one group

@@ -13,14 +13,14 @@ using UnityEngine.UI;
 public class EventDictionary<ID>
 {
     //字典结构
-    private Dictionary<ID, Action> mBuffer;
+    private Dictionary<ID, Action<bool>> mBuffer;
 
     /// <summary>
     /// The constructor is private, so instances are only made through Create.
     /// </summary>
     private EventDictionary()
     {
-        mBuffer = new Dictionary<ID, Action>();
+        mBuffer = new Dictionary<ID, Action<bool>>();
     }
 
     public static EventDictionary<ID> Create()
@@ -28,7 +28,7 @@ public class EventDictionary<ID>
         return new EventDictionary<ID>();
     }
 
-    public void RegistEvent(ID id, Action act)
+    public void RegistEvent(ID id, Action<bool> act)
     {
         if (mBuffer.ContainsKey(id))
         {
@@ -42,7 +42,7 @@ public class EventDictionary<ID>
         }
     }
 
-    public void RemoveEvent(ID id, Action act)
+    public void RemoveEvent(ID id, Action<bool> act)
     {
         if (mBuffer.ContainsKey(id))
         {
@@ -56,12 +56,12 @@ public class EventDictionary<ID>
         }
     }
 
-    public void Execute(ID id)
+    public void Execute(ID id, bool result)
     {
         if (mBuffer.ContainsKey(id))
         {
             // Runs every handler on this id. If one throws, the handlers after it do not run.
-            mBuffer[id]();
+            mBuffer[id](result);
         }
     }
 }

@@ -90,12 +90,12 @@ public class FreeLevelUpTip : MonoBehaviour
     /// </summary>
     private void VedioCallBack(bool isSuccess)
     {
-        // A successful ad applies the target level and counts toward the daily victory task. A
+        // A successful ad applies the target level and counts toward the daily video task. A
         // failed ad applies the current level, the same as exiting.
         if (isSuccess)
         {
             AdvertiseMgr.Instance.OnFastBuyLevelUpEvent(targetPlaneLevel);
-            TaskMgr.Instance.UpdateTaskDegreeData_Day(TaskConfig_type.victory);
+            TaskMgr.Instance.UpdateTaskDegreeData_Day(1);
         }
         else
         {

@@ -1,5 +1,3 @@
-using DarkRoomGameComponent;
-using Event;
 using Params;
 using UnityEngine;
 using UnityEngine.UI;

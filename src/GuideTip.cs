@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using DarkRoomGameComponent;
 
 /// <summary>
 /// Moves the finger image to the guide's target button and shows the step object matching the

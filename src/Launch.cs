@@ -118,6 +118,7 @@ public class Launch : MonoBehaviour
         // Must run before the managers load, since it clears the test flags they receive below.
         PretreatmentData();
         CurrencyMgr.Instance.LoadingData(100000000L, isOpenTest);
+        SoundManager.Instance.InitData();
         // Each yield spreads loading across frames, one step per frame, instead of stalling a
         // single frame.
         yield return null;

@@ -31,7 +31,7 @@ public class Loading : MonoBehaviour {
     IEnumerator AsyncLoading(string sceneName)
     {
         isLoading = true;
-        operation = SceneManager.LoadSceneAsync(sceneName);
+        operation = UnityEngine.SceneManagement.SceneManager.LoadSceneAsync(sceneName);
         // Activation is held back so the bar can reach 100% first; with it held, progress stops at
         // 0.9.
         operation.allowSceneActivation = false;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using LuckDog;
 using Params;
 
 

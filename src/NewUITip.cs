@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using LuckDog;
 using Params;
 
 public class NewUITip : AbstractUIWindow  {

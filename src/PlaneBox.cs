@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
-using RenviRa.Mono;
 
 /// <summary>
 /// 飞机箱子
@@ -41,7 +40,7 @@ public class PlaneBox : MonoBehaviour
         // Defult keeps the prefab's own sprite; every other type indexes airBoxSprites at its enum
         // value minus one, so the array needs one entry per non-default type in enum order.
         boxType = AirBoxMgr.Instance.GetAirBoxType;
-        if (boxType != AirBoxType.Defult)
+        if (boxType != AirBoxType.None)
         {
             GetComponent<Image>().sprite = airBoxSprites[(int)boxType - 1];
         }

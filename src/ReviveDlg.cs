@@ -70,7 +70,7 @@ public class ReviveDlg : MonoBehaviour
     private void VedioCallBack(bool isSuccess)
     {
         SceneControl.Instance.Revive();
-        TaskMgr.Instance.UpdateTaskDegreeData_Day(TaskType.KillRemote);
+        TaskMgr.Instance.UpdateTaskDegreeData_Day(1);
         gameObject.SetActive(false);
     }
 

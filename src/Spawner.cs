@@ -228,7 +228,7 @@ public class Spawner : MonoBehaviour
     {
         // Counts the enemy as alive before it exists, so level completion checks cannot pass
         // during the spawn.
-        SceneManager.Instance.AddEnemyNum();
+        SceneManager.Instance.AddEnemyNum(1);
         x += 2f;
         if (x > 6)
         {

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using DG.Tweening;
 using UnityEngine.UI;
-using Debugger;
 
 /// <summary>
 /// Shop window with three gem-priced items, each granting a fixed span of the current per-second

@@ -1,7 +1,6 @@
 using UnityEngine;
 using DG.Tweening;
 using UnityEngine.UI;
-using Debugger;
 
 /// <summary>
 /// One shop entry; prices and texts are filled in by TimePropDlg.

@@ -331,7 +331,7 @@ public class TurnTableDlg : MonoBehaviour
         {
             return;
         }
-        TaskMgr.Instance.UpdateTaskDegreeData_Day(TaskType.Day_LuckyWheel);
+        TaskMgr.Instance.UpdateTaskDegreeData_Day(1);
         // The coroutine only runs up to its first yield here, so the count below is reduced at
         // once, before the wheel starts turning.
         StartCoroutine(TurnTableRuning());

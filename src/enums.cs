@@ -101,6 +101,8 @@ public enum WeaponPosType
 {
     Left,
     Right,
+    main,
+    InnerSide,
 }
 
 public enum BuffShowType

@@ -1,0 +1,93 @@
+using System;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public class ManagerTests
+{
+    [Fact]
+    public void TimerCountsDownCallsBackOnceAndGoesOnAfterRestart()
+    {
+        EngineLoop.NewSave();
+        int calls = 0;
+        TimerMgr.Instance.AddTimerItem("shopFreeBuy", 5, () => calls++);
+        EngineLoop.Run(2f);
+        Assert.True(TimerMgr.Instance.JudgeStateOfTimer("shopFreeBuy"));
+        Assert.Equal("00:03", TimerMgr.Instance.GetCruTimerData("shopFreeBuy"));
+
+        EngineLoop.Restart();
+        TimerMgr.Instance.LoadTimersData();
+        Assert.Equal(3, TimerMgr.Instance.GetCurTimerSeconds("shopFreeBuy"));
+        TimerMgr.Instance.ReRigisterEvent("shopFreeBuy", () => calls++);
+        EngineLoop.Run(2.5f);
+        Assert.Equal(0, calls);
+        EngineLoop.Run(1f);
+        Assert.Equal(1, calls);
+        EngineLoop.Run(2f);
+        Assert.Equal(1, calls);
+        Assert.False(TimerMgr.Instance.JudgeStateOfTimer("shopFreeBuy"));
+        Assert.Equal("00:00", TimerMgr.Instance.GetCruTimerData("shopFreeBuy"));
+    }
+
+    [Fact]
+    public void TimerRemovedOrRestartedInItsCallbackKeepsOneCountdown()
+    {
+        EngineLoop.NewSave();
+        int calls = 0;
+        TimerMgr.Instance.RemoveTimerItem("none");
+        TimerMgr.Instance.AddTimerItem("turnTableStr", 1, null);
+        TimerMgr.Instance.RemoveTimerItem("turnTableStr");
+        Action again = null;
+        again = () => { calls++; TimerMgr.Instance.AddTimerItem("airDropBoxStr", 1, again); };
+        TimerMgr.Instance.AddTimerItem("airDropBoxStr", 1, again);
+        EngineLoop.Run(3.05f);
+        Assert.Equal(3, calls);
+        Assert.False(TimerMgr.Instance.JudgeStateOfTimer("turnTableStr"));
+    }
+
+    [Fact]
+    public void PoolReusesReturnedCopiesAndIgnoresASecondReturn()
+    {
+        EngineLoop.NewSave();
+        GameObject prefab = new GameObject("PoolTestBullet");
+        prefab.SetActive(false);
+        Transform root = new GameObject("root").transform;
+        GameObjectPool.Instance.InitPrefabs(prefab, 2, root);
+        GameObject a = GameObjectPool.Instance.FetchObject(prefab);
+        GameObject b = GameObjectPool.Instance.FetchObject(prefab);
+        GameObject c = GameObjectPool.Instance.FetchObject(prefab);
+        Assert.NotSame(a, b);
+        Assert.NotSame(b, c);
+        Assert.True(a.activeSelf && c.activeSelf);
+        Assert.Same(root, a.transform.parent);
+
+        a.GetComponent<PoolObject>().Return();
+        a.GetComponent<PoolObject>().Return();
+        Assert.False(a.activeSelf);
+        Assert.Same(a, GameObjectPool.Instance.FetchObject(prefab));
+        Assert.NotSame(a, GameObjectPool.Instance.FetchObject(prefab));
+    }
+
+    [Fact]
+    public void VideoResultReachesTheRegisteredHandlerOnceAndHidesTheWait()
+    {
+        EngineLoop.NewSave();
+        int watched = 0, hidden = 0;
+        Action<bool> handler = ok => { if (ok) watched++; };
+        Action hide = () => hidden++;
+        AdvertiseMgr.Instance.OnWaitingTipHideEvent += hide;
+        AdControl.Instance.eventDic.RegistEvent(EventCode.OffLineDouble, handler);
+        AdControl.Instance.ShowAd(AdLocation.OffLineDouble, handler);
+        Assert.Equal(0, watched);
+        EngineLoop.Run(2f);
+        AdvertiseMgr.Instance.OnWaitingTipHideEvent -= hide;
+        AdControl.Instance.eventDic.RemoveEvent(EventCode.OffLineDouble, handler);
+        Assert.Equal(1, watched);
+        Assert.Equal(1, hidden);
+
+        AdControl.Instance.ShowAd(AdLocation.OffLineDouble, handler);
+        EngineLoop.Run(2f);
+        Assert.Equal(1, watched);
+    }
+}
