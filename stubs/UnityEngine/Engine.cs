@@ -137,7 +137,8 @@ namespace UnityEngine
             }
         }
 
-        internal static void Guard(Action a)
+        /// <summary>Runs a script call as the engine does: an exception is logged and the game goes on.</summary>
+        public static void Guard(Action a)
         {
             try { a(); }
             catch (Exception e) { LogException(e); }
@@ -145,6 +146,7 @@ namespace UnityEngine
 
         internal static void LogException(Exception e)
         {
+            if (e is TargetInvocationException && e.InnerException != null) e = e.InnerException;
             Errors.Add(e);
             Debug.LogError(e.GetType().Name + ": " + e.Message + "\n" + e.StackTrace);
         }

@@ -277,6 +277,7 @@ namespace UnityEngine.SceneManagement
             foreach (GameObject go in Engine.Objects.ToArray())
                 if (!go.destroyed && go.transform.parent == null && !go.persistent) Engine.DestroyNow(go);
             _active = new Scene { name = sceneName };
+            Debug.Log("[Scene] " + sceneName);
             Builders[sceneName]();
         }
 

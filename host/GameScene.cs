@@ -1,0 +1,286 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Object = UnityEngine.Object;
+
+/// <summary>
+/// Builds the "Loading" and "Game" scenes in code, standing in for the scene files: the objects, their
+/// scripts, the configs filled from src/Data, and blank placeholders for the art.
+/// </summary>
+public static class GameScene
+{
+    public static string DataFolder = Path.Combine(AppContext.BaseDirectory, "Data");
+
+    public static void Register()
+    {
+        UnityEngine.SceneManagement.SceneManager.Builders["Loading"] = BuildLoading;
+        UnityEngine.SceneManagement.SceneManager.Builders["Game"] = BuildGame;
+    }
+
+    /// <summary>A new object; a root starts inactive, so its scripts wake only when the scene is complete.</summary>
+    public static GameObject Obj(Transform parent, string name, params Type[] types)
+    {
+        GameObject go = new GameObject(name);
+        if (parent != null) go.transform.SetParent(parent, false);
+        else go.SetActive(false);
+        foreach (Type t in types) go.AddComponent(t);
+        return go;
+    }
+
+    private static void BuildLoading()
+    {
+        GameObject canvas = Obj(null, "LoadingCanvas", typeof(Canvas));
+        canvas.SetActive(false);
+        Loading loading = Obj(canvas.transform, "Loading", typeof(Loading)).GetComponent<Loading>();
+        loading.loadingSlider = Obj(loading.transform, "LoadingBar", typeof(Image)).GetComponent<Image>();
+        loading.loadingSlider.type = Image.Type.Filled;
+        loading.loadingSlider.fillAmount = 0f;
+        loading.loadingText = Obj(loading.transform, "LoadingText", typeof(Text)).GetComponent<Text>();
+        canvas.SetActive(true);
+    }
+
+    #region Configs
+
+    /// <summary>The rows of src/Data/NAME.csv: what the editor's importer hands to resetData.</summary>
+    public static List<List<string>> Table(string name)
+    {
+        return File.ReadAllLines(Path.Combine(DataFolder, name + ".csv")).Skip(1)
+            .Where(l => l.Trim().Length > 0).Select(SplitCsv).ToList();
+    }
+
+    private static List<string> SplitCsv(string line)
+    {
+        List<string> cells = new List<string>();
+        System.Text.StringBuilder cell = new System.Text.StringBuilder();
+        bool quoted = false;
+        for (int i = 0; i < line.Length; i++)
+        {
+            char c = line[i];
+            if (c == '"' && quoted && i + 1 < line.Length && line[i + 1] == '"') { cell.Append('"'); i++; }
+            else if (c == '"') quoted = !quoted;
+            else if (c == ',' && !quoted) { cells.Add(cell.ToString()); cell.Clear(); }
+            else cell.Append(c);
+        }
+        cells.Add(cell.ToString());
+        return cells;
+    }
+
+    private static T Config<T>() where T : AbstractConfig
+    {
+        T config = ScriptableObject.CreateInstance<T>();
+        config.resetData(Table(typeof(T).Name));
+        return config;
+    }
+
+    #endregion
+
+    private static void BuildGame()
+    {
+        Transform prefabs = Obj(null, "Prefabs").transform;
+        prefabs.gameObject.SetActive(false);
+        List<GameObject> roots = new List<GameObject>();
+
+        // Managers that the boot reaches before the UI exists.
+        GameObject managers = Obj(null, "Managers", typeof(StatisticsData), typeof(TalkingDataStatistics), typeof(GameObjectPoolSys), typeof(IOSControl));
+        managers.SetActive(false);
+        roots.Add(managers);
+        GameObject sound = Obj(managers.transform, "SoundSys", typeof(SoundSys));
+        SoundSys soundSys = sound.GetComponent<SoundSys>();
+        soundSys._bgAudioSource = Obj(sound.transform, "BgAudio", typeof(AudioSource)).GetComponent<AudioSource>();
+        soundSys._hitAudioSource = Obj(sound.transform, "HitAudio", typeof(AudioSource)).GetComponent<AudioSource>();
+
+        // Launch with every config.
+        GameObject launchGo = Obj(null, "Launch");
+        launchGo.SetActive(false);
+        roots.Add(launchGo);
+        Launch launch = launchGo.AddComponent<Launch>();
+        launch._stageConfig = Config<StageConfig>();
+        launch._enemyConfig = Config<EnemyConfig>();
+        launch._planeMergeConfig = Config<PlaneMergeConfig>();
+        launch._enemyBossConfig = Config<EnemyBossConfig>();
+        launch._bossObstacleConfig = Config<BossObstacleConfig>();
+        launch._weaponConfig = Config<WeaponConfig>();
+        launch._taskConfig = Config<TaskConfig>();
+        launch._messageTipsConfig = Config<MessageTipsConfig>();
+        int planes = launch._planeMergeConfig.GetPlaneNumber();
+        launch._planeIconListConfig = ScriptableObject.CreateInstance<PlaneIconListConfig>();
+        launch._planeIconListConfig.listIcons = Enumerable.Range(1, planes).Select(i => new Sprite { name = "PlaneIcon_" + i }).ToList();
+        launch._planeModeListConfig = ScriptableObject.CreateInstance<PlaneModeListConfig>();
+        launch._planeModeListConfig.listModes = Enumerable.Range(1, planes).Select(i => Prefab(prefabs, "PlaneModel_" + i, typeof(PlaneModeParticleControl))).ToList();
+        launch._bulletListConfig = ScriptableObject.CreateInstance<BulletListConfig>();
+        launch._bulletListConfig.lists = Table("PlaneMergeConfig").Select(r => r[13]).Distinct().Select(n => Prefab(prefabs, n, typeof(Bullet))).ToList();
+        launch._enemyListConfig = ScriptableObject.CreateInstance<EnemyListConfig>();
+        launch._enemyListConfig.modeList = new List<GameObject> { Prefab(prefabs, "Virus_1", typeof(Enemy)), Prefab(prefabs, "Virus_2", typeof(Enemy)) };
+        launch._enemyPropertyListConfig = ScriptableObject.CreateInstance<EnemyPropertyListConfig>();
+        launch._enemyPropertyListConfig.modeList = new List<GameObject>
+        {
+            Prefab(prefabs, "BigMouth", typeof(EnemyBigMouth)), Prefab(prefabs, "KnightShield", typeof(EnemyKnightShield)),
+            Prefab(prefabs, "HealthGained", typeof(EnemyHealthGained)), Prefab(prefabs, "DeathRevenge", typeof(EnemyDeathRevenge)),
+        };
+        launch._bossObstacleListConfig = ScriptableObject.CreateInstance<BossObstacleListConfig>();
+        launch._bossObstacleListConfig.modeList = Table("BossObstacleConfig").Select(r => r[1]).Distinct().Select(n => Prefab(prefabs, n, typeof(Rigidbody), typeof(BoxCollider))).ToList();
+
+        // Cameras: the battle camera, the lobby's merge camera and the UI camera.
+        GameObject cameras = Obj(null, "Cameras", typeof(CameraMgr));
+        cameras.SetActive(false);
+        roots.Add(cameras);
+        GameObject mainCamera = Obj(cameras.transform, "MainCamera", typeof(Camera), typeof(CameraBehavior), typeof(AudioListener));
+        mainCamera.tag = "MainCamera";
+        mainCamera.transform.position = new Vector3(0, -1.75f, -10);
+        mainCamera.GetComponent<Camera>().orthographicSize = 17.7f;
+        Camera uiCamera = Obj(cameras.transform, "UICamera", typeof(Camera)).GetComponent<Camera>();
+        uiCamera.orthographicSize = Screen.height / 2f;
+        uiCamera.transform.position = new Vector3(0, 0, -100);
+        cameras.GetComponent<CameraMgr>().mergeCamera = Obj(cameras.transform, "MergeCamera", typeof(Camera)).GetComponent<Camera>();
+
+        // The UI.
+        GameObject canvasGo = Obj(null, "Canvas", typeof(Canvas), typeof(GraphicRaycaster), typeof(UIMgr));
+        canvasGo.SetActive(false);
+        roots.Add(canvasGo);
+        canvasGo.GetComponent<Canvas>().worldCamera = uiCamera;
+        UIMgr uiMgr = canvasGo.GetComponent<UIMgr>();
+        uiMgr.uiWindows = new[] { Window(canvasGo.transform, UIWindowID.Main, typeof(MainWindow)), Window(canvasGo.transform, UIWindowID.Playing, typeof(PlayWindow)) };
+        uiMgr.uiTips = Enum.GetValues(typeof(UITipId)).Cast<UITipId>().Where(i => i != UITipId.None).Select(i => Tip(canvasGo.transform, i)).ToArray();
+        uiMgr.uiDlgs = Enum.GetValues(typeof(UIDlgId)).Cast<UIDlgId>().Where(i => i != UIDlgId.None).Select(i => Dlg(canvasGo.transform, i)).ToArray();
+        Obj(canvasGo.transform, "UIEffectMgr", typeof(UIEffectMgr));
+        LobbyUI(uiMgr.uiWindows[0].transform);
+        Obj(uiMgr.uiWindows[1].transform, "GuideTarget", typeof(GuideDriver)).GetComponent<GuideDriver>().curGuideState = GuideStep.Two_PlayGame;
+
+        // The battle, switched on by the start button.
+        GameObject sceneStart = Obj(null, "SceneStart", typeof(SceneControl), typeof(Spawner), typeof(EnvironmentSetting));
+        sceneStart.SetActive(false);
+        roots.Add(sceneStart);
+        GameObject player = Obj(sceneStart.transform, "Player", typeof(Player));
+        player.GetComponent<Player>().startTrans = Obj(sceneStart.transform, "PlayerStart").transform;
+        player.GetComponent<Player>().startTrans.localPosition = new Vector3(0, -12, 0);
+        Spawner spawner = sceneStart.GetComponent<Spawner>();
+        spawner.virusRootPos = Obj(sceneStart.transform, "VirusRoot").transform;
+        spawner.virusSpawnerPos = Obj(sceneStart.transform, "VirusSpawner").transform;
+        spawner.virusSpawnerPos.localPosition = new Vector3(0, 17, 0);
+        spawner.bossPos = Obj(sceneStart.transform, "BossPos").transform;
+        spawner.bossPos.localPosition = new Vector3(0, 8, 0);
+
+        launch.sceneStart = sceneStart;
+        launch.uiMgr = canvasGo;
+        launch.cameras = cameras;
+
+        SceneFill fill = new SceneFill(prefabs, Prefabs(prefabs), Sizes);
+        foreach (GameObject root in roots.Concat(new[] { prefabs.gameObject })) fill.Fill(root);
+        canvasGo.SetActive(false);
+        managers.SetActive(true);
+        launchGo.SetActive(true);
+    }
+
+    private static NewUIWindow Window(Transform canvas, UIWindowID id, Type script)
+    {
+        GameObject go = Obj(canvas, id + "Window", typeof(NewUIWindow), script);
+        go.GetComponent<NewUIWindow>().window = id;
+        go.SetActive(false);
+        return go.GetComponent<NewUIWindow>();
+    }
+
+    private static NewUITip Tip(Transform canvas, UITipId id)
+    {
+        Type script = typeof(Launch).Assembly.GetType(id == UITipId.GuidanceTip ? "GuideTip" : id.ToString());
+        GameObject go = Obj(canvas, id.ToString(), typeof(NewUITip), script);
+        go.GetComponent<NewUITip>().tip = id;
+        go.SetActive(false);
+        return go.GetComponent<NewUITip>();
+    }
+
+    private static NewUIDlg Dlg(Transform canvas, UIDlgId id)
+    {
+        GameObject go = Obj(canvas, id.ToString(), typeof(NewUIDlg), typeof(Launch).Assembly.GetType(id.ToString()));
+        go.GetComponent<NewUIDlg>().dlg = id;
+        go.SetActive(false);
+        return go.GetComponent<NewUIDlg>();
+    }
+
+    /// <summary>The main window's panels that no field names: the merge board, its bin and the side menu.</summary>
+    private static void LobbyUI(Transform main)
+    {
+        GameObject panel = Obj(main, "MergePanel", typeof(MergePanel));
+        GameObject group = Obj(panel.transform, "MergeGroup", typeof(MergeGroup));
+        panel.GetComponent<MergePanel>()._mergeGroup = group.GetComponent<MergeGroup>();
+        Obj(panel.transform, "DeleteBin", typeof(DropDelete), typeof(Image));
+        Obj(main, "TaskOptions", typeof(TaskOptions));
+        Obj(main, "StartGameButton", typeof(Button), typeof(GuideDriver)).GetComponent<GuideDriver>().curGuideState = GuideStep.One_FirstPlayGame;
+        Obj(panel.transform, "BuyButton", typeof(Button), typeof(GuideDriver)).GetComponent<GuideDriver>().curGuideState = GuideStep.Three_FastBuy;
+    }
+
+    /// <summary>An inactive template under the prefab root, as a prefab asset that is never in the scene.</summary>
+    public static GameObject Prefab(Transform prefabs, string name, params Type[] types)
+    {
+        return Obj(prefabs, name, types);
+    }
+
+    /// <summary>Array and list fields: the sizes the scripts index.</summary>
+    private static readonly Dictionary<string, int> Sizes = new Dictionary<string, int>
+    {
+        { "MainWindow.keyGoArray", 3 }, { "MainWindow.hideGoArray", 2 }, { "PlaneBox.airBoxSprites", 4 },
+        { "Spawner.brokenEffect", 3 }, { "Spawner.bossPrefab", 21 }, { "Spawner._virusMaterials", 7 }, { "Enemy.brokenEffect", 3 },
+        { "EnemyBoss.spawnPos", 2 }, { "EnemyBoss.poss", 5 }, { "EnemyBoss.attackEffect", 2 },
+        { "KeyContainerTip.keyImages", 3 }, { "LuckDrawDlg.keyImages", 3 }, { "UnLockTip.imageArray", 2 }, { "ReviveDlg.countSprites", 4 },
+        { "DayTaskItem.iconArray", 2 }, { "PlaneItem.loadSprites", 3 }, { "PlaneItem.btnSprites", 3 }, { "BuffeShow.buffSprites", 7 },
+        { "DrawItem.bgSprites", 2 }, { "SkinDlg.icons", 40 }, { "MergeItem._planeSprite", 40 }, { "Bullet.colors", 1 },
+        { "GuideTip.guideList", 4 }, { "SignInDlg.itemList", 7 }, { "PlayWindow._buffList", 4 }, { "WeaponHint.weaponList", 5 },
+        { "TimePropDlg.iconList", 3 }, { "EnvironmentSetting.bgLists", 3 }, { "SkinShow.posList", 3 },
+    };
+
+    /// <summary>Prefab fields: what each template carries.</summary>
+    private static Dictionary<string, Func<string, GameObject>> Prefabs(Transform root)
+    {
+        Func<Type[], Func<string, GameObject>> p = types => name => Prefab(root, name, types);
+        Func<string, GameObject> effect = p(new[] { typeof(ParticleSystem), typeof(RecyclingByTimer) });
+        Func<string, GameObject> plain = p(new Type[0]);
+        return new Dictionary<string, Func<string, GameObject>>
+        {
+            { "MergeGroup.mergeItemGo", p(new[] { typeof(MergeItem), typeof(Image) }) },
+            { "MergeGroup.lineGo", plain },
+            { "MergeItem.planeBoxGo", p(new[] { typeof(PlaneBox), typeof(Image) }) },
+            { "MergeItem.effect_OpenBoxGo", plain },
+            { "MergeItem.titleGo", p(new[] { typeof(Text) }) },
+            { "MergeItemAnimation.mixPlaneEffect", p(new[] { typeof(MixPlaneEffect) }) },
+            { "DragPlane.goldEffectPre", plain },
+            { "PlaneBox.vedioEffectPre", plain },
+            { "DropDelete.smokeEffectPrefab", plain },
+            { "MainWindow.showStandGo", p(new[] { typeof(ShowStand) }) },
+            { "MainWindow.airdropBox_free", p(new[] { typeof(AirDropBox), typeof(Image) }) },
+            { "UIEffectMgr.goldPrefab", p(new[] { typeof(Image) }) },
+            { "UIEffectMgr.jewelPrefab", p(new[] { typeof(Image) }) },
+            { "UIEffectMgr.tipTextPrefab", p(new[] { typeof(ShowTipText) }) },
+            { "UIEffectMgr.airDropHintGo", p(new[] { typeof(AirDropAwardHint) }) },
+            { "UIEffectMgr.keyGo", p(new[] { typeof(Image) }) },
+            { "ShopGroup._planeItemGo", p(new[] { typeof(PlaneItem) }) },
+            { "DayTaskGroup.dayTaskItem", p(new[] { typeof(DayTaskItem) }) },
+            { "TimePropDlg.itemPrefab", p(new[] { typeof(TimePropItem) }) },
+            { "CardGroup.itemGo", p(new[] { typeof(CardItem) }) },
+            { "LuckDrawDlg.itemGo", p(new[] { typeof(DrawItem) }) },
+            { "SkinDlg.levelItem", p(new[] { typeof(ScrollPlaneItem) }) },
+            { "ScrollView.levelItem", p(new[] { typeof(ScrollPlaneItem) }) },
+            { "PlayWindow.weaponHintGo", p(new[] { typeof(WeaponHint) }) },
+            { "GoldSpawn.goldPrefab", plain },
+            { "GoldRain.goldEffectPrefab", plain },
+            { "Player.dieEffectGo", plain },
+            { "Player.reviveEffectGo", plain },
+            { "Spawner.luckBox", p(new[] { typeof(LuckBox) }) },
+            { "Spawner.bossPrefab", p(new[] { typeof(EnemyBoss), typeof(Rigidbody), typeof(BoxCollider) }) },
+            { "Spawner.hitEffect", effect }, { "Spawner.powerHitEffect", effect }, { "Spawner.laserShellHitEffect", effect },
+            { "Spawner.splitShellHitEffect", effect }, { "Spawner.rotateShellHitEffect", effect }, { "Spawner.doubleFireHitEffect", effect },
+            { "Spawner.brokenEffect", effect }, { "Enemy.brokenEffect", effect },
+            { "SceneControl.hitEffect", effect }, { "SceneControl.brokenEffect", effect },
+            { "SceneControl.enemyBullt", p(new[] { typeof(EnemyBullet) }) },
+            { "EnemyBoss.prefab", plain }, { "EnemyBoss.effect", effect }, { "EnemyBoss.attackEffect", effect }, { "EnemyBoss.hitEffect", effect },
+            { "EnemyDeathRevenge._go", plain }, { "EnemyBigMouth._go", plain },
+            { "WeaponShell.bullet", p(new[] { typeof(PowerShellBullet) }) },
+            { "WeaponLaser.bullet", p(new[] { typeof(LaserBullet) }) },
+            { "WeaponDoubleFire.bullet", p(new[] { typeof(DoubleFireBullet) }) },
+            { "SplitShellBullet.childBullet", p(new[] { typeof(SplitShellChildBullet) }) },
+            { "RotateShellBullet.effectObj", plain },
+            { "UnLockMergeEvent.uiEffect_Unlock", plain },
+        };
+    }
+}

@@ -1,0 +1,48 @@
+using System.Linq;
+using System.Text;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>The screen as text: the active objects with their texts, sprites and fill amounts.</summary>
+public static class ScreenText
+{
+    public static string PathOf(Transform t)
+    {
+        return t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name;
+    }
+
+    public static string Show(string path)
+    {
+        StringBuilder sb = new StringBuilder();
+        if (path != null)
+        {
+            Write(sb, GameHost.Find(path).transform, 0, false);
+            return sb.ToString();
+        }
+        foreach (GameObject root in Engine.AllObjects.Where(g => g.transform.parent == null && g.activeInHierarchy && g.GetComponent<Canvas>() != null))
+            Write(sb, root.transform, 0, false);
+        GameObject battle = Engine.AllObjects.FirstOrDefault(g => g.name == "SceneStart" && g.transform.parent == null);
+        if (battle != null && battle.activeInHierarchy) Write(sb, battle.transform, 0, true);
+        return sb.ToString();
+    }
+
+    private static bool HasContent(Transform t)
+    {
+        return t.gameObject.activeInHierarchy && (t.GetComponent<Text>() != null || t.GetComponent<Image>() != null || t.GetComponent<Button>() != null
+            || t.GetComponents<MonoBehaviour>().Length > 0 || t.Cast<Transform>().Any(HasContent));
+    }
+
+    private static void Write(StringBuilder sb, Transform t, int depth, bool world)
+    {
+        if (!HasContent(t)) return;
+        sb.Append(' ', depth * 2).Append(t.name);
+        Text text = t.GetComponent<Text>();
+        if (text != null) sb.Append(" \"").Append(text.text.Replace("\n", "\\n")).Append('"');
+        Image image = t.GetComponent<Image>();
+        if (image != null && image.sprite != null) sb.Append(" [").Append(image.sprite.name).Append(']');
+        if (image != null && (image.type == Image.Type.Filled || image.fillAmount < 1f)) sb.Append(" fill=").Append(image.fillAmount.ToString("0.00"));
+        if (world) sb.Append(" at ").Append(t.position);
+        sb.AppendLine();
+        foreach (Transform child in t) Write(sb, child, depth + 1, world);
+    }
+}
