@@ -67,6 +67,19 @@ public class SceneFill
         { "UIEffectMgr.goldTrans", new[] { typeof(Image) } },
     };
 
+    /// <summary>Texts that the scripts read back as numbers before they first write them.</summary>
+    public static readonly Dictionary<string, string> InitialText = new Dictionary<string, string>
+    {
+        { "SkinDlgAnimation.shootSpeedText", "0" }, { "SkinDlgAnimation.firePowerText", "0" }, { "SkinDlgAnimation.moveSpeedText", "0" },
+    };
+
+    /// <summary>Objects that hang under another field's object, so that hiding that one hides them.</summary>
+    public static readonly Dictionary<string, string> ChildUnder = new Dictionary<string, string>
+    {
+        { "MergeItem.dragPlane", "planeImage" },
+        { "MergeItem.levelText", "levelGo" },
+    };
+
     /// <summary>Adds what the scripts on this hierarchy read from their own objects, then fills their fields.</summary>
     public void Fill(GameObject root)
     {
@@ -136,7 +149,14 @@ public class SceneFill
                 }
                 if (value is Object uo ? !uo : value == null)
                 {
-                    object made = Make(key, f.Name, ft, owner, -1);
+                    string under;
+                    GameObject parent = owner;
+                    if (ChildUnder.TryGetValue(key, out under))
+                    {
+                        object p = t.GetField(under).GetValue(target);
+                        parent = p is Component pc ? pc.gameObject : (GameObject)p;
+                    }
+                    object made = Make(key, f.Name, ft, parent, -1);
                     if (made != null) f.SetValue(target, made);
                 }
                 else if (Serializable(ft))
@@ -172,6 +192,7 @@ public class SceneFill
         if (type == typeof(Sprite)) return new Sprite { name = name };
         if (type == typeof(AudioClip)) return new AudioClip { name = name };
         if (type == typeof(Material)) return new Material { name = name };
+        if (type == typeof(AnimationCurve)) return new AnimationCurve(new Keyframe(0, 0, 1, 1), new Keyframe(1, 1, 1, 1));
         Type[] needs;
         if (!ChildNeeds.TryGetValue(key, out needs)) needs = new Type[0];
         if (type == typeof(GameObject) || type == typeof(Transform) || type == typeof(RectTransform) || typeof(Component).IsAssignableFrom(type))
@@ -183,6 +204,8 @@ public class SceneFill
                 if (go.GetComponent(n) == null) go.AddComponent(n);
             if (type == typeof(GameObject)) return go;
             Component c = go.GetComponent(type) ?? go.AddComponent(type);
+            string initial;
+            if (c is Text text && InitialText.TryGetValue(key, out initial)) text.text = initial;
             Fill(go);
             return c;
         }

@@ -6,9 +6,17 @@ using UnityEngine.UI;
 /// <summary>The screen as text: the active objects with their texts, sprites and fill amounts.</summary>
 public static class ScreenText
 {
+    /// <summary>The path of names; among siblings of the same name each gets its number, "mergeItemGo(Clone)[1]".</summary>
     public static string PathOf(Transform t)
     {
-        return t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name;
+        return t.parent == null ? t.name : PathOf(t.parent) + "/" + NameOf(t);
+    }
+
+    public static string NameOf(Transform t)
+    {
+        if (t.parent == null) return t.name;
+        Transform[] same = t.parent.Cast<Transform>().Where(c => c.name == t.name).ToArray();
+        return same.Length > 1 ? t.name + "[" + System.Array.IndexOf(same, t) + "]" : t.name;
     }
 
     public static string Show(string path)
@@ -35,7 +43,7 @@ public static class ScreenText
     private static void Write(StringBuilder sb, Transform t, int depth, bool world)
     {
         if (!HasContent(t)) return;
-        sb.Append(' ', depth * 2).Append(t.name);
+        sb.Append(' ', depth * 2).Append(NameOf(t));
         Text text = t.GetComponent<Text>();
         if (text != null) sb.Append(" \"").Append(text.text.Replace("\n", "\\n")).Append('"');
         Image image = t.GetComponent<Image>();
