@@ -62,7 +62,7 @@ public class GameHost
         }
         catch (Exception e)
         {
-            _out.WriteLine("! " + line + ": " + e.Message);
+            _out.WriteLine("! " + line + ": " + e.Message + (e is ArgumentException ? "" : "\n" + e.StackTrace));
         }
     }
 

@@ -120,6 +120,11 @@ public static class GameScene
             Prefab(prefabs, "BigMouth", typeof(EnemyBigMouth)), Prefab(prefabs, "KnightShield", typeof(EnemyKnightShield)),
             Prefab(prefabs, "HealthGained", typeof(EnemyHealthGained)), Prefab(prefabs, "DeathRevenge", typeof(EnemyDeathRevenge)),
         };
+        launch._enemyPropertyListConfig.modeList[0].GetComponent<EnemyBigMouth>().enemyNumList = new List<int> { 1, 2 };
+        EnemyKnightShield shield = launch._enemyPropertyListConfig.modeList[1].GetComponent<EnemyKnightShield>();
+        shield.conditionPercent = 0.5f;
+        shield.shieldPercent = 0.5f;
+        launch._enemyPropertyListConfig.modeList[3].GetComponent<EnemyDeathRevenge>().enemyNumList = new List<int> { 1, 1 };
         launch._bossObstacleListConfig = ScriptableObject.CreateInstance<BossObstacleListConfig>();
         launch._bossObstacleListConfig.modeList = Table("BossObstacleConfig").Select(r => r[1]).Distinct().Select(n => Prefab(prefabs, n, typeof(Rigidbody), typeof(BoxCollider))).ToList();
 
@@ -153,7 +158,7 @@ public static class GameScene
         GameObject sceneStart = Obj(null, "SceneStart", typeof(SceneControl), typeof(Spawner), typeof(EnvironmentSetting));
         sceneStart.SetActive(false);
         roots.Add(sceneStart);
-        GameObject player = Obj(sceneStart.transform, "Player", typeof(Player));
+        GameObject player = Obj(sceneStart.transform, "Player", typeof(Player), typeof(SkinSys), typeof(WeaponSys));
         player.GetComponent<Player>().startTrans = Obj(sceneStart.transform, "PlayerStart").transform;
         player.GetComponent<Player>().startTrans.localPosition = new Vector3(0, -12, 0);
         Spawner spawner = sceneStart.GetComponent<Spawner>();
@@ -163,15 +168,49 @@ public static class GameScene
         spawner.bossPos = Obj(sceneStart.transform, "BossPos").transform;
         spawner.bossPos.localPosition = new Vector3(0, 8, 0);
 
+        player.GetComponent<WeaponSys>().listWeapons = new List<WeaponTypeModel>
+        {
+            Weapon(prefabs, WeaponType.PowerShell, typeof(WeaponShell), typeof(PowerShellBullet)),
+            Weapon(prefabs, WeaponType.Laser, typeof(WeaponLaser), typeof(LaserBullet)),
+            Weapon(prefabs, WeaponType.SplitShell, typeof(WeaponShell), typeof(SplitShellBullet)),
+            Weapon(prefabs, WeaponType.RotateShell, typeof(WeaponShell), typeof(RotateShellBullet)),
+            Weapon(prefabs, WeaponType.DoubleFire, typeof(WeaponDoubleFire), typeof(DoubleFireBullet)),
+        };
+
         launch.sceneStart = sceneStart;
         launch.uiMgr = canvasGo;
         launch.cameras = cameras;
 
         SceneFill fill = new SceneFill(prefabs, Prefabs(prefabs), Sizes);
         foreach (GameObject root in roots.Concat(new[] { prefabs.gameObject })) fill.Fill(root);
+        Physical(prefabs.gameObject, sceneStart);
         canvasGo.SetActive(false);
         managers.SetActive(true);
         launchGo.SetActive(true);
+    }
+
+    /// <summary>The layers the trigger handlers test, and collider sizes in world units.</summary>
+    private static void Physical(params GameObject[] roots)
+    {
+        foreach (Component c in roots.SelectMany(r => r.GetComponentsInChildren<Component>(true)))
+        {
+            int layer = c is Player ? Layer.player : c is Enemy || c is EnemyBoss ? Layer.Enemy : c is LuckBox ? Layer.LuckBox
+                : c is AbstractBullet || c is Bullet ? Layer.bullet : -1;
+            if (layer < 0) continue;
+            c.gameObject.layer = layer;
+            BoxCollider box = c.GetComponent<BoxCollider>();
+            if (box != null) box.size = layer == Layer.bullet ? new Vector3(0.4f, 0.8f, 1) : layer == Layer.player ? new Vector3(1.5f, 1.5f, 1) : new Vector3(1.8f, 1.8f, 1);
+        }
+    }
+
+    /// <summary>A side weapon's prefab with its own bullet prefab.</summary>
+    private static WeaponTypeModel Weapon(Transform prefabs, WeaponType type, Type weapon, Type bullet)
+    {
+        GameObject go = Prefab(prefabs, "Weapon_" + type, weapon, typeof(WeaponFadeMove));
+        AbstractWeapon w = go.GetComponent<AbstractWeapon>();
+        w.weaponType = type;
+        w.bullet = Prefab(prefabs, "WeaponBullet_" + type, bullet);
+        return new WeaponTypeModel { type = type, weaponPrefab = go };
     }
 
     private static NewUIWindow Window(Transform canvas, UIWindowID id, Type script)

@@ -73,11 +73,12 @@ public class SceneFill
         { "SkinDlgAnimation.shootSpeedText", "0" }, { "SkinDlgAnimation.firePowerText", "0" }, { "SkinDlgAnimation.moveSpeedText", "0" },
     };
 
-    /// <summary>Objects that hang under another field's object, so that hiding that one hides them.</summary>
+    /// <summary>Objects that hang under another field's object (or a box of that name), so that hiding that one hides them.</summary>
     public static readonly Dictionary<string, string> ChildUnder = new Dictionary<string, string>
     {
         { "MergeItem.dragPlane", "planeImage" },
         { "MergeItem.levelText", "levelGo" },
+        { "PlayWindow.leftText", "leftBox" },
     };
 
     /// <summary>Adds what the scripts on this hierarchy read from their own objects, then fills their fields.</summary>
@@ -104,7 +105,8 @@ public class SceneFill
         return list;
     }
 
-    public void FillObject(object target, GameObject owner)
+    /// <summary>Fills one script, or one [Serializable] value in it; the objects made for a value's fields are named "field.member".</summary>
+    public void FillObject(object target, GameObject owner, string prefix = "")
     {
         if (!_done.Add(target)) return;
         Type type = target.GetType();
@@ -153,15 +155,16 @@ public class SceneFill
                     GameObject parent = owner;
                     if (ChildUnder.TryGetValue(key, out under))
                     {
-                        object p = t.GetField(under).GetValue(target);
+                        FieldInfo pf = t.GetField(under);
+                        object p = pf != null ? pf.GetValue(target) : Child(owner, under);
                         parent = p is Component pc ? pc.gameObject : (GameObject)p;
                     }
-                    object made = Make(key, f.Name, ft, parent, -1);
+                    object made = Make(key, prefix + f.Name, ft, parent, -1);
                     if (made != null) f.SetValue(target, made);
                 }
                 else if (Serializable(ft))
                 {
-                    FillObject(value, owner);
+                    FillObject(value, owner, f.Name + ".");
                 }
             }
         }
@@ -212,7 +215,7 @@ public class SceneFill
         if (Serializable(type) && type.GetConstructor(Type.EmptyTypes) != null)
         {
             object o = Activator.CreateInstance(type);
-            FillObject(o, owner);
+            FillObject(o, owner, name + ".");
             return o;
         }
         return null;

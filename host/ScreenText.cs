@@ -24,7 +24,8 @@ public static class ScreenText
         StringBuilder sb = new StringBuilder();
         if (path != null)
         {
-            Write(sb, GameHost.Find(path).transform, 0, false);
+            GameObject go = GameHost.Find(path);
+            Write(sb, go.transform, 0, go.GetComponentInParent<Canvas>() == null);
             return sb.ToString();
         }
         foreach (GameObject root in Engine.AllObjects.Where(g => g.transform.parent == null && g.activeInHierarchy && g.GetComponent<Canvas>() != null))

@@ -330,7 +330,7 @@ public class MergeItem : MonoBehaviour, IDropHandler, IPointerEnterHandler, IPoi
                 // Dropping onto an empty slot counts as a move, and anything else counts as an
                 // exchange. Either way the two levels and jump timers swap, so each plane keeps
                 // its own timing.
-                if (_dragPlane.item.index == 0)
+                if (index == 0)
                 {
                     curMethods = MergeMethods.Move;
                 }

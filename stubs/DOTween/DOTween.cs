@@ -121,7 +121,7 @@ namespace DG.Tweening
                 if (!t.killed)
                 {
                     try { t.Goto(t.elapsed + Time.deltaTime); }
-                    catch (Exception e) { t.killed = true; Debug.LogError(e.GetType().Name + ": " + e.Message); }
+                    catch (Exception e) { t.killed = true; Debug.LogError(e.GetType().Name + ": " + e.Message + "\n" + e.StackTrace); }
                 }
                 if (t.killed || t.elapsed >= t.duration) Active.Remove(t);
             }
