@@ -152,6 +152,8 @@ public static class GameScene
         uiMgr.uiDlgs = Enum.GetValues(typeof(UIDlgId)).Cast<UIDlgId>().Where(i => i != UIDlgId.None).Select(i => Dlg(canvasGo.transform, i)).ToArray();
         Obj(canvasGo.transform, "UIEffectMgr", typeof(UIEffectMgr));
         LobbyUI(uiMgr.uiWindows[0].transform);
+        Obj(uiMgr.uiDlgs.First(d => d.dlg == UIDlgId.ShopDlg).transform, "ShopGroup", typeof(ShopGroup));
+        Obj(uiMgr.uiDlgs.First(d => d.dlg == UIDlgId.SuccessDlg).transform, "CardGroup", typeof(CardGroup));
         Obj(uiMgr.uiWindows[1].transform, "GuideTarget", typeof(GuideDriver)).GetComponent<GuideDriver>().curGuideState = GuideStep.Two_PlayGame;
 
         // The battle, switched on by the start button.
@@ -248,6 +250,12 @@ public static class GameScene
         Obj(main, "TaskOptions", typeof(TaskOptions));
         Obj(main, "StartGameButton", typeof(Button), typeof(GuideDriver)).GetComponent<GuideDriver>().curGuideState = GuideStep.One_FirstPlayGame;
         Obj(panel.transform, "BuyButton", typeof(Button), typeof(GuideDriver)).GetComponent<GuideDriver>().curGuideState = GuideStep.Three_FastBuy;
+        Obj(main, "GoldRain", typeof(GoldRain));
+        Obj(main, "StandDrop", typeof(FeatureDrop), typeof(Image));
+        foreach (AdditionalMgr.GoToType type in new[] { AdditionalMgr.GoToType.TimeProp, AdditionalMgr.GoToType.EarningAddSpeed, AdditionalMgr.GoToType.Shop })
+            Obj(main, type + "Button", typeof(Button), typeof(AdditionalGuide)).GetComponent<AdditionalGuide>().goToType = type;
+        foreach (GuideStageType type in Enum.GetValues(typeof(GuideStageType)).Cast<GuideStageType>().Where(t => t != GuideStageType.None))
+            Obj(main, type + "StageHint", typeof(Button), typeof(GuideStageDriver)).GetComponent<GuideStageDriver>()._type = type;
     }
 
     /// <summary>An inactive template under the prefab root, as a prefab asset that is never in the scene.</summary>

@@ -17,12 +17,15 @@ public class SceneFill
     private readonly Dictionary<string, Func<string, GameObject>> _prefabs;
     private readonly Dictionary<string, int> _sizes;
     private readonly HashSet<object> _done = new HashSet<object>(ReferenceEqualityComparer.Instance);
+    private readonly List<Component> _scene;
 
+    /// <summary>The scene's own objects, built before the fill, are the ones a field may point at.</summary>
     public SceneFill(Transform prefabRoot, Dictionary<string, Func<string, GameObject>> prefabs, Dictionary<string, int> sizes)
     {
         _prefabRoot = prefabRoot;
         _prefabs = prefabs;
         _sizes = sizes;
+        _scene = Engine.AllObjects.SelectMany(g => g.GetComponents<Component>()).ToList();
     }
 
     /// <summary>The components a script reads from its own object.</summary>
@@ -51,6 +54,14 @@ public class SceneFill
         { typeof(EnemyBullet), new[] { typeof(Rigidbody), typeof(BoxCollider) } },
         { typeof(RecyclingByTimer), new[] { typeof(PoolObject), typeof(ParticleSystem) } },
         { typeof(background), new[] { typeof(MeshRenderer) } },
+        { typeof(AirDropBoxDlg), new[] { typeof(DlgAction) } }, { typeof(AwardTip), new[] { typeof(DlgAction) } },
+        { typeof(BuyEarningTip), new[] { typeof(DlgAction) } }, { typeof(ExitTip), new[] { typeof(DlgAction) } },
+        { typeof(GuideHintTip), new[] { typeof(DlgAction) } }, { typeof(KeyContainerTip), new[] { typeof(DlgAction) } },
+        { typeof(SignInDlg), new[] { typeof(DlgAction) } }, { typeof(TaskDlg), new[] { typeof(DlgAction) } },
+        { typeof(TimePropDlg), new[] { typeof(DlgAction) } }, { typeof(TurnTableDlg), new[] { typeof(DlgAction) } },
+        { typeof(TurnTableInfoTip), new[] { typeof(DlgAction) } }, { typeof(VedioHintTip), new[] { typeof(DlgAction) } },
+        { typeof(WingPlaneTip), new[] { typeof(DlgAction) } }, { typeof(SettingDlg), new[] { typeof(DlgAction) } },
+        { typeof(LuckDrawDlg), new[] { typeof(DlgAction) } },
     };
 
     /// <summary>Objects that a field names and whose components the scripts read, or the object that carries them.</summary>
@@ -192,6 +203,12 @@ public class SceneFill
             Fill(go);
             return type == typeof(GameObject) ? (object)go : go.GetComponent(type);
         }
+        if (typeof(ScriptableObject).IsAssignableFrom(type))
+        {
+            Launch launch = Engine.AllObjects.Select(g => g.GetComponent<Launch>()).First(l => l != null);
+            FieldInfo config = typeof(Launch).GetFields().FirstOrDefault(x => x.FieldType == type);
+            return config != null ? config.GetValue(launch) : null;
+        }
         if (type == typeof(Sprite)) return new Sprite { name = name };
         if (type == typeof(AudioClip)) return new AudioClip { name = name };
         if (type == typeof(Material)) return new Material { name = name };
@@ -200,7 +217,7 @@ public class SceneFill
         if (!ChildNeeds.TryGetValue(key, out needs)) needs = new Type[0];
         if (type == typeof(GameObject) || type == typeof(Transform) || type == typeof(RectTransform) || typeof(Component).IsAssignableFrom(type))
         {
-            Component found = needs.Length > 0 && needs[0].Assembly == typeof(Launch).Assembly ? Find(owner, needs[0])
+            Component found = index >= 0 ? null : needs.Length > 0 && needs[0].Assembly == typeof(Launch).Assembly ? Find(owner, needs[0])
                 : typeof(Component).IsAssignableFrom(type) && type != typeof(Transform) && type != typeof(RectTransform) ? Find(owner, type) : null;
             GameObject go = found != null ? found.gameObject : Child(owner, name);
             foreach (Type n in needs)
@@ -231,10 +248,10 @@ public class SceneFill
     }
 
     /// <summary>
-    /// The game's scripts: the object itself, then its parents, then the one object of that type in the scene.
+    /// The game's scripts: the object itself, then its parents, then the one object of that type that the scene was built with.
     /// Engine components: only the object itself (a camera, an animation), never a text or an image.
     /// </summary>
-    private static Component Find(GameObject owner, Type type)
+    private Component Find(GameObject owner, Type type)
     {
         if (type == typeof(DlgAction)) return owner.GetComponent(type) ?? owner.AddComponent(type);
         if (type.Assembly != typeof(Launch).Assembly)
@@ -244,7 +261,7 @@ public class SceneFill
             Component c = t.gameObject.GetComponent(type);
             if (c != null) return c;
         }
-        List<Component> all = Engine.AllObjects.Select(g => g.GetComponent(type)).Where(c => c != null).ToList();
+        List<Component> all = _scene.Where(type.IsInstanceOfType).ToList();
         return all.Count == 1 ? all[0] : null;
     }
 }
