@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Runtime.Loader;
 
@@ -29,7 +30,7 @@ public sealed class GameRun : IDisposable
     /// <summary>A new save, or the save of an earlier run to continue it.</summary>
     public GameRun(string savePath = null)
     {
-        SavePath = savePath ?? Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"), "prefs.txt");
+        SavePath = savePath ?? NewSave();
         Environment.SetEnvironmentVariable("GAME_PREFS_PATH", SavePath);
         Assembly host = new Context().LoadFromAssemblyName(new AssemblyName("Host"));
         Type type = host.GetType("GameHost");
@@ -37,6 +38,30 @@ public sealed class GameRun : IDisposable
         _execute = type.GetMethod("Execute");
         _end = type.GetMethod("End");
         type.GetMethod("Start").Invoke(_host, null);
+    }
+
+    public static string NewSave(params string[] values)
+    {
+        string path = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"), "prefs.txt");
+        Directory.CreateDirectory(Path.GetDirectoryName(path));
+        File.WriteAllLines(path, values);
+        return path;
+    }
+
+    /// <summary>A save of a player who has been here before and finished the tutorial.</summary>
+    public static string ReturningPlayer(params string[] values)
+    {
+        string[] common = { "Key_MergePlane_FirstEnterGame\ti1", "Key_MergePlane_GuideStatue\ts5", "Key_MergePlane_StageGuide\ts1,1,1,1,1,1,1",
+            "Key_OffLineEarning\ts" + DateTime.Now.ToString() };
+        return NewSave(common.Concat(values).ToArray());
+    }
+
+    /// <summary>Starts the game and lets it load to the main window.</summary>
+    public static GameRun Booted(string savePath = null)
+    {
+        GameRun run = new GameRun(savePath);
+        run.Do("wait 6");
+        return run;
     }
 
     /// <summary>Runs command lines and returns what the game printed meanwhile.</summary>
