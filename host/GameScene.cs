@@ -186,9 +186,19 @@ public static class GameScene
         SceneFill fill = new SceneFill(prefabs, Prefabs(prefabs), Sizes);
         foreach (GameObject root in roots.Concat(new[] { prefabs.gameObject })) fill.Fill(root);
         Physical(prefabs.gameObject, sceneStart);
+        Clips(canvasGo.GetComponentsInChildren<MainWindow>(true).Select(w => w.GetComponent<Animation>()), "_main_window");
+        Clips(prefabs.GetComponentsInChildren<ShowStand>(true).Select(s => s.cameraAnimation), "_merge_camera");
+        Clips(prefabs.GetComponentsInChildren<EnemyBoss>(true).Select(b => b.anim), "Show", "idle", "attack");
         canvasGo.SetActive(false);
         managers.SetActive(true);
         launchGo.SetActive(true);
+    }
+
+    /// <summary>Blank clips with the names the scripts play.</summary>
+    private static void Clips(IEnumerable<Animation> animations, params string[] names)
+    {
+        foreach (Animation animation in animations)
+            animation.clips = names.Select(n => new AnimationClip { name = n, length = n == "Show" ? 2f : 0.5f }).ToList();
     }
 
     /// <summary>The layers the trigger handlers test, and collider sizes in world units.</summary>
@@ -234,7 +244,10 @@ public static class GameScene
 
     private static NewUIDlg Dlg(Transform canvas, UIDlgId id)
     {
-        GameObject go = Obj(canvas, id.ToString(), typeof(NewUIDlg), typeof(Launch).Assembly.GetType(id.ToString()));
+        // The gallery's pager sits on the dialog before the dialog's script, so it is reset before the dialog pages it.
+        Type[] types = id == UIDlgId.SkinDlg ? new[] { typeof(NewUIDlg), typeof(EnhancedScroller), typeof(SkinDlg) }
+            : new[] { typeof(NewUIDlg), typeof(Launch).Assembly.GetType(id.ToString()) };
+        GameObject go = Obj(canvas, id.ToString(), types);
         go.GetComponent<NewUIDlg>().dlg = id;
         go.SetActive(false);
         return go.GetComponent<NewUIDlg>();

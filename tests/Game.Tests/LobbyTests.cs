@@ -115,3 +115,87 @@ public class LobbyTests
         }
     }
 }
+
+public class LobbyBoostTests
+{
+    private static string Rich(params string[] more)
+    {
+        string[] values = { "Key_MergePlaneSuper_JewelNumber\ts50", "Key_MergePlaneSuper_GoldNumber\ts9000000",
+            "Key_MergePlaneSuper_MaxUnlockPlaneLevel\ti8", "Key_MergePlaneSuper_CurPlaneLevel\ti8" };
+        return GameRun.ReturningPlayer(System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Concat(values, more)));
+    }
+
+    [Fact]
+    public void SpeedBoostForJewelsOrVideoDoublesIncomeWithACountdown()
+    {
+        using (GameRun run = GameRun.Booted(Rich()))
+        {
+            run.Do("call MainWindow MainWindow.Btn_OnAddSpeedDlgClick", "call AddSpeedDlg AddSpeedDlg.Btn_OnJewelAddSpeedClick", "wait 1");
+            string boosted = run.Do("show");
+            Assert.Contains("timerText \"02:29\"", boosted);
+            Assert.Contains("addSpeedText \"x200%\"", boosted);
+            Assert.Equal("s30", run.Saved("Key_MergePlaneSuper_JewelNumber"));
+            run.Do("call AddSpeedDlg AddSpeedDlg.Btn_OnVedioAddSpeedClick", "wait 2");
+            Assert.Contains("timerText \"04:57\"", run.Do("show AddSpeedDlg"));
+        }
+    }
+
+    [Fact]
+    public void AFreeLevelUpIsOfferedAfterFivePaidBuysAndItsVideoGivesTheHigherPlane()
+    {
+        using (GameRun run = GameRun.Booted(Rich("Key_MergePlane_FastBuyTimes\ti5")))
+        {
+            string tip = run.Do("wait 31", "call MergePanel MergePanel.Btn_OnBuyPlaneClick", "wait 1", "show FreeLevelUpTip");
+            Assert.Contains("curLevel \"Lv.2\"", tip);
+            Assert.Contains("heighLevel \"Lv.5\"", tip);
+            run.Do("call FreeLevelUpTip FreeLevelUpTip.Btn_OnVedioLevelUpClick", "wait 2");
+            Assert.Contains(";5;", run.Saved("Key_MergePlaneSuper_MergeInfo"));
+            Assert.Equal("i0", run.Saved("Key_MergePlane_FastBuyTimes"));
+        }
+    }
+
+    [Fact]
+    public void TheFeaturePageOpensAfterTheWindowAnimationAndCloses()
+    {
+        using (GameRun run = GameRun.Booted())
+        {
+            Assert.DoesNotContain("FeatureDlg", run.Do("call MainWindow MainWindow.ShowFeatureDlg", "wait 0.2", "show"));
+            string page = run.Do("wait 1", "show FeatureDlg");
+            Assert.Contains("nameText \"Lv.1   Sparrow I\"", page);
+            Assert.Contains("A level 1 plane.", page);
+            Assert.Equal("", run.Do("call FeatureDlg FeatureDlg.Btn_OnReturnMainWindowClick", "wait 1", "show FeatureDlg"));
+        }
+    }
+
+    [Fact]
+    public void TheGalleryPagesThroughPlanesAndEnterMakesOneTheCurrentPlane()
+    {
+        using (GameRun run = GameRun.Booted(Rich()))
+        {
+            Assert.Contains("planeName \"Eagle I\"", run.Do("call MainWindow MainWindow.ShowSkinDlg", "wait 1", "show SkinDlg/planeName"));
+            string next = run.Do("call SkinDlg EnhancedScroller.HandleOnLeftClick", "wait 1", "show SkinDlg");
+            Assert.Contains("planeName \"Condor I\"", next);
+            run.Do("call SkinDlg SkinDlg.OnSelecedClick", "wait 0.1");
+            Assert.Equal("i7", run.Saved("Key_MergePlaneSuper_CurPlaneLevel"));
+            Assert.Contains("PlaneModel_7", run.Do("show showStandGo(Clone)"));
+        }
+    }
+
+    [Fact]
+    public void TheFreeAirdropComesAfterAMinuteAndGivesFourBoxesForJewels()
+    {
+        using (GameRun run = GameRun.Booted(Rich()))
+        {
+            Assert.Contains("airdropBox_free(Clone)", run.Do("wait 61", "show airDropBoxParent"));
+            Assert.Contains("describeText", run.Do("call MainWindow MainWindow.OnHandleAirdropBox", "wait 1", "show AirDropBoxDlg"));
+            run.Do("call AirDropBoxDlg AirDropBoxDlg.Btn_OnGetAwardClick", "wait 2");
+            Assert.Equal("s47", run.Saved("Key_MergePlaneSuper_JewelNumber"));
+            Assert.True(TimerRunning(run, "airDropBoxStr"));
+        }
+    }
+
+    private static bool TimerRunning(GameRun run, string key)
+    {
+        return run.Saved("Key_TimerMgr_Timers").Contains(key + ":");
+    }
+}
