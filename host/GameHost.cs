@@ -28,6 +28,9 @@ public class GameHost
         CultureInfo.DefaultThreadCurrentCulture = CultureInfo.InvariantCulture;
         CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
         Engine.Reset();
+        // GAME_RANDOM_SEED makes a run repeat itself: the same commands give the same game.
+        string seed = Environment.GetEnvironmentVariable("GAME_RANDOM_SEED");
+        if (!string.IsNullOrEmpty(seed)) UnityEngine.Random.InitState(int.Parse(seed));
         Debug.Sink = line => _out.WriteLine(line);
         GameScene.Register();
         UnityEngine.SceneManagement.SceneManager.LoadScene("Loading");

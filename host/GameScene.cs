@@ -120,6 +120,7 @@ public static class GameScene
             Prefab(prefabs, "BigMouth", typeof(EnemyBigMouth)), Prefab(prefabs, "KnightShield", typeof(EnemyKnightShield)),
             Prefab(prefabs, "HealthGained", typeof(EnemyHealthGained)), Prefab(prefabs, "DeathRevenge", typeof(EnemyDeathRevenge)),
         };
+        foreach (GameObject property in launch._enemyPropertyListConfig.modeList) property.SetActive(false);
         launch._enemyPropertyListConfig.modeList[0].GetComponent<EnemyBigMouth>().enemyNumList = new List<int> { 1, 2 };
         EnemyKnightShield shield = launch._enemyPropertyListConfig.modeList[1].GetComponent<EnemyKnightShield>();
         shield.conditionPercent = 0.5f;
@@ -295,45 +296,48 @@ public static class GameScene
     {
         Func<Type[], Func<string, GameObject>> p = types => name => Prefab(root, name, types);
         Func<string, GameObject> effect = p(new[] { typeof(ParticleSystem), typeof(RecyclingByTimer) });
+        Func<string, GameObject> burst = p(new[] { typeof(ParticleSystem), typeof(DieTimer) });
         Func<string, GameObject> plain = p(new Type[0]);
+        // Prefabs saved inactive: the scripts switch their copies on after setting them up.
+        Func<Func<string, GameObject>, Func<string, GameObject>> off = make => name => { GameObject go = make(name); go.SetActive(false); return go; };
         return new Dictionary<string, Func<string, GameObject>>
         {
             { "MergeGroup.mergeItemGo", p(new[] { typeof(MergeItem), typeof(Image) }) },
-            { "MergeGroup.lineGo", plain },
+            { "MergeGroup.lineGo", off(plain) },
             { "MergeItem.planeBoxGo", p(new[] { typeof(PlaneBox), typeof(Image) }) },
             { "MergeItem.effect_OpenBoxGo", plain },
-            { "MergeItem.titleGo", p(new[] { typeof(Text), typeof(CurveTweenPosition), typeof(CurveTweenColor), typeof(DieTimer) }) },
+            { "MergeItem.titleGo", off(p(new[] { typeof(Text), typeof(CurveTweenPosition), typeof(CurveTweenColor), typeof(DieTimer) })) },
             { "MergeItemAnimation.mixPlaneEffect", p(new[] { typeof(MixPlaneEffect) }) },
-            { "DragPlane.goldEffectPre", plain },
-            { "PlaneBox.vedioEffectPre", plain },
-            { "DropDelete.smokeEffectPrefab", plain },
-            { "MainWindow.showStandGo", p(new[] { typeof(ShowStand) }) },
-            { "MainWindow.airdropBox_free", p(new[] { typeof(AirDropBox), typeof(Image) }) },
+            { "DragPlane.goldEffectPre", off(plain) },
+            { "PlaneBox.vedioEffectPre", off(plain) },
+            { "DropDelete.smokeEffectPrefab", off(plain) },
+            { "MainWindow.showStandGo", off(p(new[] { typeof(ShowStand) })) },
+            { "MainWindow.airdropBox_free", off(p(new[] { typeof(AirDropBox), typeof(Image) })) },
             { "UIEffectMgr.goldPrefab", p(new[] { typeof(Image), typeof(BezierMove), typeof(DieTimer) }) },
             { "UIEffectMgr.jewelPrefab", p(new[] { typeof(Image), typeof(BezierMove), typeof(DieTimer) }) },
-            { "UIEffectMgr.tipTextPrefab", p(new[] { typeof(ShowTipText) }) },
-            { "UIEffectMgr.airDropHintGo", p(new[] { typeof(AirDropAwardHint) }) },
+            { "UIEffectMgr.tipTextPrefab", off(p(new[] { typeof(ShowTipText) })) },
+            { "UIEffectMgr.airDropHintGo", off(p(new[] { typeof(AirDropAwardHint) })) },
             { "UIEffectMgr.keyGo", p(new[] { typeof(Image) }) },
             { "ShopGroup._planeItemGo", p(new[] { typeof(PlaneItem) }) },
             { "DayTaskGroup.dayTaskItem", p(new[] { typeof(DayTaskItem) }) },
             { "TimePropDlg.itemPrefab", p(new[] { typeof(TimePropItem) }) },
             { "CardGroup.itemGo", p(new[] { typeof(CardItem) }) },
-            { "LuckDrawDlg.itemGo", p(new[] { typeof(DrawItem) }) },
+            { "LuckDrawDlg.itemGo", off(p(new[] { typeof(DrawItem) })) },
             { "SkinDlg.levelItem", p(new[] { typeof(ScrollPlaneItem) }) },
-            { "ScrollView.levelItem", p(new[] { typeof(ScrollPlaneItem) }) },
+            { "ScrollView.levelItem", off(p(new[] { typeof(ScrollPlaneItem) })) },
             { "PlayWindow.weaponHintGo", p(new[] { typeof(WeaponHint) }) },
             { "GoldSpawn.goldPrefab", plain },
             { "GoldRain.goldEffectPrefab", plain },
-            { "Player.dieEffectGo", plain },
-            { "Player.reviveEffectGo", plain },
+            { "Player.dieEffectGo", off(plain) },
+            { "Player.reviveEffectGo", off(plain) },
             { "Spawner.luckBox", p(new[] { typeof(LuckBox) }) },
-            { "Spawner.bossPrefab", p(new[] { typeof(EnemyBoss), typeof(Rigidbody), typeof(BoxCollider) }) },
+            { "Spawner.bossPrefab", off(p(new[] { typeof(EnemyBoss), typeof(Rigidbody), typeof(BoxCollider) })) },
             { "Spawner.hitEffect", effect }, { "Spawner.powerHitEffect", effect }, { "Spawner.laserShellHitEffect", effect },
             { "Spawner.splitShellHitEffect", effect }, { "Spawner.rotateShellHitEffect", effect }, { "Spawner.doubleFireHitEffect", effect },
             { "Spawner.brokenEffect", effect }, { "Enemy.brokenEffect", effect },
             { "SceneControl.hitEffect", effect }, { "SceneControl.brokenEffect", effect },
             { "SceneControl.enemyBullt", p(new[] { typeof(EnemyBullet) }) },
-            { "EnemyBoss.prefab", plain }, { "EnemyBoss.effect", effect }, { "EnemyBoss.attackEffect", effect }, { "EnemyBoss.hitEffect", effect },
+            { "EnemyBoss.prefab", plain }, { "EnemyBoss.effect", burst }, { "EnemyBoss.attackEffect", burst }, { "EnemyBoss.hitEffect", burst },
             { "EnemyDeathRevenge._go", plain }, { "EnemyBigMouth._go", plain },
             { "WeaponShell.bullet", p(new[] { typeof(PowerShellBullet) }) },
             { "WeaponLaser.bullet", p(new[] { typeof(LaserBullet) }) },
