@@ -329,7 +329,7 @@ public static class GameScene
             { "GoldSpawn.goldPrefab", plain },
             { "GoldRain.goldEffectPrefab", plain },
             { "Player.dieEffectGo", off(plain) },
-            { "Player.reviveEffectGo", off(plain) },
+            { "Player.reviveEffectGo", off(p(new[] { typeof(DieTimer) })) },
             { "Spawner.luckBox", p(new[] { typeof(LuckBox) }) },
             { "Spawner.bossPrefab", off(p(new[] { typeof(EnemyBoss), typeof(Rigidbody), typeof(BoxCollider) })) },
             { "Spawner.hitEffect", effect }, { "Spawner.powerHitEffect", effect }, { "Spawner.laserShellHitEffect", effect },

@@ -74,9 +74,11 @@ public class SceneFill
         { "MergePanel.addEarningImage", new[] { typeof(TweenRotation) } },
         { "PlaneItem.brightGo", new[] { typeof(Image) } },
         { "ShowStand.cameraAnimation", new[] { typeof(Camera) } },
-        { "Player.reviveEffectGo", new[] { typeof(DieTimer) } },
         { "UIEffectMgr.goldTrans", new[] { typeof(Image) } },
     };
+
+    /// <summary>Fields the scripts set themselves at run time: left empty, as in the scene file.</summary>
+    public static readonly HashSet<string> RunTime = new HashSet<string> { "WeaponPosTypeStruct.curWeaponModel", "Player.bullet", "SkinSys.planeModel" };
 
     /// <summary>Texts that the scripts read back as numbers before they first write them.</summary>
     public static readonly Dictionary<string, string> InitialText = new Dictionary<string, string>
@@ -128,6 +130,7 @@ public class SceneFill
                 if (f.IsDefined(typeof(NonSerializedAttribute), false) || f.IsDefined(typeof(HideInInspector), false)) continue;
                 if (!f.IsPublic && !f.IsDefined(typeof(SerializeField), false)) continue;
                 string key = t.Name + "." + f.Name;
+                if (RunTime.Contains(key)) continue;
                 object value = f.GetValue(target);
                 Type ft = f.FieldType;
                 if (ft.IsArray)

@@ -35,15 +35,9 @@ public static class ScreenText
         return sb.ToString();
     }
 
-    private static bool HasContent(Transform t)
-    {
-        return t.gameObject.activeInHierarchy && (t.GetComponent<Text>() != null || t.GetComponent<Image>() != null || t.GetComponent<Button>() != null
-            || t.GetComponents<MonoBehaviour>().Length > 0 || t.Cast<Transform>().Any(HasContent));
-    }
-
     private static void Write(StringBuilder sb, Transform t, int depth, bool world)
     {
-        if (!HasContent(t)) return;
+        if (!t.gameObject.activeInHierarchy) return;
         sb.Append(' ', depth * 2).Append(NameOf(t));
         Text text = t.GetComponent<Text>();
         if (text != null) sb.Append(" \"").Append(text.text.Replace("\n", "\\n")).Append('"');

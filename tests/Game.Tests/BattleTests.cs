@@ -1,0 +1,128 @@
+using System;
+using System.Globalization;
+using System.Text.RegularExpressions;
+using Xunit;
+
+public class BattleTests
+{
+    /// <summary>A returning player with a strong plane, so that the battle goes the same way every time.</summary>
+    private static GameRun Strong(int level = 1, int plane = 30)
+    {
+        Environment.SetEnvironmentVariable("GAME_RANDOM_SEED", "7");
+        try
+        {
+            return GameRun.Booted(GameRun.ReturningPlayer("Key_curLevel\ti" + level, "Key_MergePlaneSuper_MaxUnlockPlaneLevel\ti" + plane,
+                "Key_MergePlaneSuper_CurPlaneLevel\ti" + plane));
+        }
+        finally
+        {
+            Environment.SetEnvironmentVariable("GAME_RANDOM_SEED", null);
+        }
+    }
+
+    /// <summary>Runs the game until the screen shows the text, at most the given seconds.</summary>
+    private static string Until(GameRun run, string text, float seconds)
+    {
+        string all = "";
+        for (float t = 0; t < seconds; t += 0.5f)
+        {
+            all += run.Do("wait 0.5", "show");
+            if (all.Contains(text)) return all;
+        }
+        return all;
+    }
+
+    [Fact]
+    public void StartingABattleShowsTheLevelAndSpawnsItsFirstWave()
+    {
+        using (GameRun run = GameRun.Booted())
+        {
+            string battle = run.Do("call MainWindow MainWindow.Btn_OnStartGameClick", "wait 2", "show");
+            Assert.Contains("newLevelText \"第 1 关\"", battle);
+            Assert.Contains("fillText \"0%\"", battle);
+            Assert.Contains("PlaneModel_1(Clone)", battle);
+            Assert.Contains("Virus_", battle);
+            Assert.DoesNotContain("MainWindow", battle);
+            Assert.Contains("[Native] SendStatisticsData 3", battle);
+        }
+    }
+
+    [Fact]
+    public void ThePlaneFollowsTheFingerShootsAndPausesWhenLifted()
+    {
+        using (GameRun run = GameRun.Booted())
+        {
+            run.Do("call MainWindow MainWindow.Btn_OnStartGameClick", "wait 1");
+            string flying = run.Do("touch 540 300", "move 300 300", "wait 1", "show", "show bulletRoot");
+            Match player = Regex.Match(flying, @"Player at \((-?[\d.]+)");
+            Assert.True(float.Parse(player.Groups[1].Value, CultureInfo.InvariantCulture) < -2f);
+            Assert.Contains("PlaneBullet_1", flying.Substring(flying.IndexOf("bulletRoot", StringComparison.Ordinal)));
+            Assert.DoesNotContain("pauseGo", flying);
+            Assert.Contains("pauseGo", run.Do("release", "wait 0.5", "show PlayingWindow"));
+        }
+    }
+
+    [Fact]
+    public void BulletsBreakEnemiesAndFillTheProgressBar()
+    {
+        using (GameRun run = Strong())
+        {
+            string fight = run.Do("call MainWindow MainWindow.Btn_OnStartGameClick", "wait 1", "touch 540 300", "wait 6", "show PlayingWindow");
+            Assert.Contains("[Native] Vibrate 30", fight);
+            Assert.DoesNotContain("fillText \"0%\"", fight);
+        }
+    }
+
+    [Fact]
+    public void ABossStageShowsTheBossAndItsDeathPassesTheLevel()
+    {
+        using (GameRun run = Strong(5))
+        {
+            string boss = run.Do("call MainWindow MainWindow.Btn_OnStartGameClick", "wait 3.5", "show", "touch 540 300");
+            Assert.Contains("bossPrefab_0(Clone)", boss);
+            Assert.Contains("textNumber \"50.0k\"", boss);
+            Assert.Contains("levelText \"5\"", Until(run, "SuccessDlg", 20));
+            Assert.Equal("i6", run.Saved("Key_curLevel"));
+            run.Do("call SuccessDlg SuccessDlg.Btn_OnGetAwardClick", "wait 1");
+            Assert.Equal("s2", run.Saved("Key_MergePlaneSuper_JewelNumber"));
+            Assert.Equal("s1", run.Saved("Key_MergePlaneSuper_BoxKeyNumber"));
+        }
+    }
+
+    [Fact]
+    public void PassingANormalLevelOffersACardAndGoesHomeClean()
+    {
+        using (GameRun run = GameRun.Booted(GameRun.ReturningPlayer("Key_curLevel\ti3")))
+        {
+            run.Do("call MainWindow MainWindow.Btn_OnStartGameClick", "wait 2", "call SceneStart SceneControl.PassLevel");
+            string success = Until(run, "SuccessDlg", 5);
+            Assert.Contains("awardNumText", success);
+            Assert.Equal("i4", run.Saved("Key_curLevel"));
+            run.Do("call SuccessDlg/CardGroup/groupTrans/itemGo(Clone)[0] CardItem.Btn_OnSelectCardClick", "wait 2");
+            string home = run.Do("call SuccessDlg SuccessDlg.Btn_OnGetAwardClick", "wait 1", "show");
+            Assert.Contains("MainWindow", home);
+            Assert.DoesNotContain("SceneStart", home);
+            Assert.DoesNotContain("Virus_", home);
+            Assert.Contains("levelText \"4\"", home);
+        }
+    }
+
+    [Fact]
+    public void TheFirstDeathOffersARevivalAndTheNextOneEndsTheRun()
+    {
+        using (GameRun run = GameRun.Booted())
+        {
+            run.Do("call MainWindow MainWindow.Btn_OnStartGameClick", "touch 540 400");
+            Assert.Contains("ReviveDlg", Until(run, "ReviveDlg", 90));
+            string revived = run.Do("call ReviveDlg ReviveDlg.Btn_OnReviveClick", "wait 1", "show");
+            Assert.Contains("video 1 watched to the end", revived);
+            Assert.DoesNotContain("ReviveDlg", revived.Substring(revived.IndexOf("Canvas", StringComparison.Ordinal)));
+            Assert.StartsWith("s1,", run.Saved("Key_MergePlane_DayTaskDegree"));
+
+            Assert.Contains("hintText", Until(run, "DefeateDlg", 90));
+            run.Do("call DefeateDlg DefeateDlg.Btn_OnReturnMainWindowClick", "wait 1");
+            Assert.Equal("i1", run.Saved("Key_MergePlaneSuper_DefeateCount"));
+            Assert.Contains("MainWindow", run.Do("show"));
+        }
+    }
+}
