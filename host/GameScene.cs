@@ -187,6 +187,14 @@ public static class GameScene
         SceneFill fill = new SceneFill(prefabs, Prefabs(prefabs), Sizes);
         foreach (GameObject root in roots.Concat(new[] { prefabs.gameObject })) fill.Fill(root);
         Physical(prefabs.gameObject, sceneStart);
+        // The buff badges and hints, one for each kind of buff.
+        List<BuffeShow> badges = canvasGo.GetComponentInChildren<PlayWindow>(true)._buffList;
+        badges[0]._info.showType = BuffShowType.Left;
+        badges[1]._info.showType = BuffShowType.Right;
+        badges[2]._info.buffType = LuckBox.BuffType.AddFirePower;
+        badges[3]._info.buffType = LuckBox.BuffType.AddFireSpeed;
+        foreach (WeaponHint hint in prefabs.GetComponentsInChildren<WeaponHint>(true))
+            for (int i = 0; i < hint.weaponList.Count; i++) hint.weaponList[i].myType = (LuckBox.BuffType)(i + 1);
         Clips(canvasGo.GetComponentsInChildren<MainWindow>(true).Select(w => w.GetComponent<Animation>()), "_main_window");
         Clips(prefabs.GetComponentsInChildren<ShowStand>(true).Select(s => s.cameraAnimation), "_merge_camera");
         Clips(prefabs.GetComponentsInChildren<EnemyBoss>(true).Select(b => b.anim), "Show", "idle", "attack");
@@ -287,7 +295,7 @@ public static class GameScene
         { "KeyContainerTip.keyImages", 3 }, { "LuckDrawDlg.keyImages", 3 }, { "UnLockTip.imageArray", 2 }, { "ReviveDlg.countSprites", 4 },
         { "DayTaskItem.iconArray", 2 }, { "PlaneItem.loadSprites", 3 }, { "PlaneItem.btnSprites", 3 }, { "BuffeShow.buffSprites", 7 },
         { "DrawItem.bgSprites", 2 }, { "SkinDlg.icons", 40 }, { "MergeItem._planeSprite", 40 }, { "Bullet.colors", 1 },
-        { "GuideTip.guideList", 4 }, { "SignInDlg.itemList", 7 }, { "PlayWindow._buffList", 4 }, { "WeaponHint.weaponList", 5 },
+        { "GuideTip.guideList", 4 }, { "SignInDlg.itemList", 7 }, { "PlayWindow._buffList", 4 }, { "WeaponHint.weaponList", 7 },
         { "TimePropDlg.iconList", 3 }, { "EnvironmentSetting.bgLists", 3 }, { "SkinShow.posList", 3 },
     };
 
@@ -325,7 +333,7 @@ public static class GameScene
             { "LuckDrawDlg.itemGo", off(p(new[] { typeof(DrawItem) })) },
             { "SkinDlg.levelItem", p(new[] { typeof(ScrollPlaneItem) }) },
             { "ScrollView.levelItem", off(p(new[] { typeof(ScrollPlaneItem) })) },
-            { "PlayWindow.weaponHintGo", p(new[] { typeof(WeaponHint) }) },
+            { "PlayWindow.weaponHintGo", p(new[] { typeof(WeaponHint), typeof(Image) }) },
             { "GoldSpawn.goldPrefab", plain },
             { "GoldRain.goldEffectPrefab", plain },
             { "Player.dieEffectGo", off(plain) },

@@ -32,6 +32,9 @@ public static class ScreenText
             Write(sb, root.transform, 0, false);
         GameObject battle = Engine.AllObjects.FirstOrDefault(g => g.name == "SceneStart" && g.transform.parent == null);
         if (battle != null && battle.activeInHierarchy) Write(sb, battle.transform, 0, true);
+        // What the scripts instantiate at the top of the scene: luck boxes, enemy bullets, effects.
+        foreach (GameObject root in Engine.AllObjects.Where(g => g.transform.parent == null && g.activeInHierarchy && g.name.EndsWith("(Clone)")).ToList())
+            Write(sb, root.transform, 0, true);
         return sb.ToString();
     }
 

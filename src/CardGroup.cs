@@ -113,13 +113,12 @@ public class CardGroup : MonoBehaviour {
                 itemList[i].OpenCard();
             }
             _successDlg.HideVedioButton();
+            TaskMgr.Instance.UpdateTaskDegreeData_Day(1);
         }
         else
         {
-            // A failed ad clears the guard so the button can be pressed again; this branch also
-            // updates the daily task progress by 1.
+            // A failed ad clears the guard so the button can be pressed again.
             isPoint = false;
-            TaskMgr.Instance.UpdateTaskDegreeData_Day(1);
         }
     }
 }

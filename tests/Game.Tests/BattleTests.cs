@@ -125,4 +125,38 @@ public class BattleTests
             Assert.Contains("MainWindow", run.Do("show"));
         }
     }
+
+    [Fact]
+    public void ACaughtLuckBoxGivesABuffShownInThePlayWindow()
+    {
+        using (GameRun run = Strong())
+        {
+            run.Do("call MainWindow MainWindow.Btn_OnStartGameClick", "wait 1", "touch 540 300");
+            Match first = Regex.Match(Until(run, "luckBox(Clone)", 20), @"luckBox\(Clone\) at \((-?[\d.]+), (-?[\d.]+)");
+            Match next = Regex.Match(run.Do("wait 0.5", "show"), @"luckBox\(Clone\) at \((-?[\d.]+), (-?[\d.]+)");
+            // The box falls in a straight line: the plane flies to where it will be a second later
+            // (the finger drags the plane, which started at (0, -12) under the finger at (540, 300)).
+            float x = X(next) + 2 * (X(next) - X(first)), y = Y(next) + 2 * (Y(next) - Y(first));
+            float scale = 17.7f / 960f;
+            run.Do(string.Format(CultureInfo.InvariantCulture, "move {0:0} {1:0}", 540 + x / scale, 300 + (y + 12) / scale));
+            string caught = Until(run, "weaponHintGo(Clone)", 4);
+            Assert.True(caught.Contains("weaponHintGo(Clone)"), caught);
+        }
+    }
+
+    private static float X(Match m) { return float.Parse(m.Groups[1].Value, CultureInfo.InvariantCulture); }
+    private static float Y(Match m) { return float.Parse(m.Groups[2].Value, CultureInfo.InvariantCulture); }
+
+    [Fact]
+    public void OpeningAllCardsByVideoOpensThemAndCountsTheDailyVideoTask()
+    {
+        using (GameRun run = GameRun.Booted(GameRun.ReturningPlayer("Key_curLevel\ti3")))
+        {
+            run.Do("call MainWindow MainWindow.Btn_OnStartGameClick", "wait 2", "call SceneStart SceneControl.PassLevel");
+            Until(run, "SuccessDlg", 5);
+            string opened = run.Do("call CardGroup CardGroup.Btn_OnOpenAllCardClick", "wait 1", "show SuccessDlg");
+            Assert.Contains("video 13 watched to the end", opened);
+            Assert.StartsWith("s1,", run.Saved("Key_MergePlane_DayTaskDegree"));
+        }
+    }
 }
