@@ -195,6 +195,16 @@ public static class GameScene
         badges[3]._info.buffType = LuckBox.BuffType.AddFireSpeed;
         foreach (WeaponHint hint in prefabs.GetComponentsInChildren<WeaponHint>(true))
             for (int i = 0; i < hint.weaponList.Count; i++) hint.weaponList[i].myType = (LuckBox.BuffType)(i + 1);
+        // The week of sign-in rewards and the wheel's prizes, as the dialogs' inspectors hold them.
+        List<SignInItem> days = canvasGo.GetComponentInChildren<SignInDlg>(true).itemList;
+        for (int i = 0; i < days.Count; i++)
+        {
+            days[i].days = i + 1;
+            days[i].goldNum = i == days.Count - 1 ? 50 : 5 * (i + 1);
+        }
+        string[] prizes = { "", "双倍收益", "4小时收益", "4架飞机", "钻石x10", "五倍收益", "1天收益" };
+        canvasGo.GetComponentInChildren<TurnTableDlg>(true).infoList = Enumerable.Range(1, 6)
+            .Select(i => new TurnTableAwardInfo { type = (TurnTableAwardType)i, icon = new Sprite { name = "prize_" + i }, message = prizes[i] }).ToList();
         Clips(canvasGo.GetComponentsInChildren<MainWindow>(true).Select(w => w.GetComponent<Animation>()), "_main_window");
         Clips(prefabs.GetComponentsInChildren<ShowStand>(true).Select(s => s.cameraAnimation), "_merge_camera");
         Clips(prefabs.GetComponentsInChildren<EnemyBoss>(true).Select(b => b.anim), "Show", "idle", "attack");

@@ -43,7 +43,7 @@ public static class ScreenText
         if (!t.gameObject.activeInHierarchy) return;
         sb.Append(' ', depth * 2).Append(NameOf(t));
         Text text = t.GetComponent<Text>();
-        if (text != null) sb.Append(" \"").Append(text.text.Replace("\n", "\\n")).Append('"');
+        if (text != null) sb.Append(" \"").Append((text.text ?? "").Replace("\n", "\\n")).Append('"');
         Image image = t.GetComponent<Image>();
         if (image != null && image.sprite != null) sb.Append(" [").Append(image.sprite.name).Append(']');
         if (image != null && (image.type == Image.Type.Filled || image.fillAmount < 1f)) sb.Append(" fill=").Append(image.fillAmount.ToString("0.00"));

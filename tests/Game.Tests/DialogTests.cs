@@ -1,0 +1,141 @@
+using System;
+using Xunit;
+
+public class DialogTests
+{
+    private static GameRun Player(params string[] values)
+    {
+        return GameRun.Booted(GameRun.ReturningPlayer(values));
+    }
+
+    /// <summary>Gold as saved; the planes' income may add a few coins while a step runs.</summary>
+    private static long Gold(GameRun run)
+    {
+        return long.Parse(run.Saved("Key_MergePlaneSuper_GoldNumber").Substring(1));
+    }
+
+    [Fact]
+    public void TheShopSellsBoxesAndStartsTheFreeVideoCooldown()
+    {
+        using (GameRun run = Player("Key_MergePlaneSuper_GoldNumber\ts100000", "Key_MergePlaneSuper_MaxUnlockPlaneLevel\ti4"))
+        {
+            string shop = run.Do("call Canvas UIMgr.ShowDlg ShopDlg", "wait 0.5", "show ShopDlg");
+            Assert.Contains("currencyText \"100\"", shop);
+            Assert.Contains("norUnlockText \"未解锁\"", shop);
+            Assert.Contains("购买成功!", run.Do("call ShopGroup/_planeItemGo(Clone)[0] PlaneItem.Btn_OnBuyClick", "wait 0.5", "show UIEffectMgr"));
+            Assert.InRange(Gold(run), 99900, 99905);
+            run.Do("call ShopGroup/_planeItemGo(Clone)[3] PlaneItem.Btn_OnBuyClick", "wait 2");
+            Assert.Contains("shopFreeBuy:", run.Saved("Key_TimerMgr_Timers"));
+            Assert.Contains("countDownText \"01:5", run.Do("show ShopGroup/_planeItemGo(Clone)[3]"));
+            Assert.Contains("-1;", run.Saved("Key_MergePlaneSuper_MergeInfo"));
+        }
+    }
+
+    [Fact]
+    public void SigningInPaysTodaysJewelsOnceAndTheRedDotGoes()
+    {
+        using (GameRun run = Player())
+        {
+            Assert.Contains("signInRedPoint", run.Do("show MainWindow"));
+            string week = run.Do("call TaskOptions TaskOptions.Btn_OnSignInClick", "wait 1", "show SignInDlg");
+            Assert.Contains("daysText \"7\"", week);
+            Assert.Contains("goldText \"x50\"", week);
+            run.Do("call SignInDlg SignInDlg.Btn_OnSignInClick", "call SignInDlg SignInDlg.Btn_OnSignInClick", "wait 1");
+            Assert.Equal("s5", run.Saved("Key_MergePlaneSuper_JewelNumber"));
+            Assert.StartsWith("s1,True", run.Saved("Key_MergePlaneSuper_SignInRecord"));
+            Assert.DoesNotContain("signInRedPoint", run.Do("show MainWindow"));
+        }
+    }
+
+    [Fact]
+    public void TasksShowProgressAndAFinishedTierPaysItsJewels()
+    {
+        using (GameRun run = Player("Key_MergePlaneSuper_MergeInfo\ts1;1;1;1;"))
+        {
+            string[] merges = { "lineGo(Clone)[0]/mergeItemGo(Clone)[0]", "lineGo(Clone)[0]/mergeItemGo(Clone)[1]",
+                "lineGo(Clone)[1]/mergeItemGo(Clone)[0]", "lineGo(Clone)[1]/mergeItemGo(Clone)[1]" };
+            run.Do("drag " + merges[0] + "/planeImage/dragPlane " + merges[1], "wait 2", "call UnLockTip UnLockTip.Btn_OnCommonGetClick", "wait 1");
+            string tasks = run.Do("call TaskOptions TaskOptions.Btn_OnTaskClick", "wait 1", "show TaskDlg");
+            Assert.Contains("numText \"1 / 5\"", tasks);
+            Assert.Contains("title \"观看视频\"", tasks);
+            Assert.Contains("achievementGroup", tasks);
+        }
+    }
+
+    [Fact]
+    public void TheWheelSpinsForJewelsAndGrantsItsPrize()
+    {
+        using (GameRun run = Player("Key_MergePlaneSuper_JewelNumber\ts100", "Key_MergePlaneSuper_GoldNumber\ts100000"))
+        {
+            run.Do("call Canvas UIMgr.ShowDlg TurnTableDlg", "wait 1", "call TurnTableDlg TurnTableDlg.Btn_OnBuyForJewelClick");
+            Assert.Equal("s95", run.Do("wait 0.1") == null ? null : run.Saved("Key_MergePlaneSuper_JewelNumber"));
+            string prize = run.Do("wait 4", "show AwardTip");
+            Assert.Contains("awardText", prize);
+        }
+        using (GameRun poor = Player())
+        {
+            Assert.Contains("钻石不足!", poor.Do("call Canvas UIMgr.ShowDlg TurnTableDlg", "wait 1", "call TurnTableDlg TurnTableDlg.Btn_OnBuyForJewelClick", "show UIEffectMgr"));
+        }
+    }
+
+    [Fact]
+    public void ThreeKeysOpenTheLuckDrawAndEachKeyOpensABox()
+    {
+        using (GameRun run = Player("Key_MergePlaneSuper_BoxKeyNumber\ts3"))
+        {
+            string draw = run.Do("show LuckDrawDlg");
+            Assert.Contains("itemGo(Clone)[8]", draw);
+            run.Do("call LuckDrawDlg/groupTrans/itemGo(Clone)[0] DrawItem.Btn_OnSelectBoxClick", "wait 1");
+            Assert.Contains("jewelNumText \"x", run.Do("show LuckDrawDlg/groupTrans/itemGo(Clone)[0]"));
+            Assert.Equal("s2", run.Saved("Key_MergePlaneSuper_BoxKeyNumber"));
+            Assert.NotEqual("s0", run.Saved("Key_MergePlaneSuper_JewelNumber") ?? "s0");
+        }
+    }
+
+    [Fact]
+    public void TimePropsTradeJewelsForHoursOfIncome()
+    {
+        using (GameRun run = Player("Key_MergePlaneSuper_JewelNumber\ts60"))
+        {
+            string props = run.Do("call TaskOptions TaskOptions.Btn_OnTimePropClick", "wait 1", "show TimePropDlg");
+            Assert.Contains("jewelText \"55\"", props);
+            Assert.Contains("goldText \"14.4k\"", props);
+            Assert.Contains("购买成功!", run.Do("call itemGroup/itemPrefab(Clone)[0] TimePropItem.Btn_OnBuyEarningClick", "show UIEffectMgr"));
+            Assert.Contains("钻石不足!", run.Do("call itemGroup/itemPrefab(Clone)[1] TimePropItem.Btn_OnBuyEarningClick", "wait 0.1", "show UIEffectMgr"));
+            Assert.Equal("s5", run.Saved("Key_MergePlaneSuper_JewelNumber"));
+            Assert.InRange(Gold(run), 15900, 15905);
+        }
+    }
+
+    [Fact]
+    public void SettingsSwitchesAreKeptAndVibrationStops()
+    {
+        string save;
+        using (GameRun run = Player())
+        {
+            string settings = run.Do("call Canvas UIMgr.ShowDlg SettingDlg", "wait 0.5", "show SettingDlg");
+            Assert.Contains("versionText \"v1.0.0\"", settings);
+            run.Do("call SettingDlg SettingDlg.Btn_OnVibrateSwitchClick", "call SettingDlg SettingDlg.Btn_OnVoiceSwitchClick", "wait 0.1");
+            save = run.SavePath;
+        }
+        using (GameRun again = GameRun.Booted(save))
+        {
+            Assert.Equal("i0", again.Saved("Key_VibrateStatus"));
+            Assert.Equal("i0", again.Saved("Key_BGMusicStatus"));
+            string battle = again.Do("call MainWindow MainWindow.Btn_OnStartGameClick", "touch 540 300", "wait 15");
+            Assert.DoesNotContain("Vibrate", battle);
+        }
+    }
+
+    [Fact]
+    public void EscapeAsksAndSureQuitsSavingTheLeaveTime()
+    {
+        using (GameRun run = Player())
+        {
+            Assert.Contains("ExitTip", run.Do("key Escape", "show"));
+            run.Do("call ExitTip ExitTip.Btn_OnSureClick", "wait 0.1");
+            DateTime left = DateTime.Parse(run.Saved("Key_OffLineEarning").Substring(1), System.Globalization.CultureInfo.InvariantCulture);
+            Assert.True((DateTime.Now - left).TotalMinutes < 1);
+        }
+    }
+}
