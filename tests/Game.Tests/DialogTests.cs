@@ -19,15 +19,13 @@ public class DialogTests
     {
         using (GameRun run = Player("Key_MergePlaneSuper_GoldNumber\ts100000", "Key_MergePlaneSuper_MaxUnlockPlaneLevel\ti4"))
         {
-            string shop = run.Do("call Canvas UIMgr.ShowDlg ShopDlg", "wait 0.5", "show ShopDlg");
+            string shop = run.Do("wait 3", "call Canvas UIMgr.ShowDlg ShopDlg", "wait 0.5", "show ShopDlg");
             Assert.Contains("currencyText \"100\"", shop);
             Assert.Contains("norUnlockText \"未解锁\"", shop);
             Assert.Contains("购买成功!", run.Do("call ShopGroup/_planeItemGo(Clone)[0] PlaneItem.Btn_OnBuyClick", "wait 0.5", "show UIEffectMgr"));
             Assert.InRange(Gold(run), 99900, 99905);
-            run.Do("call ShopGroup/_planeItemGo(Clone)[3] PlaneItem.Btn_OnBuyClick", "wait 2");
-            Assert.Contains("shopFreeBuy:", run.Saved("Key_TimerMgr_Timers"));
-            Assert.Contains("countDownText \"01:5", run.Do("show ShopGroup/_planeItemGo(Clone)[3]"));
-            Assert.Contains("-1;", run.Saved("Key_MergePlaneSuper_MergeInfo"));
+            Assert.Contains("video 4 watched to the end", run.Do("call ShopGroup/_planeItemGo(Clone)[3] PlaneItem.Btn_OnBuyClick", "wait 2"));
+            Assert.Contains("shopFreeBuy:11", run.Saved("Key_TimerMgr_Timers"));
         }
     }
 
