@@ -137,3 +137,87 @@ public class DialogTests
         }
     }
 }
+
+public class GuideTests
+{
+    private const string Slot0 = "lineGo(Clone)[0]/mergeItemGo(Clone)[0]";
+    private const string Slot1 = "lineGo(Clone)[0]/mergeItemGo(Clone)[1]";
+
+    [Fact]
+    public void TheTutorialLeadsFromTheFirstBattleThroughBuyingAndMergingToItsEnd()
+    {
+        using (GameRun run = GameRun.Booted())
+        {
+            string first = run.Do("show");
+            Assert.Contains("GuidanceTip", first);
+            Assert.Contains("handImage", first);
+            run.Do("call MainWindow MainWindow.Btn_OnStartGameClick", "wait 2", "call SceneStart SceneControl.PassLevel", "wait 5",
+                "call SuccessDlg SuccessDlg.Btn_OnGetAwardClick", "wait 1");
+            Assert.Equal("s3", run.Saved("Key_MergePlane_GuideStatue"));
+            run.Do("call MergePanel MergePanel.Btn_OnBuyPlaneClick", "wait 0.1");
+            Assert.Equal("s4", run.Saved("Key_MergePlane_GuideStatue"));
+            string done = run.Do("drag " + Slot0 + "/planeImage/dragPlane " + Slot1, "wait 1", "show");
+            Assert.Equal("s5", run.Saved("Key_MergePlane_GuideStatue"));
+            Assert.DoesNotContain("GuidanceTip", done);
+        }
+    }
+
+    [Fact]
+    public void APlayerWhoLeftDuringTheFirstBattleStartsItAgain()
+    {
+        string save;
+        using (GameRun run = GameRun.Booted())
+        {
+            run.Do("call MainWindow MainWindow.Btn_OnStartGameClick", "wait 1");
+            Assert.Equal("s2", run.Saved("Key_MergePlane_GuideStatue"));
+            save = run.SavePath;
+        }
+        using (GameRun again = GameRun.Booted(save))
+        {
+            Assert.Equal("s1", again.Saved("Key_MergePlane_GuideStatue"));
+            Assert.Contains("GuidanceTip", again.Do("show"));
+        }
+    }
+
+    [Fact]
+    public void AStageHintShowsOnceAndItsOkMarksItDone()
+    {
+        using (GameRun run = GameRun.Booted(GameRun.NewSave("Key_MergePlane_FirstEnterGame\ti1", "Key_MergePlane_GuideStatue\ts5",
+            "Key_MergePlaneSuper_GoldNumber\ts50", "Key_OffLineEarning\ts" + DateTime.Now.ToString())))
+        {
+            string hint = run.Do("call MergePanel MergePanel.Btn_OnBuyPlaneClick", "wait 0.5", "show GuideHintTip");
+            Assert.Contains("PrimaryHintText \"当金币不足时,\"", hint);
+            run.Do("call GuideHintTip GuideHintTip.Btn_OnSureClick", "wait 0.5");
+            Assert.Equal("s0,0,0,0,1,0,0", run.Saved("Key_MergePlane_StageGuide"));
+            Assert.Contains("AdditionalDlg", run.Do("call MergePanel MergePanel.Btn_OnBuyPlaneClick", "wait 0.5", "show"));
+        }
+    }
+
+    [Fact]
+    public void NeedGoldLeadsToTimePropsSpeedBoostAndShopWithGuideMarks()
+    {
+        using (GameRun run = GameRun.Booted(GameRun.ReturningPlayer()))
+        {
+            Assert.Contains("TimePropDlg", run.Do("call Canvas UIMgr.ShowDlg AdditionalDlg", "call AdditionalDlg AdditionalDlg.Btn_OnGoToTypeClick 1", "wait 1.5", "show"));
+            Assert.Contains("AddSpeedDlg", run.Do("call Canvas UIMgr.ShowDlg AdditionalDlg", "call AdditionalDlg AdditionalDlg.Btn_OnGoToTypeClick 2", "wait 1.5", "show"));
+            Assert.Contains("ShopButton\n      guideGo", run.Do("call Canvas UIMgr.ShowDlg AdditionalDlg", "call AdditionalDlg AdditionalDlg.Btn_OnGoToTypeClick 3", "wait 0.5", "show"));
+            string shop = run.Do("wait 1", "show");
+            Assert.Contains("ShopDlg", shop);
+            Assert.DoesNotContain("guideGo", shop);
+        }
+    }
+
+    [Fact]
+    public void TheSideMenuOpensAndEveryVideoShowsTheWaitUntilItsAnswer()
+    {
+        using (GameRun run = GameRun.Booted(GameRun.ReturningPlayer()))
+        {
+            run.Do("call TaskOptions TaskOptions.Btn_OnShowOrCloseClick", "wait 1");
+            string waiting = run.Do("call MainWindow MainWindow.Btn_OnAddSpeedDlgClick", "call AddSpeedDlg AddSpeedDlg.Btn_OnVedioAddSpeedClick", "wait 0.1", "show");
+            Assert.Contains("WaitingTip", waiting);
+            string answered = run.Do("wait 1", "show");
+            Assert.Contains("[Native] sendAD 5", waiting);
+            Assert.DoesNotContain("WaitingTip", answered);
+        }
+    }
+}
