@@ -94,6 +94,18 @@ public class LobbyTests
     }
 
     [Fact]
+    public void QueuedBoxesWaitForRoomAcrossARestartAndDropWhenASlotFrees()
+    {
+        using (GameRun run = GameRun.Booted(GameRun.ReturningPlayer("Key_MergePlaneSuper_MergeInfo\ts1;2;1;2;", "Key_MergePlaneSuper_AirBoxList\ts1-2;")))
+        {
+            Assert.Contains("airPlaneNumberText \"1\"", run.Do("show MainWindow"));
+            run.Do("drag " + Slot1 + "/planeImage/dragPlane DeleteBin", "wait 1");
+            Assert.Equal("s1;-1;1;2;", run.Saved("Key_MergePlaneSuper_MergeInfo"));
+            Assert.Equal("s", run.Saved("Key_MergePlaneSuper_AirBoxList"));
+        }
+    }
+
+    [Fact]
     public void PlanesEarnGoldWhileTheGameRuns()
     {
         using (GameRun run = GameRun.Booted(GameRun.ReturningPlayer()))
