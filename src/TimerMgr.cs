@@ -95,7 +95,7 @@ public class TimerMgr : MonoBehaviour
     public int GetCurTimerSeconds(string key)
     {
         TimerItem item;
-        return _timers.TryGetValue(key, out item) ? (int)item.remaining : 0;
+        return _timers.TryGetValue(key, out item) ? Mathf.CeilToInt(item.remaining) : 0;
     }
 
     /// <summary>

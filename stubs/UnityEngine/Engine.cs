@@ -10,7 +10,7 @@ namespace UnityEngine
 {
     public static class Engine
     {
-        public const float FrameTime = 1f / 30f;
+        public const float FrameTime = 1f / 60f;
         internal static List<GameObject> Objects = new List<GameObject>();
         private static List<Coroutine> _coroutines = new List<Coroutine>();
         private static List<Tuple<Object, float>> _destroyQueue = new List<Tuple<Object, float>>();

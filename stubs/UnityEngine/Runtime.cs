@@ -288,11 +288,11 @@ namespace UnityEngine.SceneManagement
             return _loading;
         }
 
-        /// <summary>Loading takes a few frames; with activation held, progress stops at 0.9.</summary>
+        /// <summary>A scene built in code loads at once; with activation held, progress stops at 0.9.</summary>
         internal static void Tick()
         {
             if (_loading == null) return;
-            _loading.progress = Math.Min(0.9f, _loading.progress + 0.15f);
+            _loading.progress = 0.9f;
             if (_loading.progress >= 0.9f && _loading.allowSceneActivation)
             {
                 AsyncOperation op = _loading;

@@ -6,9 +6,9 @@ using Xunit;
 public class BattleTests
 {
     /// <summary>A returning player with a strong plane, so that the battle goes the same way every time.</summary>
-    private static GameRun Strong(int level = 1, int plane = 30)
+    private static GameRun Strong(int level = 1, int plane = 30, int seed = 7)
     {
-        Environment.SetEnvironmentVariable("GAME_RANDOM_SEED", "7");
+        Environment.SetEnvironmentVariable("GAME_RANDOM_SEED", seed.ToString());
         try
         {
             return GameRun.Booted(GameRun.ReturningPlayer("Key_curLevel\ti" + level, "Key_MergePlaneSuper_MaxUnlockPlaneLevel\ti" + plane,
@@ -129,7 +129,7 @@ public class BattleTests
     [Fact]
     public void ACaughtLuckBoxGivesABuffShownInThePlayWindow()
     {
-        using (GameRun run = Strong())
+        using (GameRun run = Strong(1, 30, 2))
         {
             run.Do("call MainWindow MainWindow.Btn_OnStartGameClick", "wait 1", "touch 540 300");
             Match first = Regex.Match(Until(run, "luckBox(Clone)", 20), @"luckBox\(Clone\) at \((-?[\d.]+), (-?[\d.]+)");

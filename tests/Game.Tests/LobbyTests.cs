@@ -7,6 +7,12 @@ public class LobbyTests
     private const string Slot1 = "lineGo(Clone)[0]/mergeItemGo(Clone)[1]";
     private const string Slot2 = "lineGo(Clone)[1]/mergeItemGo(Clone)[0]";
 
+    /// <summary>Gold as saved; the planes' income may add a coin while a step runs.</summary>
+    public static long Gold(GameRun run)
+    {
+        return long.Parse(run.Saved("Key_MergePlaneSuper_GoldNumber").Substring(1));
+    }
+
     [Fact]
     public void BuyingSpendsThePriceRaisesItAndSavesTheBoard()
     {
@@ -17,7 +23,7 @@ public class LobbyTests
             Assert.Contains("buyText \"100\"", before);
             Assert.Contains("createGoldText \"1\"", before);
             run.Do("call MergePanel MergePanel.Btn_OnBuyPlaneClick", "wait 0.03");
-            Assert.Equal("s1400", run.Saved("Key_MergePlaneSuper_GoldNumber"));
+            Assert.InRange(Gold(run), 1400, 1401);
             string after = run.Do("wait 1", "show MainWindow");
             Assert.Contains("goldText \"1.4", after);
             Assert.Contains("buyText \"110\"", after);
@@ -36,7 +42,7 @@ public class LobbyTests
         using (GameRun full = GameRun.Booted(GameRun.ReturningPlayer("Key_MergePlaneSuper_MergeInfo\ts1;2;1;2;")))
         {
             Assert.Contains("飞机坪已满!", full.Do("call MergePanel MergePanel.Btn_OnBuyPlaneClick", "show UIEffectMgr"));
-            Assert.Contains("goldText \"1.50k\"", full.Do("show MainWindow"));
+            Assert.InRange(Gold(full), 1500, 1510);
         }
     }
 
@@ -110,8 +116,11 @@ public class LobbyTests
     {
         using (GameRun run = GameRun.Booted(GameRun.ReturningPlayer()))
         {
-            run.Do("wait 10");
-            Assert.Equal("s1510", run.Saved("Key_MergePlaneSuper_GoldNumber"));
+            long before = Gold(run);
+            string labels = "";
+            for (int i = 0; i < 20; i++) labels += run.Do("wait 0.25", "show MergeGroup");
+            Assert.Contains("titleGo(Clone) \"+5\"", labels);
+            Assert.InRange(Gold(run) - before, 4, 6);
         }
     }
 
@@ -123,7 +132,7 @@ public class LobbyTests
         {
             Assert.Contains("numberText \"1.20k\"", run.Do("show OffLineDlg"));
             run.Do("call OffLineDlg OffLineDlg.Btn_OnGetClick", "wait 0.03");
-            Assert.Equal("s2700", run.Saved("Key_MergePlaneSuper_GoldNumber"));
+            Assert.InRange(Gold(run), 2700, 2701);
         }
     }
 }

@@ -12,7 +12,7 @@ public class ManagerTests
         EngineLoop.NewSave();
         int calls = 0;
         TimerMgr.Instance.AddTimerItem("shopFreeBuy", 5, () => calls++);
-        EngineLoop.Run(2f);
+        EngineLoop.Run(2.5f);
         Assert.True(TimerMgr.Instance.JudgeStateOfTimer("shopFreeBuy"));
         Assert.Equal("00:03", TimerMgr.Instance.GetCruTimerData("shopFreeBuy"));
 
@@ -20,7 +20,7 @@ public class ManagerTests
         TimerMgr.Instance.LoadTimersData();
         Assert.Equal(3, TimerMgr.Instance.GetCurTimerSeconds("shopFreeBuy"));
         TimerMgr.Instance.ReRigisterEvent("shopFreeBuy", () => calls++);
-        EngineLoop.Run(2.5f);
+        EngineLoop.Run(2f);
         Assert.Equal(0, calls);
         EngineLoop.Run(1f);
         Assert.Equal(1, calls);
