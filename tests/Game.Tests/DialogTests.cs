@@ -221,3 +221,70 @@ public class GuideTests
         }
     }
 }
+
+public class RewardTests
+{
+    [Fact]
+    public void AClaimedSignInMovesToTheNextDayOnlyOnALaterDate()
+    {
+        string yesterday = "Key_MergePlaneSuper_SignInTime\ts" + DateTime.Now.AddDays(-1).ToString(System.Globalization.CultureInfo.InvariantCulture);
+        using (GameRun run = GameRun.Booted(GameRun.ReturningPlayer(yesterday, "Key_MergePlaneSuper_SignInRecord\ts1,True")))
+        {
+            Assert.Equal("s2,False", run.Saved("Key_MergePlaneSuper_SignInRecord"));
+            run.Do("call TaskOptions TaskOptions.Btn_OnSignInClick", "wait 1", "call SignInDlg SignInDlg.Btn_OnSignInClick", "wait 0.1");
+            Assert.Equal("s10", run.Saved("Key_MergePlaneSuper_JewelNumber"));
+        }
+        using (GameRun today = GameRun.Booted(GameRun.ReturningPlayer("Key_MergePlaneSuper_SignInTime\ts" + DateTime.Now.ToString(System.Globalization.CultureInfo.InvariantCulture),
+            "Key_MergePlaneSuper_SignInRecord\ts1,True")))
+        {
+            Assert.Equal("s1,True", today.Saved("Key_MergePlaneSuper_SignInRecord"));
+        }
+    }
+
+    [Fact]
+    public void AWatchedVideoFinishesTheFirstVideoTaskWhoseClaimPaysOnce()
+    {
+        using (GameRun run = GameRun.Booted(GameRun.ReturningPlayer()))
+        {
+            run.Do("call MainWindow MainWindow.Btn_OnAddSpeedDlgClick", "call AddSpeedDlg AddSpeedDlg.Btn_OnVedioAddSpeedClick", "wait 1");
+            string tasks = run.Do("call TaskOptions TaskOptions.Btn_OnTaskClick", "wait 1", "show dayGroup");
+            Assert.Contains("numText \"1 / 1\"", tasks);
+            run.Do("call dayGroup/dayTaskItem(Clone)[0] DayTaskItem.Btn_OnGetAwardClick", "call dayGroup/dayTaskItem(Clone)[0] DayTaskItem.Btn_OnGetAwardClick", "wait 0.1");
+            Assert.Equal("s5", run.Saved("Key_MergePlaneSuper_JewelNumber"));
+        }
+    }
+
+    [Fact]
+    public void AfterTwoDefeatsTheGalleryLendsAHigherPlaneForOneBattle()
+    {
+        using (GameRun run = GameRun.Booted(GameRun.ReturningPlayer("Key_MergePlaneSuper_MaxUnlockPlaneLevel\ti8", "Key_MergePlaneSuper_CurPlaneLevel\ti8",
+            "Key_MergePlaneSuper_DefeateCount\ti2")))
+        {
+            string page = run.Do("call MainWindow MainWindow.ShowSkinDlg", "wait 1", "show SkinDlg");
+            Assert.Contains("planeLevel \"11\"", page);
+            Assert.Contains("vedioBtnGo", page);
+            run.Do("call SkinDlg SkinDlg.Btn_OnFreePlaneTryClick", "wait 1");
+            Assert.Equal("i11", run.Saved("Key_MergePlaneSuper_CurPlaneLevel"));
+            Assert.Equal("i1", run.Saved("Key_MergePlaneSuper_TryPlaneStatue"));
+            Assert.Contains("PlaneModel_11(Clone)", run.Do("call MainWindow MainWindow.Btn_OnStartGameClick", "wait 1", "show Player"));
+        }
+    }
+
+    [Fact]
+    public void KeysFillTheContainerAndTheLuckDrawsVideoGivesThreeMore()
+    {
+        using (GameRun run = GameRun.Booted(GameRun.ReturningPlayer("Key_MergePlaneSuper_BoxKeyNumber\ts2")))
+        {
+            string lobby = run.Do("show MainWindow");
+            Assert.Contains("keyGoArray_1", lobby);
+            Assert.DoesNotContain("keyGoArray_2", lobby);
+            Assert.Contains("keyImages_1", run.Do("call MainWindow MainWindow.Btn_OnKeyContainerClick", "wait 0.5", "show KeyContainerTip"));
+        }
+        using (GameRun draw = GameRun.Booted(GameRun.ReturningPlayer("Key_MergePlaneSuper_BoxKeyNumber\ts1")))
+        {
+            draw.Do("call Canvas UIMgr.ShowDlg LuckDrawDlg", "wait 0.5", "call LuckDrawDlg LuckDrawDlg.Btn_OnVedioGetKeyClick", "wait 1");
+            Assert.Equal("s3", draw.Saved("Key_MergePlaneSuper_BoxKeyNumber"));
+            Assert.Contains("MainWindow", draw.Do("call LuckDrawDlg LuckDrawDlg.Btn_OnExitClick", "wait 1", "show"));
+        }
+    }
+}
