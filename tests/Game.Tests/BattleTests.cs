@@ -8,16 +8,8 @@ public class BattleTests
     /// <summary>A returning player with a strong plane, so that the battle goes the same way every time.</summary>
     private static GameRun Strong(int level = 1, int plane = 30, int seed = 7)
     {
-        Environment.SetEnvironmentVariable("GAME_RANDOM_SEED", seed.ToString());
-        try
-        {
-            return GameRun.Booted(GameRun.ReturningPlayer("Key_curLevel\ti" + level, "Key_MergePlaneSuper_MaxUnlockPlaneLevel\ti" + plane,
-                "Key_MergePlaneSuper_CurPlaneLevel\ti" + plane));
-        }
-        finally
-        {
-            Environment.SetEnvironmentVariable("GAME_RANDOM_SEED", null);
-        }
+        return GameRun.Booted(GameRun.ReturningPlayer("Key_curLevel\ti" + level, "Key_MergePlaneSuper_MaxUnlockPlaneLevel\ti" + plane,
+            "Key_MergePlaneSuper_CurPlaneLevel\ti" + plane), seed);
     }
 
     /// <summary>Runs the game until the screen shows the text, at most the given seconds.</summary>

@@ -56,10 +56,12 @@ public sealed class GameRun : IDisposable
         return NewSave(common.Concat(values).ToArray());
     }
 
-    /// <summary>Starts the game and lets it load to the main window.</summary>
-    public static GameRun Booted(string savePath = null)
+    /// <summary>Starts the game and lets it load to the main window; with a seed the run repeats itself (GAME_RANDOM_SEED).</summary>
+    public static GameRun Booted(string savePath = null, int? seed = null)
     {
+        Environment.SetEnvironmentVariable("GAME_RANDOM_SEED", seed == null ? null : seed.ToString());
         GameRun run = new GameRun(savePath);
+        Environment.SetEnvironmentVariable("GAME_RANDOM_SEED", null);
         run.Do("wait 6");
         return run;
     }

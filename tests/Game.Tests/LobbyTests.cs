@@ -215,6 +215,18 @@ public class LobbyBoostTests
         }
     }
 
+    [Fact]
+    public void TheAirdropsFiveTimesIncomeShowsX500AndTheGoldRain()
+    {
+        using (GameRun run = GameRun.Booted(Rich(), 2))
+        {
+            Assert.Contains("5倍金币收益持续60秒", run.Do("wait 61", "call MainWindow MainWindow.OnHandleAirdropBox", "wait 1", "show AirDropBoxDlg"));
+            string rain = run.Do("call AirDropBoxDlg AirDropBoxDlg.Btn_OnGetAwardClick", "wait 1", "show MainWindow");
+            Assert.Contains("earningText \"x500%\"", rain);
+            Assert.Contains("goldEffectPrefab(Clone)", rain);
+        }
+    }
+
     private static bool TimerRunning(GameRun run, string key)
     {
         return run.Saved("Key_TimerMgr_Timers").Contains(key + ":");
