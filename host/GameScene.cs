@@ -87,10 +87,6 @@ public static class GameScene
         GameObject managers = Obj(null, "Managers", typeof(StatisticsData), typeof(TalkingDataStatistics), typeof(GameObjectPoolSys), typeof(IOSControl));
         managers.SetActive(false);
         roots.Add(managers);
-        GameObject sound = Obj(managers.transform, "SoundSys", typeof(SoundSys));
-        SoundSys soundSys = sound.GetComponent<SoundSys>();
-        soundSys._bgAudioSource = Obj(sound.transform, "BgAudio", typeof(AudioSource)).GetComponent<AudioSource>();
-        soundSys._hitAudioSource = Obj(sound.transform, "HitAudio", typeof(AudioSource)).GetComponent<AudioSource>();
 
         // Launch with every config.
         GameObject launchGo = Obj(null, "Launch");
@@ -141,6 +137,12 @@ public static class GameScene
         uiCamera.orthographicSize = Screen.height / 2f;
         uiCamera.transform.position = new Vector3(0, 0, -100);
         cameras.GetComponent<CameraMgr>().mergeCamera = Obj(cameras.transform, "MergeCamera", typeof(Camera)).GetComponent<Camera>();
+        // The sound, with the cameras: it wakes when the boot has loaded the player's sound settings.
+        GameObject sound = Obj(cameras.transform, "SoundSys", typeof(SoundSys));
+        SoundSys soundSys = sound.GetComponent<SoundSys>();
+        soundSys._bgAudioSource = Obj(sound.transform, "BgAudio", typeof(AudioSource)).GetComponent<AudioSource>();
+        soundSys._hitAudioSource = Obj(sound.transform, "HitAudio", typeof(AudioSource)).GetComponent<AudioSource>();
+        soundSys._BG = soundSys._bgAudioSource.gameObject;
 
         // The UI.
         GameObject canvasGo = Obj(null, "Canvas", typeof(Canvas), typeof(GraphicRaycaster), typeof(UIMgr));

@@ -47,6 +47,8 @@ public static class ScreenText
         Image image = t.GetComponent<Image>();
         if (image != null && image.sprite != null) sb.Append(" [").Append(image.sprite.name).Append(']');
         if (image != null && (image.type == Image.Type.Filled || image.fillAmount < 1f)) sb.Append(" fill=").Append(image.fillAmount.ToString("0.00"));
+        AudioSource audio = t.GetComponent<AudioSource>();
+        if (audio != null && audio.isActiveAndEnabled && audio.isPlaying && audio.clip != null) sb.Append(" playing ").Append(audio.clip.name);
         if (world) sb.Append(" at ").Append(t.position);
         sb.AppendLine();
         foreach (Transform child in t) Write(sb, child, depth + 1, world);

@@ -29,13 +29,14 @@ public class BattleTests
     {
         using (GameRun run = GameRun.Booted())
         {
-            string battle = run.Do("call MainWindow MainWindow.Btn_OnStartGameClick", "wait 2", "show");
+            string battle = run.Do("call MainWindow MainWindow.Btn_OnStartGameClick", "wait 2", "show", "show SoundSys");
             Assert.Contains("newLevelText \"第 1 关\"", battle);
             Assert.Contains("fillText \"0%\"", battle);
             Assert.Contains("PlaneModel_1(Clone)", battle);
             Assert.Contains("Virus_", battle);
             Assert.DoesNotContain("MainWindow", battle);
             Assert.Contains("[Native] SendStatisticsData 3", battle);
+            Assert.Contains("BgAudio playing playbgm.clip", battle);
         }
     }
 

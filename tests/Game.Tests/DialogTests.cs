@@ -120,8 +120,9 @@ public class DialogTests
         {
             Assert.Equal("i0", again.Saved("Key_VibrateStatus"));
             Assert.Equal("i0", again.Saved("Key_BGMusicStatus"));
-            string battle = again.Do("call MainWindow MainWindow.Btn_OnStartGameClick", "touch 540 300", "wait 15");
+            string battle = again.Do("call MainWindow MainWindow.Btn_OnStartGameClick", "touch 540 300", "wait 15", "show SoundSys");
             Assert.DoesNotContain("Vibrate", battle);
+            Assert.DoesNotContain("BgAudio", battle);
         }
     }
 
