@@ -39,7 +39,7 @@ public class GameHost
     /// <summary>End of input or `quit`: the game hears OnApplicationQuit and its save is written.</summary>
     public void End()
     {
-        if (Quit && Engine.QuitRequested) return;
+        if (Quit) return;
         Engine.Broadcast("OnApplicationQuit");
         PlayerPrefs.Save();
         Quit = true;
