@@ -123,7 +123,7 @@ public static class GameScene
         shield.shieldPercent = 0.5f;
         launch._enemyPropertyListConfig.modeList[3].GetComponent<EnemyDeathRevenge>().enemyNumList = new List<int> { 1, 1 };
         launch._bossObstacleListConfig = ScriptableObject.CreateInstance<BossObstacleListConfig>();
-        launch._bossObstacleListConfig.modeList = Table("BossObstacleConfig").Select(r => r[1]).Distinct().Select(n => Prefab(prefabs, n, typeof(Rigidbody), typeof(BoxCollider))).ToList();
+        launch._bossObstacleListConfig.modeList = Table("BossObstacleConfig").Select(r => r[1]).Distinct().Select(n => Prefab(prefabs, n, typeof(EnemyBullet))).ToList();
 
         // Cameras: the battle camera, the lobby's merge camera and the UI camera.
         GameObject cameras = Obj(null, "Cameras", typeof(CameraMgr));
