@@ -22,8 +22,6 @@ namespace UnityEngine
     }
 
     public class BoxCollider : Collider { }
-    public class SphereCollider : Collider { }
-    public class CapsuleCollider : Collider { }
 
     /// <summary>Moves rigidbodies by their velocity and sends OnTriggerEnter when two colliders come to overlap.</summary>
     public static class Physics
@@ -138,7 +136,6 @@ namespace UnityEngine
         public bool isPlaying { get { return _startedAt >= 0 && (loop || Time.time - _startedAt < _playLength); } }
         public void Play() { _startedAt = Time.time; _playLength = clip != null ? clip.length : 0f; }
         public void Stop() { _startedAt = -1f; }
-        public void Pause() { Stop(); }
         public void PlayOneShot(AudioClip oneShot, float volumeScale = 1f) { }
     }
 
@@ -152,7 +149,6 @@ namespace UnityEngine
     public class AnimationClip : Object
     {
         public float length = 1f;
-        public bool legacy = true;
     }
 
     public class AnimationState
@@ -241,7 +237,6 @@ namespace UnityEngine
         public void Play(string stateName, int layer, float normalizedTime) { _state = stateName; }
         public void CrossFade(string stateName, float normalizedTransitionDuration) { _state = stateName; }
         public void StartPlayback() { }
-        public void SetTrigger(string name) { _state = name; }
 
         public AnimatorClipInfo[] GetCurrentAnimatorClipInfo(int layerIndex)
         {
@@ -266,9 +261,7 @@ namespace UnityEngine
 
     public class Material : Object
     {
-        public Color color = Color.white;
         public Vector2 mainTextureOffset;
-        public Texture mainTexture;
     }
 
     public class Renderer : Component
@@ -291,9 +284,6 @@ namespace UnityEngine
     }
 
     public class MeshRenderer : Renderer { }
-    public class SkinnedMeshRenderer : Renderer { }
-    public class SpriteRenderer : Renderer { public Sprite sprite; public Color color = Color.white; }
-    public class MeshFilter : Component { }
 
     /// <summary>A blank sprite: a name and a size.</summary>
     public class Sprite : Object

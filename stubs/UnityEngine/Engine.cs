@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's player loop: lifecycle calls, coroutines, Invoke, deferred Destroy,
+// Stand-in for the Unity engine's player loop: lifecycle calls, coroutines, deferred Destroy,
 // Instantiate and scene loading. The host calls Engine.Step() once a frame.
 using System;
 using System.Collections;
@@ -14,19 +14,11 @@ namespace UnityEngine
         internal static List<GameObject> Objects = new List<GameObject>();
         private static List<Coroutine> _coroutines = new List<Coroutine>();
         private static List<Tuple<Object, float>> _destroyQueue = new List<Tuple<Object, float>>();
-        private static List<InvokeItem> _invokes = new List<InvokeItem>();
         private static Dictionary<string, MethodInfo> _methods = new Dictionary<string, MethodInfo>();
         internal static List<Action> FrameHooks = new List<Action>();
         /// <summary>Exceptions thrown by scripts: logged and counted, as Unity logs and goes on.</summary>
         public static List<Exception> Errors = new List<Exception>();
         public static bool QuitRequested;
-
-        private class InvokeItem
-        {
-            public MonoBehaviour owner;
-            public string method;
-            public float time, repeat;
-        }
 
         /// <summary>Forgets every object and timer: a fresh engine, as at a new start.</summary>
         public static void Reset()
@@ -36,7 +28,7 @@ namespace UnityEngine
                 go.destroyed = true;
                 foreach (Component c in go.components) c.destroyed = true;
             }
-            Objects.Clear(); _coroutines.Clear(); _destroyQueue.Clear(); _invokes.Clear(); FrameHooks.Clear(); Errors.Clear();
+            Objects.Clear(); _coroutines.Clear(); _destroyQueue.Clear(); FrameHooks.Clear(); Errors.Clear();
             Time.Reset(); Input.Reset(); Physics.Reset(); QuitRequested = false;
             SceneManagement.SceneManager.Reset();
         }
@@ -56,7 +48,6 @@ namespace UnityEngine
                 StartIfNeeded(c);
                 Call(c, "Update");
             }
-            RunInvokes();
             RunCoroutines();
             foreach (Component c in LiveBehaviours()) if (Runs(c) && c.started) Call(c, "LateUpdate");
             foreach (Action hook in FrameHooks.ToArray()) Guard(hook);
@@ -159,7 +150,7 @@ namespace UnityEngine
                     foreach (Component c in go.components.ToArray()) if (c is MonoBehaviour && c.awoken) Call(c, name, args);
         }
 
-        #region Coroutines and Invoke
+        #region Coroutines
 
         internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
         {
@@ -228,28 +219,6 @@ namespace UnityEngine
             _coroutines.RemoveAll(c => c.done);
         }
 
-        internal static void Invoke(MonoBehaviour owner, string method, float time, float repeat)
-        {
-            _invokes.Add(new InvokeItem { owner = owner, method = method, time = Time.time + time, repeat = repeat });
-        }
-
-        internal static void CancelInvoke(MonoBehaviour owner, string method)
-        {
-            _invokes.RemoveAll(i => i.owner == (object)owner && (method == null || i.method == method));
-        }
-
-        private static void RunInvokes()
-        {
-            foreach (InvokeItem item in _invokes.ToArray())
-            {
-                if (item.owner.destroyed) { _invokes.Remove(item); continue; }
-                if (Time.time < item.time - 0.0001f || !_invokes.Contains(item)) continue;
-                if (item.repeat >= 0) item.time += Math.Max(item.repeat, FrameTime);
-                else _invokes.Remove(item);
-                Call(item.owner, item.method);
-            }
-        }
-
         #endregion
 
         #region Destroy
@@ -282,7 +251,7 @@ namespace UnityEngine
                     {
                         if (c.awoken) Call(c, "OnDestroy");
                         c.destroyed = true;
-                        if (c is MonoBehaviour m) { StopCoroutines(m, null); CancelInvoke(m, null); }
+                        if (c is MonoBehaviour m) StopCoroutines(m, null);
                     }
                     t.gameObject.destroyed = true;
                     Objects.Remove(t.gameObject);
@@ -295,7 +264,7 @@ namespace UnityEngine
                 if (c.awoken) Call(c, "OnDestroy");
                 c.destroyed = true;
                 c.gameObject.components.Remove(c);
-                if (c is MonoBehaviour m) { StopCoroutines(m, null); CancelInvoke(m, null); }
+                if (c is MonoBehaviour m) StopCoroutines(m, null);
             }
             else obj.destroyed = true;
         }

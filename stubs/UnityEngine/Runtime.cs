@@ -75,7 +75,6 @@ namespace UnityEngine
         }
 
         public static bool GetKeyDown(KeyCode key) { return _keys.Contains(key); }
-        public static bool GetKey(KeyCode key) { return _keys.Contains(key); }
         public static bool GetMouseButton(int button) { return button == 0 && _down; }
         public static bool GetMouseButtonDown(int button) { return button == 0 && _pressedThisFrame; }
         public static bool GetMouseButtonUp(int button) { return button == 0 && _releasedThisFrame; }
@@ -143,9 +142,6 @@ namespace UnityEngine
 
         private static void Set(string key, string value) { Values[key] = value; _dirty = true; }
         private static string Get(string key) { string v; return Values.TryGetValue(key, out v) ? v : null; }
-        public static bool HasKey(string key) { return Values.ContainsKey(key); }
-        public static void DeleteKey(string key) { _dirty |= Values.Remove(key); }
-        public static void DeleteAll() { Values.Clear(); _dirty = true; }
         public static void SetInt(string key, int value) { Set(key, "i" + value); }
         public static void SetFloat(string key, float value) { Set(key, "f" + value.ToString("R", System.Globalization.CultureInfo.InvariantCulture)); }
         public static void SetString(string key, string value) { Set(key, "s" + value); }
@@ -179,14 +175,10 @@ namespace UnityEngine
         public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
     }
 
-    public enum RuntimePlatform { WindowsEditor, Android, IPhonePlayer, LinuxPlayer }
-
     public static class Application
     {
         public static int targetFrameRate = -1;
         public static string version = "1.0.0";
-        public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
-        public static bool isEditor { get { return false; } }
 
         /// <summary>Ends the loop: the host sends OnApplicationQuit and stops.</summary>
         public static void Quit() { Engine.QuitRequested = true; }
@@ -255,28 +247,19 @@ namespace UnityEngine
 
 namespace UnityEngine.SceneManagement
 {
-    public struct Scene
-    {
-        public string name;
-    }
-
     /// <summary>Scenes are built by code the host registers under the scene's name.</summary>
     public static class SceneManager
     {
         public static Dictionary<string, Action> Builders = new Dictionary<string, Action>();
         private static AsyncOperation _loading;
         private static string _loadingName;
-        private static Scene _active;
 
-        internal static void Reset() { _loading = null; _loadingName = null; _active = new Scene(); }
-
-        public static Scene GetActiveScene() { return _active; }
+        internal static void Reset() { _loading = null; _loadingName = null; }
 
         public static void LoadScene(string sceneName)
         {
             foreach (GameObject go in Engine.Objects.ToArray())
                 if (!go.destroyed && go.transform.parent == null && !go.persistent) Engine.DestroyNow(go);
-            _active = new Scene { name = sceneName };
             Debug.Log("[Scene] " + sceneName);
             Builders[sceneName]();
         }

@@ -90,12 +90,8 @@ namespace UnityEngine
             return Quaternion.AngleAxis(angle, axis);
         }
 
-        public void Translate(Vector3 translation) { localPosition += rotation * translation; }
-        public void Translate(Vector3 translation, Space relativeTo) { if (relativeTo == Space.World) position += translation; else Translate(translation); }
         public void Rotate(Vector3 eulers) { localRotation = localRotation * Quaternion.Euler(eulers); }
         public void Rotate(Vector3 axis, float angle) { localRotation = localRotation * Quaternion.AngleAxis(angle, axis); }
-        public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
-        public void Rotate(Vector3 eulers, Space relativeTo) { if (relativeTo == Space.World) rotation = Quaternion.Euler(eulers) * rotation; else Rotate(eulers); }
 
         public void RotateAround(Vector3 point, Vector3 axis, float angle)
         {
@@ -104,7 +100,6 @@ namespace UnityEngine
             rotation = q * rotation;
         }
 
-        public void LookAt(Vector3 worldPosition) { Vector3 d = worldPosition - position; if (d.sqrMagnitude > 0) rotation = FromTo(Vector3.forward, d); }
 
         public Transform Find(string path)
         {
@@ -118,21 +113,13 @@ namespace UnityEngine
             }
             return cur;
         }
-
-        public int GetSiblingIndex() { return _parent == null ? 0 : _parent.children.IndexOf(this); }
-        public void SetSiblingIndex(int index) { if (_parent == null) return; _parent.children.Remove(this); _parent.children.Insert(Math.Min(index, _parent.children.Count), this); }
-        public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
-        public void SetAsFirstSibling() { SetSiblingIndex(0); }
     }
-
-    public enum Space { World, Self }
 
     /// <summary>Every object's transform is a RectTransform here, so UI scripts find one on any object.</summary>
     public class RectTransform : Transform
     {
         public Vector2 sizeDelta = new Vector2(100, 100);
         public Vector2 pivot = new Vector2(0.5f, 0.5f);
-        public Vector2 anchorMin = new Vector2(0.5f, 0.5f), anchorMax = new Vector2(0.5f, 0.5f);
 
         public Vector3 anchoredPosition3D
         {

@@ -14,8 +14,6 @@ namespace UnityEngine.Events
     {
         private List<UnityAction> _listeners = new List<UnityAction>();
         public void AddListener(UnityAction call) { _listeners.Add(call); }
-        public void RemoveListener(UnityAction call) { _listeners.Remove(call); }
-        public void RemoveAllListeners() { _listeners.Clear(); }
         public void Invoke() { foreach (UnityAction a in _listeners.ToArray()) a(); }
     }
 }
@@ -70,8 +68,6 @@ namespace UnityEngine.UI
         public void SetNativeSize() { if (sprite != null) rectTransform.sizeDelta = new Vector2(sprite.rect.width, sprite.rect.height); }
     }
 
-    public class RawImage : MaskableGraphic { public Texture texture; }
-
     public class Text : MaskableGraphic
     {
         public string text = "";
@@ -81,7 +77,6 @@ namespace UnityEngine.UI
     public class Selectable : UIBehaviour
     {
         public bool interactable = true;
-        public Graphic targetGraphic;
     }
 
     public class Button : Selectable
