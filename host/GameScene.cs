@@ -149,6 +149,7 @@ public static class GameScene
         canvasGo.SetActive(false);
         roots.Add(canvasGo);
         canvasGo.GetComponent<Canvas>().worldCamera = uiCamera;
+        ((RectTransform)canvasGo.transform).sizeDelta = new Vector2(Screen.width, Screen.height);
         UIMgr uiMgr = canvasGo.GetComponent<UIMgr>();
         uiMgr.uiWindows = new[] { Window(canvasGo.transform, UIWindowID.Main, typeof(MainWindow)), Window(canvasGo.transform, UIWindowID.Playing, typeof(PlayWindow)) };
         uiMgr.uiTips = Enum.GetValues(typeof(UITipId)).Cast<UITipId>().Where(i => i != UITipId.None).Select(i => Tip(canvasGo.transform, i)).ToArray();

@@ -36,6 +36,7 @@ public class LobbyTests
     {
         using (GameRun poor = GameRun.Booted(GameRun.ReturningPlayer("Key_MergePlaneSuper_GoldNumber\ts50")))
         {
+            Assert.Contains("grayImageGo", poor.Do("show MainWindow"));
             Assert.Contains("金币不足!", poor.Do("call MergePanel MergePanel.Btn_OnBuyPlaneClick", "show UIEffectMgr"));
             Assert.Equal("s1;0;0;0;", poor.Saved("Key_MergePlaneSuper_MergeInfo"));
         }
@@ -85,6 +86,17 @@ public class LobbyTests
             run.Do("drag " + Slot1 + "/planeImage/dragPlane DeleteBin", "wait 3");
             Assert.Equal("s1;0;0;0;", run.Saved("Key_MergePlaneSuper_MergeInfo"));
             Assert.StartsWith("s17", run.Saved("Key_MergePlaneSuper_GoldNumber"));
+        }
+    }
+
+    [Fact]
+    public void WhenNoMergeIsPossibleTheFingerPointsFromTheLowestPlaneToTheBin()
+    {
+        using (GameRun run = GameRun.Booted(GameRun.ReturningPlayer("Key_MergePlaneSuper_MergeInfo\ts3;1;4;2;")))
+        {
+            Assert.Contains("_trashFinger", run.Do("wait 0.5", "show MergePanel"));
+            run.Do("drag " + Slot1 + "/planeImage/dragPlane DeleteBin", "wait 0.5");
+            Assert.DoesNotContain("_trashFinger", run.Do("show MergePanel"));
         }
     }
 
