@@ -120,7 +120,7 @@ public class GameHost
             .FirstOrDefault(x => x.Name == parts[1] && x.GetParameters().Length == (arg == null ? 0 : 1))
             ?? c.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).FirstOrDefault(x => x.Name == parts[1]);
         if (m == null) throw new ArgumentException("no method " + target);
-        object[] values = m.GetParameters().Select(p => arg == null ? (p.HasDefaultValue ? p.DefaultValue : null) : Convert(arg, p.ParameterType)).ToArray();
+        object[] values = m.GetParameters().Select((p, i) => arg != null && i == 0 ? Convert(arg, p.ParameterType) : p.HasDefaultValue ? p.DefaultValue : null).ToArray();
         Engine.Guard(() => m.Invoke(c, values));
     }
 
