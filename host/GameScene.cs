@@ -33,7 +33,6 @@ public static class GameScene
     private static void BuildLoading()
     {
         GameObject canvas = Obj(null, "LoadingCanvas", typeof(Canvas));
-        canvas.SetActive(false);
         Loading loading = Obj(canvas.transform, "Loading", typeof(Loading)).GetComponent<Loading>();
         loading.loadingSlider = Obj(loading.transform, "LoadingBar", typeof(Image)).GetComponent<Image>();
         loading.loadingSlider.type = Image.Type.Filled;
@@ -80,17 +79,14 @@ public static class GameScene
     private static void BuildGame()
     {
         Transform prefabs = Obj(null, "Prefabs").transform;
-        prefabs.gameObject.SetActive(false);
         List<GameObject> roots = new List<GameObject>();
 
         // Managers that the boot reaches before the UI exists.
         GameObject managers = Obj(null, "Managers", typeof(StatisticsData), typeof(TalkingDataStatistics), typeof(GameObjectPoolSys), typeof(IOSControl));
-        managers.SetActive(false);
         roots.Add(managers);
 
         // Launch with every config.
         GameObject launchGo = Obj(null, "Launch");
-        launchGo.SetActive(false);
         roots.Add(launchGo);
         Launch launch = launchGo.AddComponent<Launch>();
         launch._stageConfig = Config<StageConfig>();
@@ -127,7 +123,6 @@ public static class GameScene
 
         // Cameras: the battle camera, the lobby's merge camera and the UI camera.
         GameObject cameras = Obj(null, "Cameras", typeof(CameraMgr));
-        cameras.SetActive(false);
         roots.Add(cameras);
         GameObject mainCamera = Obj(cameras.transform, "MainCamera", typeof(Camera), typeof(CameraBehavior), typeof(AudioListener));
         mainCamera.tag = "MainCamera";
@@ -146,7 +141,6 @@ public static class GameScene
 
         // The UI.
         GameObject canvasGo = Obj(null, "Canvas", typeof(Canvas), typeof(GraphicRaycaster), typeof(UIMgr));
-        canvasGo.SetActive(false);
         roots.Add(canvasGo);
         canvasGo.GetComponent<Canvas>().worldCamera = uiCamera;
         ((RectTransform)canvasGo.transform).sizeDelta = new Vector2(Screen.width, Screen.height);
@@ -162,7 +156,6 @@ public static class GameScene
 
         // The battle, switched on by the start button.
         GameObject sceneStart = Obj(null, "SceneStart", typeof(SceneControl), typeof(Spawner), typeof(EnvironmentSetting));
-        sceneStart.SetActive(false);
         roots.Add(sceneStart);
         GameObject player = Obj(sceneStart.transform, "Player", typeof(Player), typeof(SkinSys), typeof(WeaponSys));
         player.GetComponent<Player>().startTrans = Obj(sceneStart.transform, "PlayerStart").transform;
@@ -212,7 +205,6 @@ public static class GameScene
         Clips(canvasGo.GetComponentsInChildren<MainWindow>(true).Select(w => w.GetComponent<Animation>()), "_main_window");
         Clips(prefabs.GetComponentsInChildren<ShowStand>(true).Select(s => s.cameraAnimation), "_merge_camera");
         Clips(prefabs.GetComponentsInChildren<EnemyBoss>(true).Select(b => b.anim), "Show", "idle", "attack");
-        canvasGo.SetActive(false);
         managers.SetActive(true);
         launchGo.SetActive(true);
     }
