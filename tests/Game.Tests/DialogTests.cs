@@ -70,6 +70,13 @@ public class DialogTests
             string prize = run.Do("wait 4", "show AwardTip");
             Assert.Contains("awardText", prize);
         }
+        using (GameRun free = Player("Key_MergePlaneSuper_GoldNumber\ts100000"))
+        {
+            free.Do("call Canvas UIMgr.ShowDlg TurnTableDlg", "wait 1", "call TurnTableDlg TurnTableDlg.Btn_OnBuyForVedioClick", "wait 1");
+            Assert.Equal("s0", free.Saved("Key_TurnTableNumber"));
+            Assert.Matches("turnTableStr:17[89]", free.Saved("Key_TimerMgr_Timers"));
+            Assert.Contains("timeText \"02:5", free.Do("wait 4", "show TurnTableDlg"));
+        }
         using (GameRun poor = Player())
         {
             Assert.Contains("钻石不足!", poor.Do("call Canvas UIMgr.ShowDlg TurnTableDlg", "wait 1", "call TurnTableDlg TurnTableDlg.Btn_OnBuyForJewelClick", "show UIEffectMgr"));
