@@ -192,6 +192,7 @@ public static class GameScene
         foreach (WeaponHint hint in prefabs.GetComponentsInChildren<WeaponHint>(true))
             for (int i = 0; i < hint.weaponList.Count; i++) hint.weaponList[i].myType = (LuckBox.BuffType)(i + 1);
         foreach (AdditionalGuide mark in canvasGo.GetComponentsInChildren<AdditionalGuide>(true)) mark.guideGo.SetActive(false);
+        canvasGo.GetComponentInChildren<TaskOptions>(true).taskRedPoint.SetActive(false);
         // The week of sign-in rewards and the wheel's prizes, as the dialogs' inspectors hold them.
         List<SignInItem> days = canvasGo.GetComponentInChildren<SignInDlg>(true).itemList;
         for (int i = 0; i < days.Count; i++)

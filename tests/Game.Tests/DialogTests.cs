@@ -220,12 +220,14 @@ public class GuideTests
     {
         using (GameRun run = GameRun.Booted(GameRun.ReturningPlayer()))
         {
+            Assert.DoesNotContain("taskRedPoint", run.Do("call TaskOptions TaskOptions.Btn_OnShowOrCloseClick", "wait 1", "show TaskOptions"));
             run.Do("call TaskOptions TaskOptions.Btn_OnShowOrCloseClick", "wait 1");
             string waiting = run.Do("call MainWindow MainWindow.Btn_OnAddSpeedDlgClick", "call AddSpeedDlg AddSpeedDlg.Btn_OnVedioAddSpeedClick", "wait 0.1", "show");
             Assert.Contains("WaitingTip", waiting);
             string answered = run.Do("wait 1", "show");
             Assert.Contains("[Native] sendAD 5", waiting);
             Assert.DoesNotContain("WaitingTip", answered);
+            Assert.Contains("taskRedPoint", run.Do("call TaskOptions TaskOptions.Btn_OnShowOrCloseClick", "wait 1", "show TaskOptions"));
         }
     }
 }
