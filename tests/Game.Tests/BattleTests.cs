@@ -67,6 +67,21 @@ public class BattleTests
     }
 
     [Fact]
+    public void LaterEnemiesShootCarryAddOnsAndSplitWhenHit()
+    {
+        using (GameRun run = Strong(12, 1))
+        {
+            run.Do("call MainWindow MainWindow.Btn_OnStartGameClick", "touch 540 300");
+            string battle = "";
+            for (int i = 0; i < 20; i++) battle += run.Do("wait 1", "show");
+            Assert.Contains("enemyBullt(Clone)", battle);
+            Assert.Contains("DeathRevenge(Clone)", battle);
+            Assert.Contains("(Clone)(Clone)", battle);
+            Assert.DoesNotContain("Exception", battle);
+        }
+    }
+
+    [Fact]
     public void ABossStageShowsTheBossAndItsDeathPassesTheLevel()
     {
         using (GameRun run = Strong(5))
