@@ -8,12 +8,6 @@ public class DialogTests
         return GameRun.Booted(GameRun.ReturningPlayer(values));
     }
 
-    /// <summary>Gold as saved; the planes' income may add a few coins while a step runs.</summary>
-    private static long Gold(GameRun run)
-    {
-        return long.Parse(run.Saved("Key_MergePlaneSuper_GoldNumber").Substring(1));
-    }
-
     [Fact]
     public void TheShopSellsBoxesAndStartsTheFreeVideoCooldown()
     {
@@ -23,7 +17,7 @@ public class DialogTests
             Assert.Contains("currencyText \"100\"", shop);
             Assert.Contains("norUnlockText \"未解锁\"", shop);
             Assert.Contains("购买成功!", run.Do("call ShopGroup/_planeItemGo(Clone)[0] PlaneItem.Btn_OnBuyClick", "wait 0.5", "show UIEffectMgr"));
-            Assert.InRange(Gold(run), 99900, 99905);
+            Assert.InRange(LobbyTests.Gold(run), 99900, 99905);
             Assert.Contains("video 4 watched to the end", run.Do("call ShopGroup/_planeItemGo(Clone)[3] PlaneItem.Btn_OnBuyClick", "wait 2"));
             Assert.Contains("shopFreeBuy:11", run.Saved("Key_TimerMgr_Timers"));
         }
@@ -108,7 +102,7 @@ public class DialogTests
             Assert.Contains("购买成功!", run.Do("call itemGroup/itemPrefab(Clone)[0] TimePropItem.Btn_OnBuyEarningClick", "show UIEffectMgr"));
             Assert.Contains("钻石不足!", run.Do("call itemGroup/itemPrefab(Clone)[1] TimePropItem.Btn_OnBuyEarningClick", "wait 0.1", "show UIEffectMgr"));
             Assert.Equal("s5", run.Saved("Key_MergePlaneSuper_JewelNumber"));
-            Assert.InRange(Gold(run), 15900, 15905);
+            Assert.InRange(LobbyTests.Gold(run), 15900, 15905);
         }
     }
 
