@@ -225,7 +225,6 @@ namespace UnityEngine
     {
         internal Stack<IEnumerator> stack = new Stack<IEnumerator>();
         internal MonoBehaviour owner;
-        internal IEnumerator routine;
         internal object waitingFor;
         internal float resumeAt;
         internal bool stopped, done;

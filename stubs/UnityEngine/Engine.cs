@@ -16,8 +16,6 @@ namespace UnityEngine
         private static List<Tuple<Object, float>> _destroyQueue = new List<Tuple<Object, float>>();
         private static Dictionary<string, MethodInfo> _methods = new Dictionary<string, MethodInfo>();
         internal static List<Action> FrameHooks = new List<Action>();
-        /// <summary>Exceptions thrown by scripts: logged and counted, as Unity logs and goes on.</summary>
-        public static List<Exception> Errors = new List<Exception>();
         public static bool QuitRequested;
 
         /// <summary>Forgets every object and timer: a fresh engine, as at a new start.</summary>
@@ -28,7 +26,7 @@ namespace UnityEngine
                 go.destroyed = true;
                 foreach (Component c in go.components) c.destroyed = true;
             }
-            Objects.Clear(); _coroutines.Clear(); _destroyQueue.Clear(); FrameHooks.Clear(); Errors.Clear();
+            Objects.Clear(); _coroutines.Clear(); _destroyQueue.Clear(); FrameHooks.Clear();
             Time.Reset(); Input.Reset(); Physics.Reset(); QuitRequested = false;
             SceneManagement.SceneManager.Reset();
         }
@@ -96,7 +94,7 @@ namespace UnityEngine
                 c.onEnabled = false;
                 Call(c, "OnDisable");
             }
-            if (c is MonoBehaviour m && !c.gameObject.activeInHierarchy) StopCoroutines(m, null);
+            if (c is MonoBehaviour m && !c.gameObject.activeInHierarchy) StopCoroutines(m);
         }
 
         internal static MethodInfo FindMethod(Type type, string name)
@@ -138,7 +136,6 @@ namespace UnityEngine
         internal static void LogException(Exception e)
         {
             if (e is TargetInvocationException && e.InnerException != null) e = e.InnerException;
-            Errors.Add(e);
             Debug.LogError(e.GetType().Name + ": " + e.Message + "\n" + e.StackTrace);
         }
 
@@ -154,7 +151,7 @@ namespace UnityEngine
 
         internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
         {
-            Coroutine co = new Coroutine { owner = owner, routine = routine };
+            Coroutine co = new Coroutine { owner = owner };
             if (!owner.gameObject.activeInHierarchy)
             {
                 Debug.LogError("Coroutine couldn't be started because the game object '" + owner.name + "' is inactive!");
@@ -167,10 +164,10 @@ namespace UnityEngine
             return co;
         }
 
-        internal static void StopCoroutines(MonoBehaviour owner, IEnumerator routine)
+        internal static void StopCoroutines(MonoBehaviour owner)
         {
             foreach (Coroutine co in _coroutines)
-                if (co.owner == (object)owner && (routine == null || co.routine == routine)) co.stopped = true;
+                if (co.owner == (object)owner) co.stopped = true;
         }
 
         private static void Advance(Coroutine co)
@@ -251,7 +248,7 @@ namespace UnityEngine
                     {
                         if (c.awoken) Call(c, "OnDestroy");
                         c.destroyed = true;
-                        if (c is MonoBehaviour m) StopCoroutines(m, null);
+                        if (c is MonoBehaviour m) StopCoroutines(m);
                     }
                     t.gameObject.destroyed = true;
                     Objects.Remove(t.gameObject);
@@ -264,7 +261,7 @@ namespace UnityEngine
                 if (c.awoken) Call(c, "OnDestroy");
                 c.destroyed = true;
                 c.gameObject.components.Remove(c);
-                if (c is MonoBehaviour m) StopCoroutines(m, null);
+                if (c is MonoBehaviour m) StopCoroutines(m);
             }
             else obj.destroyed = true;
         }

@@ -142,8 +142,7 @@ public class DialogTests
 
 public class GuideTests
 {
-    private const string Slot0 = "lineGo(Clone)[0]/mergeItemGo(Clone)[0]";
-    private const string Slot1 = "lineGo(Clone)[0]/mergeItemGo(Clone)[1]";
+    private const string Slot0 = LobbyTests.Slot0, Slot1 = LobbyTests.Slot1;
 
     [Fact]
     public void TheTutorialLeadsFromTheFirstBattleThroughBuyingAndMergingToItsEnd()

@@ -3,8 +3,8 @@ using Xunit;
 
 public class LobbyTests
 {
-    private const string Slot0 = "lineGo(Clone)[0]/mergeItemGo(Clone)[0]";
-    private const string Slot1 = "lineGo(Clone)[0]/mergeItemGo(Clone)[1]";
+    public const string Slot0 = "lineGo(Clone)[0]/mergeItemGo(Clone)[0]";
+    public const string Slot1 = "lineGo(Clone)[0]/mergeItemGo(Clone)[1]";
     private const string Slot2 = "lineGo(Clone)[1]/mergeItemGo(Clone)[0]";
 
     /// <summary>Gold as saved; the planes' income may add a coin while a step runs.</summary>
