@@ -36,11 +36,12 @@ public class GameHost
         UnityEngine.SceneManagement.SceneManager.LoadScene("Loading");
     }
 
-    /// <summary>End of input or `quit`: the game hears OnApplicationQuit and its save is written.</summary>
+    /// <summary>End of input or `quit`: the game hears OnApplicationQuit, every object is disabled, as Unity does at a quit, and the save is written.</summary>
     public void End()
     {
         if (Quit) return;
         Engine.Broadcast("OnApplicationQuit");
+        foreach (GameObject root in Engine.AllObjects.Where(g => g.transform.parent == null).ToList()) root.SetActive(false);
         PlayerPrefs.Save();
         Quit = true;
     }
@@ -110,15 +111,15 @@ public class GameHost
         return full == path || full.EndsWith("/" + path);
     }
 
-    /// <summary>An inspector-wired button: calls Component.Method on the object, with the argument converted to the method's parameter.</summary>
+    /// <summary>An inspector-wired button: calls public Component.Method on the object, with the argument converted to the method's parameter.</summary>
     private void Call(GameObject go, string target, string arg)
     {
         string[] parts = target.Split('.');
         Component c = go.GetComponents<Component>().FirstOrDefault(x => x.GetType().Name == parts[0]);
         if (c == null) throw new ArgumentException("no component " + parts[0] + " on " + go.name);
-        MethodInfo m = c.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+        MethodInfo m = c.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public)
             .FirstOrDefault(x => x.Name == parts[1] && x.GetParameters().Length == (arg == null ? 0 : 1))
-            ?? c.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).FirstOrDefault(x => x.Name == parts[1]);
+            ?? c.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public).FirstOrDefault(x => x.Name == parts[1]);
         if (m == null) throw new ArgumentException("no method " + target);
         object[] values = m.GetParameters().Select((p, i) => arg != null && i == 0 ? Convert(arg, p.ParameterType) : p.HasDefaultValue ? p.DefaultValue : null).ToArray();
         Engine.Guard(() => m.Invoke(c, values));

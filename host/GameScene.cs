@@ -151,7 +151,8 @@ public static class GameScene
         Obj(canvasGo.transform, "UIEffectMgr", typeof(UIEffectMgr));
         LobbyUI(uiMgr.uiWindows[0].transform);
         Obj(uiMgr.uiDlgs.First(d => d.dlg == UIDlgId.ShopDlg).transform, "ShopGroup", typeof(ShopGroup));
-        Obj(uiMgr.uiDlgs.First(d => d.dlg == UIDlgId.SuccessDlg).transform, "CardGroup", typeof(CardGroup));
+        // The cards hang in the normal levels' award panel (SuccessDlg.normalAwardGo), which a boss level hides.
+        Obj(Obj(uiMgr.uiDlgs.First(d => d.dlg == UIDlgId.SuccessDlg).transform, "normalAwardGo").transform, "CardGroup", typeof(CardGroup));
         Obj(uiMgr.uiWindows[1].transform, "GuideTarget", typeof(GuideDriver)).GetComponent<GuideDriver>().curGuideState = GuideStep.Two_PlayGame;
 
         // The battle, switched on by the start button.
@@ -313,6 +314,8 @@ public static class GameScene
         Func<string, GameObject> effect = p(new[] { typeof(ParticleSystem), typeof(RecyclingByTimer) });
         Func<string, GameObject> burst = p(new[] { typeof(ParticleSystem), typeof(DieTimer) });
         Func<string, GameObject> plain = p(new Type[0]);
+        // One-shot effects and tips that go by themselves.
+        Func<string, GameObject> once = p(new[] { typeof(DieTimer) });
         // Prefabs saved inactive: the scripts switch their copies on after setting them up.
         Func<Func<string, GameObject>, Func<string, GameObject>> off = make => name => { GameObject go = make(name); go.SetActive(false); return go; };
         return new Dictionary<string, Func<string, GameObject>>
@@ -320,17 +323,17 @@ public static class GameScene
             { "MergeGroup.mergeItemGo", p(new[] { typeof(MergeItem), typeof(Image) }) },
             { "MergeGroup.lineGo", off(plain) },
             { "MergeItem.planeBoxGo", p(new[] { typeof(PlaneBox), typeof(Image) }) },
-            { "MergeItem.effect_OpenBoxGo", plain },
+            { "MergeItem.effect_OpenBoxGo", once },
             { "MergeItem.titleGo", off(p(new[] { typeof(Text), typeof(CurveTweenPosition), typeof(CurveTweenColor), typeof(DieTimer) })) },
             { "MergeItemAnimation.mixPlaneEffect", p(new[] { typeof(MixPlaneEffect) }) },
             { "DragPlane.goldEffectPre", off(plain) },
             { "PlaneBox.vedioEffectPre", off(plain) },
-            { "DropDelete.smokeEffectPrefab", off(plain) },
+            { "DropDelete.smokeEffectPrefab", off(once) },
             { "MainWindow.showStandGo", off(p(new[] { typeof(ShowStand) })) },
             { "MainWindow.airdropBox_free", off(p(new[] { typeof(AirDropBox), typeof(Image) })) },
             { "UIEffectMgr.goldPrefab", p(new[] { typeof(Image), typeof(BezierMove), typeof(DieTimer) }) },
             { "UIEffectMgr.jewelPrefab", p(new[] { typeof(Image), typeof(BezierMove), typeof(DieTimer) }) },
-            { "UIEffectMgr.tipTextPrefab", off(p(new[] { typeof(ShowTipText) })) },
+            { "UIEffectMgr.tipTextPrefab", off(p(new[] { typeof(ShowTipText), typeof(DieTimer) })) },
             { "UIEffectMgr.airDropHintGo", off(p(new[] { typeof(AirDropAwardHint) })) },
             { "UIEffectMgr.keyGo", p(new[] { typeof(Image) }) },
             { "ShopGroup._planeItemGo", p(new[] { typeof(PlaneItem) }) },
@@ -343,8 +346,8 @@ public static class GameScene
             { "PlayWindow.weaponHintGo", p(new[] { typeof(WeaponHint), typeof(Image) }) },
             { "GoldSpawn.goldPrefab", plain },
             { "GoldRain.goldEffectPrefab", plain },
-            { "Player.dieEffectGo", off(plain) },
-            { "Player.reviveEffectGo", off(p(new[] { typeof(DieTimer) })) },
+            { "Player.dieEffectGo", off(once) },
+            { "Player.reviveEffectGo", off(once) },
             { "Spawner.luckBox", p(new[] { typeof(LuckBox) }) },
             { "Spawner.bossPrefab", off(p(new[] { typeof(EnemyBoss), typeof(Rigidbody), typeof(BoxCollider) })) },
             { "Spawner.hitEffect", effect }, { "Spawner.powerHitEffect", effect }, { "Spawner.laserShellHitEffect", effect },

@@ -69,6 +69,7 @@ public class SceneFill
     {
         { "DragPlane.mergeGroupTransfrom", new[] { typeof(MergeGroup) } },
         { "DrawItem.awardGo", new[] { typeof(Image) } },
+        { "DrawItem.effectGo", new[] { typeof(ParticleSystem) } },
         { "GuideTip.handImage", new[] { typeof(FingerControl) } },
         { "LuckDrawDlg.keyImages", new[] { typeof(Animator) } },
         { "MergePanel.addEarningImage", new[] { typeof(TweenRotation) } },
@@ -92,6 +93,7 @@ public class SceneFill
         { "MergeItem.dragPlane", "planeImage" },
         { "MergeItem.levelText", "levelGo" },
         { "PlayWindow.leftText", "leftBox" },
+        { "MainWindow.airPlaneNumberText", "airPlaneGo" },
     };
 
     /// <summary>Adds what the scripts on this hierarchy read from their own objects, then fills their fields.</summary>

@@ -91,9 +91,15 @@ public class BattleTests
             Assert.Contains("textNumber \"50.0k\"", boss);
             Assert.Contains("levelText \"5\"", Until(run, "SuccessDlg", 20));
             Assert.Equal("i6", run.Saved("Key_curLevel"));
-            run.Do("call SuccessDlg SuccessDlg.Btn_OnGetAwardClick", "wait 1");
+            string claim = run.Do("show SuccessDlg");
+            Assert.Contains("returnGo", claim);
+            Assert.DoesNotContain("CardGroup", claim);
+            Assert.Contains("MainWindow", run.Do("call SuccessDlg SuccessDlg.Btn_OnGetAwardClick", "wait 1", "show"));
             Assert.Equal("s2", run.Saved("Key_MergePlaneSuper_JewelNumber"));
             Assert.Equal("s1", run.Saved("Key_MergePlaneSuper_BoxKeyNumber"));
+            // The next, normal level deals its three cards.
+            run.Do("call MainWindow MainWindow.Btn_OnStartGameClick", "wait 2", "call SceneStart SceneControl.PassLevel");
+            Assert.Contains("itemGo(Clone)[2]", Until(run, "SuccessDlg", 5));
         }
     }
 
@@ -106,7 +112,7 @@ public class BattleTests
             string success = Until(run, "SuccessDlg", 5);
             Assert.Contains("awardNumText", success);
             Assert.Equal("i4", run.Saved("Key_curLevel"));
-            run.Do("call SuccessDlg/CardGroup/groupTrans/itemGo(Clone)[0] CardItem.Btn_OnSelectCardClick", "wait 2");
+            run.Do("call CardGroup/groupTrans/itemGo(Clone)[0] CardItem.Btn_OnSelectCardClick", "wait 2");
             string home = run.Do("call SuccessDlg SuccessDlg.Btn_OnGetAwardClick", "wait 1", "show");
             Assert.Contains("MainWindow", home);
             Assert.DoesNotContain("SceneStart", home);

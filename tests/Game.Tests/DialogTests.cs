@@ -84,7 +84,7 @@ public class DialogTests
         {
             string draw = run.Do("show LuckDrawDlg");
             Assert.Contains("itemGo(Clone)[8]", draw);
-            run.Do("call LuckDrawDlg/groupTrans/itemGo(Clone)[0] DrawItem.Btn_OnSelectBoxClick", "wait 1");
+            Assert.DoesNotContain("Exception", run.Do("call LuckDrawDlg/groupTrans/itemGo(Clone)[0] DrawItem.Btn_OnSelectBoxClick", "wait 1"));
             Assert.Contains("jewelNumText \"x", run.Do("show LuckDrawDlg/groupTrans/itemGo(Clone)[0]"));
             Assert.Equal("s2", run.Saved("Key_MergePlaneSuper_BoxKeyNumber"));
             Assert.NotEqual("s0", run.Saved("Key_MergePlaneSuper_JewelNumber") ?? "s0");

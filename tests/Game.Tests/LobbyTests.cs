@@ -38,6 +38,7 @@ public class LobbyTests
         {
             Assert.Contains("grayImageGo", poor.Do("show MainWindow"));
             Assert.Contains("金币不足!", poor.Do("call MergePanel MergePanel.Btn_OnBuyPlaneClick", "show UIEffectMgr"));
+            Assert.DoesNotContain("金币不足!", poor.Do("wait 1.5", "show UIEffectMgr"));
             Assert.Equal("s1;0;0;0;", poor.Saved("Key_MergePlaneSuper_MergeInfo"));
         }
         using (GameRun full = GameRun.Booted(GameRun.ReturningPlayer("Key_MergePlaneSuper_MergeInfo\ts1;2;1;2;")))
@@ -120,6 +121,7 @@ public class LobbyTests
             run.Do("drag " + Slot1 + "/planeImage/dragPlane DeleteBin", "wait 1");
             Assert.Equal("s1;-1;1;2;", run.Saved("Key_MergePlaneSuper_MergeInfo"));
             Assert.Equal("s", run.Saved("Key_MergePlaneSuper_AirBoxList"));
+            Assert.DoesNotContain("airPlaneNumberText", run.Do("show MainWindow"));
         }
     }
 
@@ -161,6 +163,7 @@ public class LobbyBoostTests
     [Fact]
     public void SpeedBoostForJewelsOrVideoDoublesIncomeWithACountdown()
     {
+        string save;
         using (GameRun run = GameRun.Booted(Rich()))
         {
             run.Do("call MainWindow MainWindow.Btn_OnAddSpeedDlgClick", "call AddSpeedDlg AddSpeedDlg.Btn_OnJewelAddSpeedClick", "wait 1");
@@ -170,6 +173,12 @@ public class LobbyBoostTests
             Assert.Equal("s30", run.Saved("Key_MergePlaneSuper_JewelNumber"));
             run.Do("call AddSpeedDlg AddSpeedDlg.Btn_OnVedioAddSpeedClick", "wait 2");
             Assert.Contains("timerText \"04:57\"", run.Do("show AddSpeedDlg"));
+            save = run.SavePath;
+        }
+        using (GameRun again = GameRun.Booted(save))
+        {
+            Assert.Contains("addSpeedText \"x200%\"", again.Do("show MainWindow"));
+            Assert.Contains("timerText \"04:5", again.Do("call MainWindow MainWindow.Btn_OnAddSpeedDlgClick", "wait 0.5", "show AddSpeedDlg"));
         }
     }
 
