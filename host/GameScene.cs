@@ -82,7 +82,7 @@ public static class GameScene
         List<GameObject> roots = new List<GameObject>();
 
         // Managers that the boot reaches before the UI exists.
-        GameObject managers = Obj(null, "Managers", typeof(StatisticsData), typeof(TalkingDataStatistics), typeof(GameObjectPoolSys), typeof(IOSControl));
+        GameObject managers = Obj(null, "Managers", typeof(StatisticsData), typeof(TalkingDataStatistics), typeof(GameObjectPoolSys));
         roots.Add(managers);
 
         // Launch with every config.
@@ -304,7 +304,7 @@ public static class GameScene
         { "DayTaskItem.iconArray", 2 }, { "PlaneItem.loadSprites", 3 }, { "PlaneItem.btnSprites", 3 }, { "BuffeShow.buffSprites", 7 },
         { "DrawItem.bgSprites", 2 }, { "SkinDlg.icons", 40 }, { "MergeItem._planeSprite", 40 }, { "Bullet.colors", 1 },
         { "GuideTip.guideList", 4 }, { "SignInDlg.itemList", 7 }, { "PlayWindow._buffList", 4 }, { "WeaponHint.weaponList", 7 },
-        { "TimePropDlg.iconList", 3 }, { "EnvironmentSetting.bgLists", 3 }, { "SkinShow.posList", 3 },
+        { "TimePropDlg.iconList", 3 }, { "EnvironmentSetting.bgLists", 3 },
     };
 
     /// <summary>Prefab fields: what each template carries.</summary>
@@ -325,7 +325,6 @@ public static class GameScene
             { "MergeItem.planeBoxGo", p(new[] { typeof(PlaneBox), typeof(Image) }) },
             { "MergeItem.effect_OpenBoxGo", once },
             { "MergeItem.titleGo", off(p(new[] { typeof(Text), typeof(CurveTweenPosition), typeof(CurveTweenColor), typeof(DieTimer) })) },
-            { "MergeItemAnimation.mixPlaneEffect", p(new[] { typeof(MixPlaneEffect) }) },
             { "DragPlane.goldEffectPre", off(plain) },
             { "PlaneBox.vedioEffectPre", off(plain) },
             { "DropDelete.smokeEffectPrefab", off(once) },
@@ -342,9 +341,7 @@ public static class GameScene
             { "CardGroup.itemGo", p(new[] { typeof(CardItem) }) },
             { "LuckDrawDlg.itemGo", off(p(new[] { typeof(DrawItem) })) },
             { "SkinDlg.levelItem", p(new[] { typeof(ScrollPlaneItem) }) },
-            { "ScrollView.levelItem", off(p(new[] { typeof(ScrollPlaneItem) })) },
             { "PlayWindow.weaponHintGo", p(new[] { typeof(WeaponHint), typeof(Image) }) },
-            { "GoldSpawn.goldPrefab", plain },
             { "GoldRain.goldEffectPrefab", plain },
             { "Player.dieEffectGo", off(once) },
             { "Player.reviveEffectGo", off(once) },

@@ -53,14 +53,13 @@ public class SceneFill
         { typeof(Bullet), new[] { typeof(Rigidbody), typeof(BoxCollider), typeof(PoolObject) } },
         { typeof(EnemyBullet), new[] { typeof(Rigidbody), typeof(BoxCollider) } },
         { typeof(RecyclingByTimer), new[] { typeof(PoolObject), typeof(ParticleSystem) } },
-        { typeof(background), new[] { typeof(MeshRenderer) } },
         { typeof(AirDropBoxDlg), new[] { typeof(DlgAction) } }, { typeof(AwardTip), new[] { typeof(DlgAction) } },
-        { typeof(BuyEarningTip), new[] { typeof(DlgAction) } }, { typeof(ExitTip), new[] { typeof(DlgAction) } },
+        { typeof(ExitTip), new[] { typeof(DlgAction) } },
         { typeof(GuideHintTip), new[] { typeof(DlgAction) } }, { typeof(KeyContainerTip), new[] { typeof(DlgAction) } },
         { typeof(SignInDlg), new[] { typeof(DlgAction) } }, { typeof(TaskDlg), new[] { typeof(DlgAction) } },
         { typeof(TimePropDlg), new[] { typeof(DlgAction) } }, { typeof(TurnTableDlg), new[] { typeof(DlgAction) } },
         { typeof(TurnTableInfoTip), new[] { typeof(DlgAction) } }, { typeof(VedioHintTip), new[] { typeof(DlgAction) } },
-        { typeof(WingPlaneTip), new[] { typeof(DlgAction) } }, { typeof(SettingDlg), new[] { typeof(DlgAction) } },
+        { typeof(SettingDlg), new[] { typeof(DlgAction) } },
         { typeof(LuckDrawDlg), new[] { typeof(DlgAction) } },
     };
 
@@ -94,6 +93,8 @@ public class SceneFill
         { "MergeItem.levelText", "levelGo" },
         { "PlayWindow.leftText", "leftBox" },
         { "MainWindow.airPlaneNumberText", "airPlaneGo" },
+        { "TaskDlg.dayGroup", "dayTaskScroll" },
+        { "TaskDlg.achievementGroup", "achievemontScroll" },
     };
 
     /// <summary>Adds what the scripts on this hierarchy read from their own objects, then fills their fields.</summary>

@@ -58,7 +58,7 @@ public class CurveTweenColor : MonoBehaviour
         yield return null;
         curTimer = 0;
 
-        // Any style other than PlayOnce or Loop plays forward and then back.
+        // Any style other than Once or Loop plays forward and then back.
         if (_playType == PlayStyle.Once)
         {
             yield return StartCoroutine(Step_Start_TO_Target(fromColor, toColor));

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// 日志输出，经由 UnityEngine.Debug
+/// 日志输出，经由 UnityEngine.Debug；只在 isDebug 打开时输出
 /// </summary>
 public static class Debugger
 {
@@ -9,11 +9,11 @@ public static class Debugger
 
     public static void Log(string message)
     {
-        Debug.Log(message);
+        if (isDebug) Debug.Log(message);
     }
 
     public static void LogError(string message)
     {
-        Debug.LogError(message);
+        if (isDebug) Debug.LogError(message);
     }
 }

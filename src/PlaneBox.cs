@@ -37,7 +37,7 @@ public class PlaneBox : MonoBehaviour
 
     private void OnEnable()
     {
-        // Defult keeps the prefab's own sprite; every other type indexes airBoxSprites at its enum
+        // None keeps the prefab's own sprite; every other type indexes airBoxSprites at its enum
         // value minus one, so the array needs one entry per non-default type in enum order.
         boxType = AirBoxMgr.Instance.GetAirBoxType;
         if (boxType != AirBoxType.None)

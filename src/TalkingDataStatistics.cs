@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 public class TalkingDataStatistics : MonoBehaviour
@@ -76,6 +77,7 @@ public class TalkingDataStatistics : MonoBehaviour
 
     public void StatisticsAdEvent(string eventName, string param = null)
     {
+        TalkingDataGA.OnEvent(eventName, param == null ? null : new Dictionary<string, object> { { eventName, param } });
     }
 
     #endregion

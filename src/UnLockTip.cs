@@ -67,7 +67,7 @@ public class UnLockTip : MonoBehaviour
             // The award pad shows only when the plane has a free vacancy.
             awardGo.SetActive(!MergeMgr.Instance.IsFullPlaneVacancy(_planeID));
 
-            GetComponent<SkinDlgAnimation>().CalculPercentAndShow(_planeID, Launch.Instance._planeMergeConfig);
+            GetComponent<SkinDlgAnimation>().CalculPercentAndShow(_planeID - 1, Launch.Instance._planeMergeConfig);
 
             jewelNumText.text = "x" + Launch.Instance._planeMergeConfig.GetPlaneMergeInfo(_planeID).jewelAwardNum;
 

@@ -20,8 +20,6 @@ namespace DG.Tweening
         internal object target;
 
         public float Duration(bool includeLoops = true) { return duration; }
-        public bool IsComplete() { return elapsed >= duration && begun; }
-        public void Kill() { killed = true; }
 
         /// <summary>Moves the tween to a time; false once it has ended.</summary>
         internal abstract void Goto(float time);

@@ -1,11 +1,17 @@
 // Stand-in for the TalkingData analytics SDK: logs what the game tells it; nothing is sent anywhere.
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 public static class TalkingDataGA
 {
     public static void OnStart(string appId, string channelId) { Debug.Log("[TalkingData] OnStart " + appId + " " + channelId); }
     public static void OnEnd() { Debug.Log("[TalkingData] OnEnd"); }
+
+    public static void OnEvent(string actionId, Dictionary<string, object> parameters)
+    {
+        Debug.Log("[TalkingData] OnEvent " + actionId + (parameters == null ? "" : " " + string.Join(",", parameters.Values)));
+    }
 
     /// <summary>Made from this machine, as the SDK makes it from the device.</summary>
     public static string GetDeviceId()

@@ -9,7 +9,7 @@ namespace UnityEngine
     public class Rigidbody : Component
     {
         public Vector3 velocity;
-        public bool useGravity, isKinematic;
+        public bool isKinematic;
     }
 
     public class Collider : Component
@@ -80,7 +80,6 @@ namespace UnityEngine
         public float orthographicSize = 5f;
         public Rect rect = new Rect(0, 0, 1, 1);
         public float fieldOfView = 60f;
-        public bool orthographic = true;
 
         public static Camera main
         {
@@ -129,7 +128,7 @@ namespace UnityEngine
     {
         public AudioClip clip;
         public float volume = 1f, pitch = 1f, spatialBlend;
-        public bool loop, mute, playOnAwake;
+        public bool loop;
         [NonSerialized] private float _startedAt = -1f;
         [NonSerialized] private float _playLength;
 
@@ -231,7 +230,6 @@ namespace UnityEngine
         public float speed = 1f;
         [NonSerialized] private string _state;
 
-        public string CurrentState { get { return _state; } }
         public void Play(string stateName) { _state = stateName; }
         public void Play(int stateNameHash) { _state = stateNameHash.ToString(); }
         public void Play(string stateName, int layer, float normalizedTime) { _state = stateName; }

@@ -201,7 +201,6 @@ namespace UnityEngine
             if (w is WaitForSeconds) return Time.time >= co.resumeAt - 0.0001f;
             if (w is Coroutine c) return c.done;
             if (w is AsyncOperation op) return op.isDone;
-            if (w is CustomYieldInstruction y) return !y.keepWaiting;
             return co.frame < Time.frameCount;
         }
 

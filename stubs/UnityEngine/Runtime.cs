@@ -13,7 +13,6 @@ namespace UnityEngine
         public static float unscaledDeltaTime { get; private set; }
         public static float time { get; private set; }
         public static float realtimeSinceStartup { get; private set; }
-        public static float fixedDeltaTime { get { return Engine.FrameTime; } }
         public static int frameCount { get; private set; }
         public static float timeScale = 1f;
 
@@ -34,9 +33,7 @@ namespace UnityEngine
     public struct Touch
     {
         public Vector2 position;
-        public Vector2 deltaPosition;
         public TouchPhase phase;
-        public int fingerId;
     }
 
     public enum KeyCode
@@ -85,7 +82,7 @@ namespace UnityEngine
             if (index != 0 || touchCount == 0) throw new ArgumentException("Index out of bounds.");
             Vector2 delta = mousePosition - _lastPosition;
             TouchPhase phase = _pressedThisFrame ? TouchPhase.Began : _releasedThisFrame ? TouchPhase.Ended : delta.magnitude > 0 ? TouchPhase.Moved : TouchPhase.Stationary;
-            return new Touch { position = mousePosition, deltaPosition = delta, phase = phase };
+            return new Touch { position = mousePosition, phase = phase };
         }
 
         public static float GetAxis(string axisName)
@@ -190,15 +187,12 @@ namespace UnityEngine
         public static int height = 1920;
     }
 
-    /// <summary>Resources folder: the host registers the objects a Resources/ path names.</summary>
+    /// <summary>Resources folder: the game ships none here, so Load answers null, as for a path that is not there.</summary>
     public static class Resources
     {
-        public static Dictionary<string, Object> Assets = new Dictionary<string, Object>();
-
         public static T Load<T>(string path) where T : Object
         {
-            Object o;
-            return Assets.TryGetValue(path, out o) ? o as T : null;
+            return null;
         }
     }
 
@@ -207,11 +201,6 @@ namespace UnityEngine
         public float progress { get; internal set; }
         public bool isDone { get; internal set; }
         public bool allowSceneActivation = true;
-    }
-
-    public abstract class CustomYieldInstruction
-    {
-        public abstract bool keepWaiting { get; }
     }
 
     public struct LayerMask

@@ -36,6 +36,7 @@ public class BattleTests
             Assert.Contains("Virus_", battle);
             Assert.DoesNotContain("MainWindow", battle);
             Assert.Contains("[Native] SendStatisticsData 3", battle);
+            Assert.Contains("[TalkingData] OnEvent 进入战斗_统计", battle);
             Assert.Contains("BgAudio playing playbgm.clip", battle);
         }
     }

@@ -19,6 +19,7 @@ public class BootTests
             Assert.Contains("GuidanceTip", boot);
             Assert.Contains("planeImage [PlaneIcon_1]", boot);
             Assert.DoesNotContain("Exception", boot);
+            Assert.DoesNotContain("Error:", boot);
             save = run.SavePath;
         }
         using (GameRun again = new GameRun(save))

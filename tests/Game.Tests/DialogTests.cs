@@ -13,7 +13,7 @@ public class DialogTests
     {
         using (GameRun run = Player("Key_MergePlaneSuper_GoldNumber\ts100000", "Key_MergePlaneSuper_MaxUnlockPlaneLevel\ti4"))
         {
-            string shop = run.Do("wait 3", "call Canvas UIMgr.ShowDlg ShopDlg", "wait 0.5", "show ShopDlg");
+            string shop = run.Do("wait 3", "call MergePanel MergePanel.Btn_OnShopClick", "wait 0.5", "show ShopDlg");
             Assert.Contains("currencyText \"100\"", shop);
             Assert.Contains("norUnlockText \"未解锁\"", shop);
             Assert.Contains("购买成功!", run.Do("call ShopGroup/_planeItemGo(Clone)[0] PlaneItem.Btn_OnBuyClick", "wait 0.5", "show UIEffectMgr"));
@@ -42,15 +42,18 @@ public class DialogTests
     [Fact]
     public void TasksShowProgressAndAFinishedTierPaysItsJewels()
     {
-        using (GameRun run = Player("Key_MergePlaneSuper_MergeInfo\ts1;1;1;1;"))
+        using (GameRun run = Player("Key_MergePlaneSuper_MergeInfo\ts4;4;1;1;", "Key_MergePlaneSuper_MaxUnlockPlaneLevel\ti4"))
         {
-            string[] merges = { "lineGo(Clone)[0]/mergeItemGo(Clone)[0]", "lineGo(Clone)[0]/mergeItemGo(Clone)[1]",
-                "lineGo(Clone)[1]/mergeItemGo(Clone)[0]", "lineGo(Clone)[1]/mergeItemGo(Clone)[1]" };
-            run.Do("drag " + merges[0] + "/planeImage/dragPlane " + merges[1], "wait 2", "call UnLockTip UnLockTip.Btn_OnCommonGetClick", "wait 1");
+            run.Do("drag " + LobbyTests.Slot0 + "/planeImage/dragPlane " + LobbyTests.Slot1, "wait 2", "call UnLockTip UnLockTip.Btn_OnCommonGetClick", "wait 1");
             string tasks = run.Do("call TaskOptions TaskOptions.Btn_OnTaskClick", "wait 1", "show TaskDlg");
             Assert.Contains("numText \"1 / 5\"", tasks);
-            Assert.Contains("title \"观看视频\"", tasks);
-            Assert.Contains("achievementGroup", tasks);
+            Assert.DoesNotContain("获得5级飞机", tasks);
+            string achievements = run.Do("call TaskDlg TaskDlg.Btn_OnAchievementClick", "show TaskDlg");
+            Assert.DoesNotContain("观看视频", achievements);
+            Assert.Contains("title \"获得5级飞机\"", achievements);
+            long jewels = long.Parse(run.Saved("Key_MergePlaneSuper_JewelNumber").Substring(1));
+            run.Do("call achievementGroup/dayTaskItem(Clone)[0] DayTaskItem.Btn_OnGetAwardClick", "wait 0.1");
+            Assert.Equal("s" + (jewels + 10), run.Saved("Key_MergePlaneSuper_JewelNumber"));
         }
     }
 
@@ -59,26 +62,26 @@ public class DialogTests
     {
         using (GameRun run = Player("Key_MergePlaneSuper_JewelNumber\ts100", "Key_MergePlaneSuper_GoldNumber\ts100000"))
         {
-            run.Do("call Canvas UIMgr.ShowDlg TurnTableDlg", "wait 1", "call TurnTableDlg TurnTableDlg.Btn_OnBuyForJewelClick");
+            run.Do("call MainWindow MainWindow.Btn_OnTurnTableClick", "wait 1", "call TurnTableDlg TurnTableDlg.Btn_OnBuyForJewelClick");
             Assert.Equal("s95", run.Do("wait 0.1") == null ? null : run.Saved("Key_MergePlaneSuper_JewelNumber"));
             string prize = run.Do("wait 4", "show AwardTip");
             Assert.Contains("awardText", prize);
         }
         using (GameRun free = Player("Key_MergePlaneSuper_GoldNumber\ts100000"))
         {
-            free.Do("call Canvas UIMgr.ShowDlg TurnTableDlg", "wait 1", "call TurnTableDlg TurnTableDlg.Btn_OnBuyForVedioClick", "wait 1");
+            free.Do("call MainWindow MainWindow.Btn_OnTurnTableClick", "wait 1", "call TurnTableDlg TurnTableDlg.Btn_OnBuyForVedioClick", "wait 1");
             Assert.Equal("s0", free.Saved("Key_TurnTableNumber"));
             Assert.Matches("turnTableStr:17[89]", free.Saved("Key_TimerMgr_Timers"));
             Assert.Contains("timeText \"02:5", free.Do("wait 4", "show TurnTableDlg"));
         }
         using (GameRun poor = Player())
         {
-            Assert.Contains("钻石不足!", poor.Do("call Canvas UIMgr.ShowDlg TurnTableDlg", "wait 1", "call TurnTableDlg TurnTableDlg.Btn_OnBuyForJewelClick", "show UIEffectMgr"));
+            Assert.Contains("钻石不足!", poor.Do("call MainWindow MainWindow.Btn_OnTurnTableClick", "wait 1", "call TurnTableDlg TurnTableDlg.Btn_OnBuyForJewelClick", "show UIEffectMgr"));
         }
     }
 
     [Fact]
-    public void ThreeKeysOpenTheLuckDrawAndEachKeyOpensABox()
+    public void ThreeKeysOpenTheLuckDrawEachKeyOpensABoxAndTheVideoGivesThreeMore()
     {
         using (GameRun run = Player("Key_MergePlaneSuper_BoxKeyNumber\ts3"))
         {
@@ -88,6 +91,11 @@ public class DialogTests
             Assert.Contains("jewelNumText \"x", run.Do("show LuckDrawDlg/groupTrans/itemGo(Clone)[0]"));
             Assert.Equal("s2", run.Saved("Key_MergePlaneSuper_BoxKeyNumber"));
             Assert.NotEqual("s0", run.Saved("Key_MergePlaneSuper_JewelNumber") ?? "s0");
+            // With the last key spent, the video gives three more.
+            run.Do("call itemGo(Clone)[1] DrawItem.Btn_OnSelectBoxClick", "wait 1", "call itemGo(Clone)[2] DrawItem.Btn_OnSelectBoxClick", "wait 1",
+                "call LuckDrawDlg LuckDrawDlg.Btn_OnVedioGetKeyClick", "wait 1");
+            Assert.Equal("s3", run.Saved("Key_MergePlaneSuper_BoxKeyNumber"));
+            Assert.Contains("MainWindow", run.Do("call LuckDrawDlg LuckDrawDlg.Btn_OnExitClick", "wait 1", "show"));
         }
     }
 
@@ -112,7 +120,7 @@ public class DialogTests
         string save;
         using (GameRun run = Player())
         {
-            string settings = run.Do("call Canvas UIMgr.ShowDlg SettingDlg", "wait 0.5", "show SettingDlg");
+            string settings = run.Do("call MainWindow MainWindow.Btn_OnSetClick", "wait 0.5", "show SettingDlg");
             Assert.Contains("versionText \"v1.0.0\"", settings);
             run.Do("call SettingDlg SettingDlg.Btn_OnVibrateSwitchClick", "call SettingDlg SettingDlg.Btn_OnVoiceSwitchClick", "wait 0.1");
             save = run.SavePath;
@@ -197,11 +205,11 @@ public class GuideTests
     [Fact]
     public void NeedGoldLeadsToTimePropsSpeedBoostAndShopWithGuideMarks()
     {
-        using (GameRun run = GameRun.Booted(GameRun.ReturningPlayer()))
+        using (GameRun run = GameRun.Booted(GameRun.ReturningPlayer("Key_MergePlaneSuper_GoldNumber\ts50")))
         {
-            Assert.Contains("TimePropDlg", run.Do("call Canvas UIMgr.ShowDlg AdditionalDlg", "call AdditionalDlg AdditionalDlg.Btn_OnGoToTypeClick 1", "wait 1.5", "show"));
-            Assert.Contains("AddSpeedDlg", run.Do("call Canvas UIMgr.ShowDlg AdditionalDlg", "call AdditionalDlg AdditionalDlg.Btn_OnGoToTypeClick 2", "wait 1.5", "show"));
-            Assert.Contains("ShopButton\n      guideGo", run.Do("call Canvas UIMgr.ShowDlg AdditionalDlg", "call AdditionalDlg AdditionalDlg.Btn_OnGoToTypeClick 3", "wait 0.5", "show"));
+            Assert.Contains("TimePropDlg", run.Do("call MergePanel MergePanel.Btn_OnBuyPlaneClick", "call AdditionalDlg AdditionalDlg.Btn_OnGoToTypeClick 1", "wait 1.5", "show"));
+            Assert.Contains("AddSpeedDlg", run.Do("call MergePanel MergePanel.Btn_OnBuyPlaneClick", "call AdditionalDlg AdditionalDlg.Btn_OnGoToTypeClick 2", "wait 1.5", "show"));
+            Assert.Contains("ShopButton\n      guideGo", run.Do("call MergePanel MergePanel.Btn_OnBuyPlaneClick", "call AdditionalDlg AdditionalDlg.Btn_OnGoToTypeClick 3", "wait 0.5", "show"));
             string shop = run.Do("wait 1", "show");
             Assert.Contains("ShopDlg", shop);
             Assert.DoesNotContain("guideGo", shop);
@@ -274,7 +282,7 @@ public class RewardTests
     }
 
     [Fact]
-    public void KeysFillTheContainerAndTheLuckDrawsVideoGivesThreeMore()
+    public void KeysFillTheContainer()
     {
         using (GameRun run = GameRun.Booted(GameRun.ReturningPlayer("Key_MergePlaneSuper_BoxKeyNumber\ts2")))
         {
@@ -282,12 +290,6 @@ public class RewardTests
             Assert.Contains("keyGoArray_1", lobby);
             Assert.DoesNotContain("keyGoArray_2", lobby);
             Assert.Contains("keyImages_1", run.Do("call MainWindow MainWindow.Btn_OnKeyContainerClick", "wait 0.5", "show KeyContainerTip"));
-        }
-        using (GameRun draw = GameRun.Booted(GameRun.ReturningPlayer("Key_MergePlaneSuper_BoxKeyNumber\ts1")))
-        {
-            draw.Do("call Canvas UIMgr.ShowDlg LuckDrawDlg", "wait 0.5", "call LuckDrawDlg LuckDrawDlg.Btn_OnVedioGetKeyClick", "wait 1");
-            Assert.Equal("s3", draw.Saved("Key_MergePlaneSuper_BoxKeyNumber"));
-            Assert.Contains("MainWindow", draw.Do("call LuckDrawDlg LuckDrawDlg.Btn_OnExitClick", "wait 1", "show"));
         }
     }
 }

@@ -57,6 +57,10 @@ public class LobbyTests
             string unlock = run.Do("drag " + Slot0 + "/planeImage/dragPlane " + Slot1, "wait 1", "show");
             Assert.Contains("planeNameText \"Swift I\"", unlock);
             Assert.Contains("jewelNumText \"x7\"", unlock);
+            string stats = run.Do("wait 1", "show UnLockTip");
+            Assert.Contains("shootSpeedText \"24\"", stats);
+            Assert.Contains("firePowerText \"14\"", stats);
+            Assert.Contains("moveSpeedText \"32\"", stats);
             Assert.Equal("s0;2;0;0;", run.Saved("Key_MergePlaneSuper_MergeInfo"));
             Assert.Equal("i2", run.Saved("Key_MergePlaneSuper_MaxUnlockPlaneLevel"));
             string paid = run.Do("call UnLockTip UnLockTip.Btn_OnVedioAwardClick", "wait 2", "show");

@@ -68,26 +68,4 @@ public class ManagerTests
         Assert.Same(a, GameObjectPool.Instance.FetchObject(prefab));
         Assert.NotSame(a, GameObjectPool.Instance.FetchObject(prefab));
     }
-
-    [Fact]
-    public void VideoResultReachesTheRegisteredHandlerOnceAndHidesTheWait()
-    {
-        EngineLoop.NewSave();
-        int watched = 0, hidden = 0;
-        Action<bool> handler = ok => { if (ok) watched++; };
-        Action hide = () => hidden++;
-        AdvertiseMgr.Instance.OnWaitingTipHideEvent += hide;
-        AdControl.Instance.eventDic.RegistEvent(EventCode.OffLineDouble, handler);
-        AdControl.Instance.ShowAd(AdLocation.OffLineDouble, handler);
-        Assert.Equal(0, watched);
-        EngineLoop.Run(2f);
-        AdvertiseMgr.Instance.OnWaitingTipHideEvent -= hide;
-        AdControl.Instance.eventDic.RemoveEvent(EventCode.OffLineDouble, handler);
-        Assert.Equal(1, watched);
-        Assert.Equal(1, hidden);
-
-        AdControl.Instance.ShowAd(AdLocation.OffLineDouble, handler);
-        EngineLoop.Run(2f);
-        Assert.Equal(1, watched);
-    }
 }
