@@ -76,9 +76,9 @@ public class GameHost
         {
             case "wait": Frames(float.Parse(args[0], CultureInfo.InvariantCulture)); break;
             case "show": _out.Write(ScreenText.Show(args.Length > 0 ? args[0] : null)); break;
-            case "call": Call(Find(args[0]), args[1], args.Length > 2 ? string.Join(" ", args.Skip(2)) : null); break;
-            case "click": Click(Find(args[0])); break;
-            case "drag": Drag(Find(args[0]), Find(args[1])); break;
+            case "call": Call(Shown(args[0]), args[1], args.Length > 2 ? string.Join(" ", args.Skip(2)) : null); break;
+            case "click": Click(Shown(args[0])); break;
+            case "drag": Drag(Shown(args[0]), args[1]); break;
             case "touch": Pointer(args, true); break;
             case "move": Pointer(args, true); break;
             case "release": Input.SetPointer(_pointer, false); Frames(Engine.FrameTime); break;
@@ -102,6 +102,14 @@ public class GameHost
     {
         GameObject found = Engine.AllObjects.Where(g => Matches(g, path)).OrderBy(g => g.activeInHierarchy ? 0 : 1).FirstOrDefault();
         if (found == null) throw new ArgumentException("no object " + path);
+        return found;
+    }
+
+    /// <summary>As Find, for input: the event system reaches only what is shown.</summary>
+    private static GameObject Shown(string path)
+    {
+        GameObject found = Find(path);
+        if (!found.activeInHierarchy) throw new ArgumentException(path + " is not shown");
         return found;
     }
 
@@ -152,8 +160,9 @@ public class GameHost
         });
     }
 
-    private void Drag(GameObject from, GameObject to)
+    private void Drag(GameObject from, string toPath)
     {
+        GameObject to = Find(toPath);
         PointerEventData data = new PointerEventData { position = ScreenPoint(from), pointerDrag = from, pointerPress = from };
         Engine.Guard(() => { foreach (IPointerDownHandler h in from.GetComponents<IPointerDownHandler>()) h.OnPointerDown(data); });
         Engine.Guard(() => { foreach (IBeginDragHandler h in from.GetComponents<IBeginDragHandler>()) h.OnBeginDrag(data); });
@@ -161,10 +170,13 @@ public class GameHost
         data.position = ScreenPoint(to);
         Engine.Guard(() => { foreach (IDragHandler h in from.GetComponents<IDragHandler>()) h.OnDrag(data); });
         Frames(Engine.FrameTime);
-        data.pointerEnter = to;
-        Engine.Guard(() => { foreach (IDropHandler h in to.GetComponents<IDropHandler>()) h.OnDrop(data); });
+        to = Find(toPath);
+        bool shown = to.activeInHierarchy;
+        data.pointerEnter = shown ? to : null;
+        if (shown) Engine.Guard(() => { foreach (IDropHandler h in to.GetComponents<IDropHandler>()) h.OnDrop(data); });
         Engine.Guard(() => { foreach (IEndDragHandler h in from.GetComponents<IEndDragHandler>()) h.OnEndDrag(data); });
         Engine.Guard(() => { foreach (IPointerUpHandler h in from.GetComponents<IPointerUpHandler>()) h.OnPointerUp(data); });
         Frames(Engine.FrameTime);
+        if (!shown) throw new ArgumentException(toPath + " is not shown");
     }
 }

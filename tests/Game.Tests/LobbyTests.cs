@@ -72,11 +72,13 @@ public class LobbyTests
     }
 
     [Fact]
-    public void DroppingOnAnEmptySlotMovesAndOnAnotherLevelSwaps()
+    public void DroppingOnAnEmptySlotMovesAndOnAnotherLevelSwapsAndAnEmptySlotDragsNothing()
     {
         using (GameRun run = GameRun.Booted(GameRun.ReturningPlayer("Key_MergePlaneSuper_MergeInfo\ts1;2;0;0;")))
         {
             run.Do("drag " + Slot0 + "/planeImage/dragPlane " + Slot2, "wait 1");
+            Assert.Equal("s0;2;1;0;", run.Saved("Key_MergePlaneSuper_MergeInfo"));
+            Assert.Contains("is not shown", run.Do("drag " + Slot0 + "/planeImage/dragPlane " + Slot1, "wait 1"));
             Assert.Equal("s0;2;1;0;", run.Saved("Key_MergePlaneSuper_MergeInfo"));
             run.Do("drag " + Slot1 + "/planeImage/dragPlane " + Slot2, "wait 1");
             Assert.Equal("s0;1;2;0;", run.Saved("Key_MergePlaneSuper_MergeInfo"));
