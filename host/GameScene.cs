@@ -190,6 +190,7 @@ public static class GameScene
         badges[1]._info.showType = BuffShowType.Right;
         badges[2]._info.buffType = LuckBox.BuffType.AddFirePower;
         badges[3]._info.buffType = LuckBox.BuffType.AddFireSpeed;
+        player.GetComponent<WeaponSys>().rightPosSt.posType = WeaponPosType.Right;
         foreach (WeaponHint hint in prefabs.GetComponentsInChildren<WeaponHint>(true))
             for (int i = 0; i < hint.weaponList.Count; i++) hint.weaponList[i].myType = (LuckBox.BuffType)(i + 1);
         foreach (AdditionalGuide mark in canvasGo.GetComponentsInChildren<AdditionalGuide>(true)) mark.guideGo.SetActive(false);
@@ -201,7 +202,7 @@ public static class GameScene
             days[i].days = i + 1;
             days[i].goldNum = i == days.Count - 1 ? 50 : 5 * (i + 1);
         }
-        string[] prizes = { "", "双倍收益", "4小时收益", "4架飞机", "钻石x10", "五倍收益", "1天收益" };
+        string[] prizes = { "", "双倍收益", "4小时收益", "4架飞机", "钻石x20", "五倍收益", "1天收益" };
         canvasGo.GetComponentInChildren<TurnTableDlg>(true).infoList = Enumerable.Range(1, 6)
             .Select(i => new TurnTableAwardInfo { type = (TurnTableAwardType)i, icon = new Sprite { name = "prize_" + i }, message = prizes[i] }).ToList();
         Clips(canvasGo.GetComponentsInChildren<MainWindow>(true).Select(w => w.GetComponent<Animation>()), "_main_window");

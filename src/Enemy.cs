@@ -217,6 +217,11 @@ public class Enemy : MonoBehaviour
         moveSpeed = info.speed;
         divisionNum = info.divisionNum;
         skillId = info.skillId;
+        bulletSpeed = info.attackSpeed;
+        fireInterval = info.attackCd;
+        enemyAttackType = info.enemyAttackType;
+        bulletNum = info.bulletNum;
+        fireCd = Time.time + fireInterval;
 
 
         rotateSpeed = UnityEngine.Random.Range(20, 80);

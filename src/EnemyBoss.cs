@@ -230,7 +230,7 @@ public class EnemyBoss : MonoBehaviour
         // a repeated attack does not restart the fade.
         if (anim.IsPlaying("attack"))
         {
-            anim.Blend("attack", 0f, 0.2f);
+            anim.Blend("attack", 1f, 0.2f);
         }
         else
         {
@@ -321,7 +321,7 @@ public class EnemyBoss : MonoBehaviour
                 // 15, 0, -15 and -30 degrees.
                 Vector3 direction = Quaternion.AngleAxis(angle, Vector3.forward) * Vector3.down;
                 direction.z = 0;
-                var stepAngle = angle * 2 / (number - 1);
+                var stepAngle = number > 1 ? angle * 2 / (number - 1) : 0;
                 // The fan speed comes from bulletSpeed, not from the clip's minionSpeed.
                 rigid.velocity = (Quaternion.AngleAxis(stepAngle * i, Vector3.back) * direction) * bulletSpeed;
             }
@@ -335,7 +335,7 @@ public class EnemyBoss : MonoBehaviour
                 Vector3 direction = Quaternion.AngleAxis(angle, Vector3.forward) * Vector3.down;
                 direction.z = 0;
                 go.GetComponent<Enemy>().InitData(_configEnemy.GetInfo(_attackClip.enemyId), 0, new Enemy.EnemyIndex(0, 0));
-                var stepAngle = angle * 2 / (number - 1);
+                var stepAngle = number > 1 ? angle * 2 / (number - 1) : 0;
                 rigid.velocity = (Quaternion.AngleAxis(stepAngle * i, Vector3.back) * direction) * bulletSpeed;
             }
         }

@@ -32,7 +32,7 @@ public class EnemyHealthGained : EnemyProperty
 			// Each tick heals a fixed share of the health read on enable, e.g. 0.05 of 1000 gives
 			// 50.
 			_enemy.curHP += (long)(healthPercent*totalHp);
-			_enemy.curHP = (long) Mathf.Min(_enemy.curHP, totalHp);
+			_enemy.curHP = System.Math.Min(_enemy.curHP, totalHp);
 			_enemy.UpdateMeshText();
 		}
 

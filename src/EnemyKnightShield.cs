@@ -31,6 +31,7 @@ public class EnemyKnightShield : EnemyProperty
 	{
 		totalHp = _enemy.curHP;
 		shieldGo.SetActive(false);
+		isUsed = false;
 		// Shield strength is a share of the health read on enable.
 		_enemy.shieldHp = (long)(totalHp*shieldPercent);
 		_enemy.propertyType = Enemy.PropertyType.None;

@@ -91,8 +91,7 @@ public class EnhancedScroller : MonoBehaviour, IBeginDragHandler, IEndDragHandle
         newHorizontal = newHorizontal > 0 ? newHorizontal : 0;
         int itemIndex = 0;
         float value = Mathf.Abs(posList[itemIndex] - newHorizontal);
-        // Skips the last entry, so a drag end never snaps to the final position.
-        for (int i = 1; i < posList.Count - 1; i++)
+        for (int i = 1; i < posList.Count; i++)
         {
             float valueNew = Mathf.Abs(posList[i] - newHorizontal);
             if (valueNew < value)
@@ -115,9 +114,7 @@ public class EnhancedScroller : MonoBehaviour, IBeginDragHandler, IEndDragHandle
         {
             index = 0;
         }
-        // Index Count - 1 is rejected, so the last position is reachable only by dragging logic
-        // that also excludes it.
-        if (index >= 0 && index < posList.Count - 1)
+        if (index >= 0 && index < posList.Count)
         {
             targethorizontal = posList[index];
             isDrag = false;
@@ -193,8 +190,6 @@ public class EnhancedScroller : MonoBehaviour, IBeginDragHandler, IEndDragHandle
     public void HandleOnRightClick()
     {
         Debug.LogError("currentPageIndex " + currentItemIndex);
-        // Uses Count - 1 while pageTo also refuses that index, so the rightmost step only logs a
-        // warning.
         if (currentItemIndex >= posList.Count - 1)
         {
             return;

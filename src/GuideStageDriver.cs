@@ -40,6 +40,8 @@ public class GuideStageDriver : MonoBehaviour
         if (type == _type)
         {
             effectGo.SetActive(true);
+            // A later event restarts the four seconds.
+            StopAllCoroutines();
             StartCoroutine(HideEffect());
             // A Trash match only shows the effect; every other matching type also reports to
             // ChangeStageGuide.

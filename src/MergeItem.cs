@@ -184,7 +184,7 @@ public class MergeItem : MonoBehaviour, IDropHandler, IPointerEnterHandler, IPoi
 
     /// <summary>
     /// The two copies split apart and snap back. The second move is awaited, and both take the same
-    /// 0.3 s, so the effect and scale-up start only once both copies are gone.
+    /// 0.35 s, so the effect and scale-up start only once both copies are gone.
     /// </summary>
     IEnumerator EffectAndAnimation(GameObject obj_1, GameObject obj_2)
     {
@@ -201,7 +201,7 @@ public class MergeItem : MonoBehaviour, IDropHandler, IPointerEnterHandler, IPoi
         sq.Append(tween1);
         Tween tween2 = obj.GetComponent<RectTransform>().DOLocalMove(Vector3.zero, 0.2f);
         sq.Append(tween2.SetEase(Ease.OutBack));
-        yield return new WaitForSeconds(0.3f);
+        yield return new WaitForSeconds(sq.Duration());
         Destroy(obj);
     }
     GameObject CreatePlaneImage(string name)

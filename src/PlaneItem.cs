@@ -199,9 +199,10 @@ public class PlaneItem : MonoBehaviour
                         _shopGroup.RefreshItem();
                         TaskMgr.Instance.UpdateTaskDegreeData_Achievement(index);
                         UIEffectMgr.Instance.CreateShowTipText("购买成功!");
-                        // This statistic is sent for gold purchases too, since both currencies
-                        // share this path.
-                        StatisticsData.Instance.SendData(StatisticsID.ShopBuyByDiamond);
+                        if (_currencyType == CurrencyType.Jewel)
+                        {
+                            StatisticsData.Instance.SendData(StatisticsID.ShopBuyByDiamond);
+                        }
                     }
                     else
                     {

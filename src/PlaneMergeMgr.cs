@@ -134,6 +134,11 @@ public class PlaneMergeMgr
             {
                 payNumList.Add(int.Parse(temp[i]));
             }
+            // Planes the save has no count for yet have never been bought.
+            for (int i = payNumList.Count; i < GetPlaneNumber(); i++)
+            {
+                payNumList.Add(0);
+            }
         }
     }
 

@@ -341,9 +341,8 @@ public class PlayWindow : MonoBehaviour
         // 37 of 50 kills the target is 0.74.
         float _percent = Mathf.Min(0.99f, (float)curEnemyNumber / Spawner.Instance.EnemyTotalNum);
         fillImage.DOFillAmount(_percent, 0.5f);
-        // The text reads the fill before the half-second tween moves it, so it shows the previous
-        // value.
-        fillText.text = (int)(fillImage.fillAmount * 100) + "%";
+        // The text shows the new progress at once, while the bar tweens to it over half a second.
+        fillText.text = (int)(_percent * 100) + "%";
     }
 
     public void FireFinish()

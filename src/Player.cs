@@ -168,7 +168,7 @@ public class Player : MonoBehaviour
         fire_prev = fire;
 
 
-        if (Input.GetMouseButtonDown(0) || Input.GetMouseButton(0))
+        if (Input.GetMouseButtonDown(0) || Input.GetMouseButton(0) || Input.GetMouseButtonUp(0))
         {
             Control();
         }

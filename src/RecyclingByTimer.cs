@@ -18,6 +18,7 @@ public class RecyclingByTimer : MonoBehaviour {
     void OnEnable()
     {
         isStartTimer = true;
+        _curTime = 0f;
     }
     void Update() {
         if (!isStartTimer) {

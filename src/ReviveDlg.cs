@@ -16,6 +16,7 @@ public class ReviveDlg : MonoBehaviour
     public Sprite[] countSprites;
 
     private float curTime;
+    private bool isWatchingVedio;
     /// <summary>
     /// With 3.2 seconds the shown number counts 4, 3, 2, 1.
     /// </summary>
@@ -24,6 +25,7 @@ public class ReviveDlg : MonoBehaviour
     private void OnEnable()
     {
         curTime = 0;
+        isWatchingVedio = false;
         goldText.text = Common.ConvertIntToString(CurrencyMgr.Instance.GetGold);
         jewelText.text = Common.ConvertIntToString(CurrencyMgr.Instance.GetJewel);
         AdControl.Instance.eventDic.RegistEvent(EventCode.Revive, VedioCallBack);
@@ -41,6 +43,11 @@ public class ReviveDlg : MonoBehaviour
 
     void Update()
     {
+        // The countdown waits while the revive video plays, so the video's answer decides.
+        if (isWatchingVedio)
+        {
+            return;
+        }
         if (curTime <= reviveTime)
         {
             curTime += Time.deltaTime;
@@ -60,6 +67,7 @@ public class ReviveDlg : MonoBehaviour
     public void Btn_OnReviveClick()
     {
         Debugger.LogError("复活按钮.........");
+        isWatchingVedio = true;
         AdControl.Instance.ShowAd(AdLocation.Revive, VedioCallBack);
         UIMgr.Instance.ShowTip(UITipId.WaitingTip, null);
     }

@@ -57,9 +57,9 @@ public class SkinDlg : MonoBehaviour
             curItem.FadeOut();
         curIndex = index;
         // Scroller index is zero-based while items and plane levels start at 1, so index 3 shows
-        // items[4] and plane level 4.
-        items[index + 1].FadeIn();
-        curItem = items[index + 1];
+        // items[4] and plane level 4; the pages past the last plane keep to the blank end item.
+        items[Mathf.Min(index + 1, items.Count - 1)].FadeIn();
+        curItem = items[Mathf.Min(index + 1, items.Count - 1)];
         
         // Name, level and stats are filled only for indices below the plane count, otherwise the
         // previous text stays.

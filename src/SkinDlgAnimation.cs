@@ -30,6 +30,8 @@ public class SkinDlgAnimation : MonoBehaviour
 	/// Takes a zero-based index; the config lookup uses index+1, so index 0 reads entry 1.
 	/// </summary>
 	public void CalculPercentAndShow(int index,PlaneMergeConfig config){
+		// An earlier plane's bars and numbers stop here, so only this plane's stats are shown.
+		StopAllCoroutines();
 		planeMergeConfig=config;
 		PlaneMergeInfo maxInfo=planeMergeConfig.MaxPlaneInfo();//配置表中最后的一架飞机
 

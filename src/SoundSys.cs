@@ -135,11 +135,11 @@ public class SoundSys : MonoBehaviour
 
     public void refresh()
     {
-        // Effects are gated by the voice setting, while the background object and the hit source
-        // follow the music setting.
+        // Effects and the hit source are gated by the voice setting, while the background object
+        // follows the music setting.
         isOppenState = SoundManager.Instance.GetCurVoiceState();
         _BG.SetActive(SoundManager.Instance.GetCurBgMusicState());
-        _hitAudioSource.gameObject.SetActive(SoundManager.Instance.GetCurBgMusicState());
+        _hitAudioSource.gameObject.SetActive(SoundManager.Instance.GetCurVoiceState());
     }
 
     /// <summary>

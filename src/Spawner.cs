@@ -64,6 +64,10 @@ public class Spawner : MonoBehaviour
     /// Queue positions within the current wave whose enemies drop a bonus box when cleared.
     /// </summary>
     private HashSet<int> curLucyBoxEnemyIndex;
+    /// <summary>
+    /// The wave whose queue curLucyBoxEnemyIndex was picked from.
+    /// </summary>
+    private int curLucyBoxWave;
     //每一波敌人
     public List<ListStruct> enemyGroups;
     private bool isWarning_BossWave = false;
@@ -134,6 +138,7 @@ public class Spawner : MonoBehaviour
         }
 
         curLucyBoxEnemyIndex = HashSetRandom(curEnemyWaveQueue.Count, curWaveLuckBoxNum);
+        curLucyBoxWave = curWave;
     }
     //记录这一关怪兽的总数量
     public int EnemyTotalNum
@@ -220,9 +225,8 @@ public class Spawner : MonoBehaviour
     //返回当前关卡的进度
     public float ReturnPercent()
     {
-        // Uses curWave - 1 because curWave already points past the finished wave. For example,
-        // with 2 of 5 waves fired this gives 0.2.
-        return (float)(curWave - 1) / (float)curLevelTotalWave;
+        // curWave counts the waves fully fired. For example, with 2 of 5 waves fired this gives 0.4.
+        return (float)curWave / (float)curLevelTotalWave;
     }
     void _Spawner(Vector3 pos, GameObject _go, EnemyInfo info,Enemy.EnemyIndex index)
     {
@@ -253,7 +257,7 @@ public class Spawner : MonoBehaviour
     {
         // Past the last configured stage, replays a random stage from all but the final 100 ids.
         // Levels divisible by 5 get a multiple-of-5 offset, and the others skip such offsets by
-        // stepping down one.
+        // stepping up one.
         if (SceneManager.Instance.CurLevel > _configStage.GetStageCount())
         {
             //重复循环的关卡
@@ -266,7 +270,7 @@ public class Spawner : MonoBehaviour
                 int ranIndex = UnityEngine.Random.Range(0, _configStage.GetStageCount()-100);
                 if (ranIndex % 5 == 0)
                 {
-                    ranIndex--;
+                    ranIndex++;
                 }
                 _curLevel = _configStage.GetStageCount() - 100 + ranIndex;
             }
@@ -365,8 +369,8 @@ public class Spawner : MonoBehaviour
         }
 
         // Enemies from an older wave never drop a box, because the index set is rebuilt for each
-        // wave.
-        if (index.waveindex == curWave && curLucyBoxEnemyIndex.Contains(index.index))
+        // wave; curWave has already moved on once the wave has spawned.
+        if (index.waveindex == curLucyBoxWave && curLucyBoxEnemyIndex.Contains(index.index))
         {
             GameObject box = Instantiate<GameObject>(luckBox);
             box.transform.position = tf.position;

@@ -34,6 +34,7 @@ public class TaskOptions : MonoBehaviour
         // Each enable resets the menu to closed with the background hidden.
         bgImage.gameObject.SetActive(false);
         sideRect.anchoredPosition3D = startPos;
+        _state = MoveState.Start;
     }
 
     private void Start()

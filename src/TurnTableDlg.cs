@@ -51,7 +51,7 @@ public class TurnTableDlg : MonoBehaviour
 
         if (Input.GetKeyDown(KeyCode.P))
         {
-            StartCoroutine(TurnTableRuning());
+            Btn_OnBuyForVedioClick();
         }
     }
 
@@ -243,8 +243,7 @@ public class TurnTableDlg : MonoBehaviour
                 {
                     AdvertiseMgr.Instance.OnTurnTableTwentyJewelEvent();
                 }
-                // The granted amount is 10 jewels, the literal passed here.
-                CurrencyMgr.Instance.AddCurrency(CurrencyType.Jewel, 10);
+                CurrencyMgr.Instance.AddCurrency(CurrencyType.Jewel, 20);
                 break;
             case TurnTableAwardType.FiveMultipleEarning:
                 if (AdvertiseMgr.Instance.OnTurnTableFiveEarningEvent != null)

@@ -273,9 +273,8 @@ public class UIEffectMgr : MonoBehaviour
         childeSe.AppendCallback(delegate () { MainWindow.Instance.KeyContainerControl(); });
  
 
-        // The key is added to the list, but the list is never written back to effectDic;
-        // DestroyEffect only sees it if the node already had a list.
         list.Add(key);
+        effectDic[node] = list;
         key.SetActive(true);
     }
 }

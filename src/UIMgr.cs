@@ -43,9 +43,10 @@ public class UIMgr : MonoBehaviour
         {
             string lastBackstageTimeStr = PlayerPrefs.GetString(Common.Key_OffLineEarning);
             // Parses the string saved by ToString in OnDisable, OnApplicationQuit and
-            // OnApplicationPause with the current culture. A missing key yields an empty string,
-            // and Parse then throws.
-            if ((System.DateTime.Now - System.DateTime.Parse(lastBackstageTimeStr)).TotalMinutes >= 3.0)
+            // OnApplicationPause with the current culture. A missing key or a time the current
+            // culture can't read offers no dialog.
+            System.DateTime lastBackstageTime;
+            if (System.DateTime.TryParse(lastBackstageTimeStr, out lastBackstageTime) && (System.DateTime.Now - lastBackstageTime).TotalMinutes >= 3.0)
             {
                 ShowDlg(UIDlgId.OffLineDlg);
             }

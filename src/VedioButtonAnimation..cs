@@ -10,6 +10,7 @@ public class VedioButtonAnimation : MonoBehaviour
     private bool isStartTween = false;
     private RectTransform rect;
     Coroutine _corotine = null;
+    Sequence _sequence = null;
 
     void OnEnable()
     {
@@ -24,6 +25,11 @@ public class VedioButtonAnimation : MonoBehaviour
         if (_corotine!=null)
         {
             this.StopCoroutine(_corotine);
+        }
+        // The running pulse stops too, so a re-enabled button starts one fresh sequence.
+        if (_sequence != null)
+        {
+            _sequence.Kill();
         }
     }
     private IEnumerator VedioTweenConutine()
@@ -41,6 +47,7 @@ public class VedioButtonAnimation : MonoBehaviour
     private float VedioButtonDoTween()
     {
         Sequence s = DOTween.Sequence();
+        _sequence = s;
         Tween t4 = rect.DOScale(1.0f, 0.5f);
         s.Append(t4);
 

@@ -28,10 +28,8 @@ public class WeaponFadeMove : MonoBehaviour
     public void WeaponFadeIn()
     {
         isTimeOver = false;
-        transform.position = startPos;
+        transform.localPosition = startPos;
         Sequence _seq = DOTween.Sequence();
-        // Moves in local space while startPos is set in world space, so the two only match when
-        // the parent sits at the origin.
         var _tween = transform.DOLocalMove(targetPos, 1f);
         _seq.Append(_tween);
         // Firing is enabled only after the one-second move completes.

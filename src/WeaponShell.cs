@@ -47,9 +47,9 @@ public class WeaponShell : AbstractWeapon
         // RotateShell fires one straight bullet per shot; other types fire a pair.
         int count = weaponType == WeaponType.RotateShell ? 1 : 2;
 
-        // Main and side branches mirror each other: the even bullet leans left on main and right
-        // on the side, the odd bullet the opposite way.
-        if (posType == WeaponPosType.main)
+        // Left and right mounts mirror each other: the even bullet leans left on the left mount and
+        // right on the right one, the odd bullet the opposite way.
+        if (posType == WeaponPosType.Left)
         {
             for (int i = 0; i < count; i++)
             {

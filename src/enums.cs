@@ -101,7 +101,6 @@ public enum WeaponPosType
 {
     Left,
     Right,
-    main,
     InnerSide,
 }
 

@@ -126,6 +126,11 @@ namespace DG.Tweening
         }
     }
 
+    public static class TweenExtensions
+    {
+        public static void Kill(this Tween t) { t.killed = true; }
+    }
+
     public static class TweenSettingsExtensions
     {
         public static T SetEase<T>(this T t, Ease ease) where T : Tween { t.ease = ease; return t; }

@@ -205,6 +205,7 @@ namespace UnityEngine
     {
         public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine); }
         public void StopCoroutine(Coroutine routine) { if (routine != null) routine.stopped = true; }
+        public void StopAllCoroutines() { Engine.StopCoroutines(this); }
     }
 
     public class ScriptableObject : Object

@@ -64,6 +64,8 @@ public class BattleTests
             string fight = run.Do("call MainWindow MainWindow.Btn_OnStartGameClick", "wait 1", "touch 540 300", "wait 6", "show PlayingWindow");
             Assert.Contains("[Native] Vibrate 30", fight);
             Assert.DoesNotContain("fillText \"0%\"", fight);
+            // Each of level 1's three waves drops its bonus box, also from enemies hit after the wave has spawned.
+            Assert.Equal(3, Regex.Matches(run.Do("wait 1.5", "show"), @"^luckBox\(Clone\)", RegexOptions.Multiline).Count);
         }
     }
 
@@ -129,6 +131,9 @@ public class BattleTests
         {
             run.Do("call MainWindow MainWindow.Btn_OnStartGameClick", "touch 540 400");
             Assert.Contains("ReviveDlg", Until(run, "ReviveDlg", 90));
+            // The video is asked for a tenth of a second before the countdown ends: the countdown waits for its answer.
+            float left = 3.2f * float.Parse(Regex.Match(run.Do("wait 0.1", "show ReviveDlg"), @"reviveImage fill=([\d.]+)").Groups[1].Value, CultureInfo.InvariantCulture);
+            run.Do(string.Format(CultureInfo.InvariantCulture, "wait {0:0.00}", left - 0.1f));
             string revived = run.Do("call ReviveDlg ReviveDlg.Btn_OnReviveClick", "wait 1", "show");
             Assert.Contains("video 1 watched to the end", revived);
             Assert.DoesNotContain("ReviveDlg", revived.Substring(revived.IndexOf("Canvas", StringComparison.Ordinal)));

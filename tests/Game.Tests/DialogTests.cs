@@ -11,9 +11,11 @@ public class DialogTests
     [Fact]
     public void TheShopSellsBoxesAndStartsTheFreeVideoCooldown()
     {
-        using (GameRun run = Player("Key_MergePlaneSuper_GoldNumber\ts100000", "Key_MergePlaneSuper_MaxUnlockPlaneLevel\ti4"))
+        // The save counts purchases of the first plane only, as one written before more planes came.
+        using (GameRun run = Player("Key_MergePlaneSuper_GoldNumber\ts100000", "Key_MergePlaneSuper_MaxUnlockPlaneLevel\ti4", "Key_MergePlaneSuper_PayNumber\ts0;"))
         {
             string shop = run.Do("wait 3", "call MergePanel MergePanel.Btn_OnShopClick", "wait 0.5", "show ShopDlg");
+            Assert.Contains("_planeItemGo(Clone)[39]", shop);
             Assert.Contains("currencyText \"100\"", shop);
             Assert.Contains("norUnlockText \"未解锁\"", shop);
             Assert.Contains("购买成功!", run.Do("call ShopGroup/_planeItemGo(Clone)[0] PlaneItem.Btn_OnBuyClick", "wait 0.5", "show UIEffectMgr"));
@@ -60,12 +62,14 @@ public class DialogTests
     [Fact]
     public void TheWheelSpinsForJewelsAndGrantsItsPrize()
     {
-        using (GameRun run = Player("Key_MergePlaneSuper_JewelNumber\ts100", "Key_MergePlaneSuper_GoldNumber\ts100000"))
+        // The seed lands the wheel on the twenty jewels.
+        using (GameRun run = GameRun.Booted(GameRun.ReturningPlayer("Key_MergePlaneSuper_JewelNumber\ts100", "Key_MergePlaneSuper_GoldNumber\ts100000"), 21))
         {
             run.Do("call MainWindow MainWindow.Btn_OnTurnTableClick", "wait 1", "call TurnTableDlg TurnTableDlg.Btn_OnBuyForJewelClick");
             Assert.Equal("s95", run.Do("wait 0.1") == null ? null : run.Saved("Key_MergePlaneSuper_JewelNumber"));
             string prize = run.Do("wait 4", "show AwardTip");
-            Assert.Contains("awardText", prize);
+            Assert.Contains("awardText \"钻石x20\"", prize);
+            Assert.Equal("s115", run.Saved("Key_MergePlaneSuper_JewelNumber"));
         }
         using (GameRun free = Player("Key_MergePlaneSuper_GoldNumber\ts100000"))
         {
@@ -73,6 +77,8 @@ public class DialogTests
             Assert.Equal("s0", free.Saved("Key_TurnTableNumber"));
             Assert.Matches("turnTableStr:17[89]", free.Saved("Key_TimerMgr_Timers"));
             Assert.Contains("timeText \"02:5", free.Do("wait 4", "show TurnTableDlg"));
+            // The editor's P key spins only as the video button does: with no free spin left, it waits.
+            Assert.Contains("请等待倒计时结束!", free.Do("key P", "show UIEffectMgr"));
         }
         using (GameRun poor = Player())
         {
@@ -229,6 +235,11 @@ public class GuideTests
             Assert.Contains("[Native] sendAD 5", waiting);
             Assert.DoesNotContain("WaitingTip", answered);
             Assert.Contains("taskRedPoint", run.Do("call TaskOptions TaskOptions.Btn_OnShowOrCloseClick", "wait 1", "show TaskOptions"));
+            // Left open for a battle, the menu comes back closed and opens at the first tap.
+            run.Do("call MainWindow MainWindow.Btn_OnStartGameClick", "wait 2", "call SceneStart SceneControl.PassLevel", "wait 5",
+                "call SuccessDlg SuccessDlg.Btn_OnGetAwardClick", "wait 1");
+            Assert.DoesNotContain("bgImage", run.Do("show TaskOptions"));
+            Assert.Contains("bgImage", run.Do("call TaskOptions TaskOptions.Btn_OnShowOrCloseClick", "wait 1", "show TaskOptions"));
         }
     }
 }

@@ -154,6 +154,13 @@ public class LobbyTests
             run.Do("call OffLineDlg OffLineDlg.Btn_OnGetClick", "wait 0.03");
             Assert.InRange(Gold(run), 2700, 2701);
         }
+        // A returning player whose leave time was never saved gets the main window and no payout.
+        using (GameRun run = GameRun.Booted(GameRun.NewSave("Key_MergePlane_FirstEnterGame\ti1", "Key_MergePlane_GuideStatue\ts5")))
+        {
+            string lobby = run.Do("show");
+            Assert.Contains("MainWindow", lobby);
+            Assert.DoesNotContain("OffLineDlg", lobby);
+        }
     }
 }
 
@@ -223,6 +230,14 @@ public class LobbyBoostTests
             Assert.Contains("planeName \"Eagle I\"", run.Do("call MainWindow MainWindow.ShowSkinDlg", "wait 1", "show SkinDlg/planeName"));
             string next = run.Do("call SkinDlg EnhancedScroller.HandleOnLeftClick", "wait 1", "show SkinDlg");
             Assert.Contains("planeName \"Condor I\"", next);
+            // Paging on before the last plane's stats have risen shows only the page's own stats.
+            string back = run.Do("call SkinDlg EnhancedScroller.pageTo 39", "wait 0.1", "call SkinDlg EnhancedScroller.pageTo 6", "wait 2", "show SkinDlg");
+            Assert.Contains("shootSpeedText \"34\"", back);
+            // The arrow reaches the last page, past the last plane, and comes back.
+            string last = run.Do("call SkinDlg EnhancedScroller.pageTo 40", "call SkinDlg EnhancedScroller.HandleOnRightClick", "wait 1");
+            Assert.DoesNotContain("Warning", last);
+            Assert.DoesNotContain("Exception", last);
+            run.Do("call SkinDlg EnhancedScroller.pageTo 6", "wait 1");
             run.Do("call SkinDlg SkinDlg.OnSelecedClick", "wait 0.1");
             Assert.Equal("i7", run.Saved("Key_MergePlaneSuper_CurPlaneLevel"));
             Assert.Contains("PlaneModel_7", run.Do("show showStandGo(Clone)"));
