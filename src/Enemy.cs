@@ -177,10 +177,10 @@ public class Enemy : MonoBehaviour
 
         // Mostly downward: x is offset scaled by 0.5 to 0.7 with a random sign; an offset of 0
         // gives a straight drop.
-        Vector3 V1 = new Vector3(offset * UnityEngine.Random.Range(0.5f, 0.7f) * (UnityEngine.Random.Range(0, 2) == 1 ? 1 : -1), -1, 0);
-        V1.z = 0;
-        V1 = V1.normalized;
-        enemyCommonVelocity = info.speed * V1;
+        Vector3 direction = new Vector3(offset * UnityEngine.Random.Range(0.5f, 0.7f) * (UnityEngine.Random.Range(0, 2) == 1 ? 1 : -1), -1, 0);
+        direction.z = 0;
+        direction = direction.normalized;
+        enemyCommonVelocity = info.speed * direction;
         r.velocity = enemyCommonVelocity * Spawner.Instance.velocityPercent;
         // The value 10 marks a normal spawn that uses the colour scale; any other value comes from
         // a division and is used as the multiplier directly.
@@ -227,10 +227,10 @@ public class Enemy : MonoBehaviour
         rotateSpeed = UnityEngine.Random.Range(20, 80);
         Rigidbody r = GetComponent<Rigidbody>();
 
-        Vector3 V1 = speedVec;
-        V1.z = 0;
-        V1 = V1.normalized;
-        enemyCommonVelocity = info.speed * V1;
+        Vector3 direction = speedVec;
+        direction.z = 0;
+        direction = direction.normalized;
+        enemyCommonVelocity = info.speed * direction;
         r.velocity = enemyCommonVelocity * Spawner.Instance.velocityPercent;
         transform.localScale = targetScale * (transform.localScale);
 
@@ -568,7 +568,7 @@ public class Enemy : MonoBehaviour
         if (_state != State.Normal) return;
         isBingHit = true;
         bingHitTimer = 0.1f;
-        HieEffect(_effect);
+        HitEffect(_effect);
         animator.CrossFade("EnemyHit", 0.1f);
         // The pre-hit velocity is stored, but the restore uses enemyCommonVelocity instead, so
         // velocity changes made during the flash are lost.
@@ -637,9 +637,9 @@ public class Enemy : MonoBehaviour
     /// 生成特效
     /// </summary>
     /// <param name="_effect"></param>
-    void HieEffect(GameObject _effect)
+    void HitEffect(GameObject _effect)
     {
-        var go = GameObjectPool.Instance.FetchParticleSystem(_effect, _effectPos, Quaternion.identity);
+        GameObjectPool.Instance.FetchParticleSystem(_effect, _effectPos, Quaternion.identity);
     }
     /// <summary>
     /// 爆破行为
@@ -693,8 +693,7 @@ public class Enemy : MonoBehaviour
             Spawner.Instance.UpdateFireNextWaveEnemy();
             // PassLevel depends on the clear counter incremented above, so this check has to come
             // after curWave_ClearNum++ and UpdateFireNextWaveEnemy.
-            bool isDone = Spawner.Instance.CheckIsDone();
-            if (isDone == true)
+            if (Spawner.Instance.CheckIsDone())
             {
                 SceneControl.Instance.PassLevel();
             }
@@ -774,11 +773,11 @@ public class Enemy : MonoBehaviour
         // localScale.x (forced to 1 above) as divisionScale, which skips the colour-based random
         // scale.
         go.GetComponent<Enemy>().InitData(info, waveFlag, index, 0, curHP, this.transform.localScale.x);
-        var g = go.GetComponent<Rigidbody>();
+        var rigid = go.GetComponent<Rigidbody>();
         float power = moveSpeed;
         Vector3 direction = new Vector3(UnityEngine.Random.Range(0.3f, 0.5f), 1f, 0f);
         direction.z = 0;
-        g.velocity = power * direction * Spawner.Instance.velocityPercent;
+        rigid.velocity = power * direction * Spawner.Instance.velocityPercent;
         // Overrides the velocity InitData just computed so the pair fly apart: the child moves up
         // and right, and the parent takes the exact negation.
         go.GetComponent<Enemy>().enemyCommonVelocity = power * direction;
@@ -1049,10 +1048,10 @@ public class Enemy : MonoBehaviour
         SceneManager.Instance.AddEnemyNum(1);
         // Scattered children leave at angles from 225° in steps of 22.5°, wrapping back once 330°
         // is reached, so at most five different directions are used in a row.
-        Vector3 a = new Vector3(Mathf.Cos(angle * Mathf.PI / 180), Mathf.Sin(angle * Mathf.PI / 180), 0);
+        Vector3 direction = new Vector3(Mathf.Cos(angle * Mathf.PI / 180), Mathf.Sin(angle * Mathf.PI / 180), 0);
         GameObject go = Instantiate(_go, pos, Quaternion.identity);
         go.transform.SetParent(Spawner.Instance.virusRootPos);
-        go.GetComponent<Enemy>().PropertyInitData(info, 0, index, a, 0);
+        go.GetComponent<Enemy>().PropertyInitData(info, 0, index, direction, 0);
 
         angle += 22.5f;
         if (angle >= 330)
@@ -1115,11 +1114,10 @@ public class Enemy : MonoBehaviour
         // The cooldown resets only when the cone check passes, so a player outside the cone gets
         // shot as soon as they enter it.
         if (fireCd > Time.time) return;
-        var st = moveSpeed;
         Vector3 fromPos = Player.Instance.transform.position;
         // The linear volley starts 1.8 units below the block and is aimed at where the player
         // stood when the attack began, not where they are now.
-        Vector3 toPos = transform.position + new Vector3(0.01f * st, -1.8f, 0);
+        Vector3 toPos = transform.position + new Vector3(0.01f * moveSpeed, -1.8f, 0);
         // Fires only when the player is within a 60° cone around the block's local down axis, that
         // is 30° either side.
         float angle = Vector3.Angle(-transform.up, fromPos - transform.position);

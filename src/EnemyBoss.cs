@@ -79,9 +79,8 @@ public class EnemyBoss : MonoBehaviour
     /// </summary>
     private void CalculateHp()
     {
-        var number = 10000;
         long level = SceneManager.Instance.CurLevel;
-        this.curHP = number * level;
+        this.curHP = 10000 * level;
     }
 
     private IEnumerator Spawn()
@@ -128,7 +127,7 @@ public class EnemyBoss : MonoBehaviour
 
     public void StartBingHitBehavior(GameObject _effect)
     {
-        var go = Instantiate(_effect, effectPos, Quaternion.identity);
+        Instantiate(_effect, effectPos, Quaternion.identity);
     }
 
     /// <summary>
@@ -286,9 +285,6 @@ public class EnemyBoss : MonoBehaviour
                 GameObject newBullet = Instantiate(prefab);
                 newBullet.transform.position = spawnPos[0].position;
                 Rigidbody rigid = newBullet.GetComponent<Rigidbody>();
-                Vector3 pos_2 = newBullet.transform.position;
-                Vector3 v = new Vector3(0, -1, 0);
-                v.z = 0;
                 newBullet.GetComponent<Enemy>().InitData(_configEnemy.GetInfo(_attackClip.enemyId), 0, new Enemy.EnemyIndex(0, 0));
                 // Minions move straight down at minionSpeed. The velocity is also stored on the
                 // Enemy.
@@ -315,7 +311,6 @@ public class EnemyBoss : MonoBehaviour
 
                 newBullet.transform.localScale = Vector3.one * 1f;
                 Rigidbody rigid = newBullet.GetComponent<Rigidbody>();
-                Vector3 pos_2 = newBullet.transform.position;
                 // The fan starts at +attackAngle from straight down and steps toward -attackAngle.
                 // For example, angle 30 with 5 shots gives a step of 15, so the directions are 30,
                 // 15, 0, -15 and -30 degrees.
@@ -331,7 +326,6 @@ public class EnemyBoss : MonoBehaviour
                 GameObject go = Instantiate(prefab);
                 go.transform.position = spawnPos2.position;
                 Rigidbody rigid = go.GetComponent<Rigidbody>();
-                Vector3 pos_2 = go.transform.position;
                 Vector3 direction = Quaternion.AngleAxis(angle, Vector3.forward) * Vector3.down;
                 direction.z = 0;
                 go.GetComponent<Enemy>().InitData(_configEnemy.GetInfo(_attackClip.enemyId), 0, new Enemy.EnemyIndex(0, 0));
@@ -405,16 +399,15 @@ public class EnemyBoss : MonoBehaviour
     private HashSet<int> HashSetRandom(int randomNum, int totalNum)
     {
         HashSet<int> hashSet = new HashSet<int>();
-        int num = randomNum;
         // Asking for more distinct values than exist returns an empty set instead of looping
         // forever.
-        if (totalNum < num)
+        if (totalNum < randomNum)
         {
             return hashSet;
         }
         // When every value is requested, they are added directly, which avoids random retries that
         // could take a long time to hit the last free value.
-        if (num == totalNum)
+        if (randomNum == totalNum)
         {
             //调用通过循环得到
             for (int index = 0; index < totalNum; index++)
@@ -424,18 +417,15 @@ public class EnemyBoss : MonoBehaviour
             return hashSet;
         }
 
-        int maxLength = 0;
-
         // The loop draws until enough distinct values are collected. Duplicates are simply
         // redrawn.
-        while (hashSet.Count < num)
+        while (hashSet.Count < randomNum)
         {
             int random = Random.Range(0, totalNum);
             if (!hashSet.Contains(random))
             {
                 hashSet.Add(random);
             }
-            maxLength++;
         }
         return hashSet;
     }

@@ -118,9 +118,9 @@ public class Player : MonoBehaviour
     {
         _skinSys.SetPlaneMode(PlaneMergeMgr.Instance.GetCurPlaneLevel);
         SetBullet(_skinSys.GetBulletPrefab(PlaneMergeMgr.Instance.GetCurPlaneLevel));
-        var tmp = PlaneMergeMgr.Instance.GetPlaneMergeInfo(PlaneMergeMgr.Instance.GetCurPlaneLevel);
-        groupbulletLevel = (int) tmp.shootSpeed;
-        firePower = (long) tmp.shootFire;
+        var planeInfo = PlaneMergeMgr.Instance.GetPlaneMergeInfo(PlaneMergeMgr.Instance.GetCurPlaneLevel);
+        groupbulletLevel = (int) planeInfo.shootSpeed;
+        firePower = (long) planeInfo.shootFire;
 
         ReSetPos();
     }
@@ -225,10 +225,8 @@ public class Player : MonoBehaviour
             _vec3TargetScreenSpace.z);
         _vec3TargetWorldSpace = camera.ScreenToWorldPoint(_vec3MouseScreenSpace) + _vec3Offset;
         // Clamp the craft to the playfield bounds in world units.
-        var tempX = Mathf.Clamp(_vec3TargetWorldSpace.x, -7f, 7f);
-        var tempY = Mathf.Clamp(_vec3TargetWorldSpace.y, -19.4f, 5f);
-        _vec3TargetWorldSpace.x = tempX;
-        _vec3TargetWorldSpace.y = tempY;
+        _vec3TargetWorldSpace.x = Mathf.Clamp(_vec3TargetWorldSpace.x, -7f, 7f);
+        _vec3TargetWorldSpace.y = Mathf.Clamp(_vec3TargetWorldSpace.y, -19.4f, 5f);
         _trans.position = _vec3TargetWorldSpace;
     }
 
@@ -306,10 +304,8 @@ public class Player : MonoBehaviour
     /// </summary>
     private void startRotate(float end)
     {
-        float i = end;
-        float z = flyMode.transform.eulerAngles.y;
         Vector3 euler = flyMode.transform.eulerAngles;
-        euler.y = Mathf.Lerp(z, i, speed * Time.deltaTime);
+        euler.y = Mathf.Lerp(euler.y, end, speed * Time.deltaTime);
         flyMode.transform.eulerAngles = euler;
     }
 
@@ -325,10 +321,8 @@ public class Player : MonoBehaviour
             _vec3MouseScreenSpace = new Vector3(Input.mousePosition.x, Input.mousePosition.y,
                 _vec3TargetScreenSpace.z);
             _vec3TargetWorldSpace = camera.ScreenToWorldPoint(_vec3MouseScreenSpace) + _vec3Offset;
-            var tempX = Mathf.Clamp(_vec3TargetWorldSpace.x, -8.58f, 8.58f);
-            var tempY = Mathf.Clamp(_vec3TargetWorldSpace.y, -19.4f, 15.9f);
-            _vec3TargetWorldSpace.x = tempX;
-            _vec3TargetWorldSpace.y = tempY;
+            _vec3TargetWorldSpace.x = Mathf.Clamp(_vec3TargetWorldSpace.x, -8.58f, 8.58f);
+            _vec3TargetWorldSpace.y = Mathf.Clamp(_vec3TargetWorldSpace.y, -19.4f, 15.9f);
             _trans.position = _vec3TargetWorldSpace;
 
             yield return new WaitForFixedUpdate();
@@ -372,11 +366,11 @@ public class Player : MonoBehaviour
 
         Vector3 endPosV3 = fireOrgPos.position;
 
-        bool isDoubleOdd = iGroup % 2 == 0 ? true : false;
+        bool isEvenCount = iGroup % 2 == 0;
 
         for (int j = 0; j < iGroup; j++)
         {
-            if (isDoubleOdd)
+            if (isEvenCount)
             {
                 start.x = start.x - startSpacing / 2;
                 startPosV3.x = start.x + startSpacing * j;
@@ -408,9 +402,9 @@ public class Player : MonoBehaviour
     public void Die()
     {
         flyMode.SetActive(false);
-        GameObject live = Instantiate(dieEffectGo);
-        live.transform.position = this.transform.position;
-        live.SetActive(true);
+        GameObject dieEffect = Instantiate(dieEffectGo);
+        dieEffect.transform.position = this.transform.position;
+        dieEffect.SetActive(true);
     }
 
     public void PlayPassLevel(Action cb)
@@ -521,7 +515,7 @@ public class Player : MonoBehaviour
     /// </summary>
     public float GetBuffTimer(LuckBox.BuffType type, bool isWeapon_Left = false)
     {
-        var curTime = 5;
+        var duration = 5;
         var timer = 0.0f;
         switch (type)
         {
@@ -530,7 +524,7 @@ public class Player : MonoBehaviour
             case LuckBox.BuffType.SplitShell:
             case LuckBox.BuffType.RotateShell:
             case LuckBox.BuffType.DoubleFire:
-                curTime = _weaponSys._weaponConfig.GetInfo((WeaponType) type).buffCD;
+                duration = _weaponSys._weaponConfig.GetInfo((WeaponType) type).buffCD;
                 if (isWeapon_Left)
                 {
                     timer = leftWeaponBuffTimer;
@@ -553,7 +547,7 @@ public class Player : MonoBehaviour
                 break;
         }
 
-        return timer / curTime;
+        return timer / duration;
     }
 
     public void GetWeaponBuff(WeaponType type, out BuffShowType showType)
@@ -613,8 +607,8 @@ public class Player : MonoBehaviour
         isAddFirePower = false;
         addFirePowertimer = 0;
 
-        var tmp = PlaneMergeMgr.Instance.GetPlaneMergeInfo(PlaneMergeMgr.Instance.GetCurPlaneLevel);
-        firePower = (long) tmp.shootFire;
+        var planeInfo = PlaneMergeMgr.Instance.GetPlaneMergeInfo(PlaneMergeMgr.Instance.GetCurPlaneLevel);
+        firePower = (long) planeInfo.shootFire;
     }
 
     bool isAddShootSpeed = false;
@@ -652,8 +646,8 @@ public class Player : MonoBehaviour
 
         isAddShootSpeed = false;
         addShootSpeedTimer = 0;
-        var tmp = PlaneMergeMgr.Instance.GetPlaneMergeInfo(PlaneMergeMgr.Instance.GetCurPlaneLevel);
-        groupbulletLevel = (int) tmp.shootSpeed;
+        var planeInfo = PlaneMergeMgr.Instance.GetPlaneMergeInfo(PlaneMergeMgr.Instance.GetCurPlaneLevel);
+        groupbulletLevel = (int) planeInfo.shootSpeed;
     }
 
     bool isLeftWeaponBuff;

@@ -43,7 +43,7 @@ public class Spawner : MonoBehaviour
     /// Horizontal offset for the next spawn. Each spawn adds 2 and wraps past 6 back to -6, so
     /// spawns step across the lane instead of stacking.
     /// </summary>
-    private float x = -4.5f;
+    private float offsetX = -4.5f;
     //当前波数
     private int curWave = 0;
     //当前关卡的总波数
@@ -164,40 +164,38 @@ public class Spawner : MonoBehaviour
         enemyTotalNum = num;
     }
     /// <summary>
-    /// Returns rmNum distinct indices in [0, total). If rmNum exceeds total it returns an empty
+    /// Returns count distinct indices in [0, total). If count exceeds total it returns an empty
     /// set, and if they are equal it takes every index.
     /// </summary>
-    private HashSet<int> HashSetRandom(int total, int rmNum)
+    private HashSet<int> HashSetRandom(int total, int count)
     {
-        HashSet<int> hs = new HashSet<int>();
-        if (total < rmNum)
+        HashSet<int> hashSet = new HashSet<int>();
+        if (total < count)
         {
-            return hs;
+            return hashSet;
         }
 
-        if (rmNum == total)
+        if (count == total)
         {
             for (int i = 0; i < total; i++)
             {
-                hs.Add(i);
+                hashSet.Add(i);
             }
-            return hs;
+            return hashSet;
         }
 
-        int num = 0;
-        // Retries until enough distinct values have been drawn, so it ends only because rmNum is
+        // Retries until enough distinct values have been drawn, so it ends only because count is
         // below total here.
-        while (hs.Count < rmNum)
+        while (hashSet.Count < count)
         {
             int randomIndex = UnityEngine.Random.Range(0, total);
-            if (!(hs.Contains(randomIndex)))
+            if (!(hashSet.Contains(randomIndex)))
             {
-                hs.Add(randomIndex);
+                hashSet.Add(randomIndex);
             }
-            num++;
         }
 
-        return hs;
+        return hashSet;
     }
     //生成当前这波怪兽
     IEnumerator Fire()
@@ -226,23 +224,23 @@ public class Spawner : MonoBehaviour
     public float ReturnPercent()
     {
         // curWave counts the waves fully fired. For example, with 2 of 5 waves fired this gives 0.4.
-        return (float)curWave / (float)curLevelTotalWave;
+        return (float)curWave / curLevelTotalWave;
     }
     void _Spawner(Vector3 pos, GameObject _go, EnemyInfo info,Enemy.EnemyIndex index)
     {
         // Counts the enemy as alive before it exists, so level completion checks cannot pass
         // during the spawn.
         SceneManager.Instance.AddEnemyNum(1);
-        x += 2f;
-        if (x > 6)
+        offsetX += 2f;
+        if (offsetX > 6)
         {
-            x = -6f;
+            offsetX = -6f;
         }
 
-        GameObject _virus = Instantiate(_go, pos + new Vector3(x, 0, 0), Quaternion.identity);
+        GameObject _virus = Instantiate(_go, pos + new Vector3(offsetX, 0, 0), Quaternion.identity);
         _virus.transform.SetParent(virusRootPos);
         var virus = _virus.GetComponent<Enemy>();
-        virus.InitData(info, curWave,index, x);
+        virus.InitData(info, curWave,index, offsetX);
     }
     public int curLevel
     {
