@@ -32,13 +32,13 @@ public class Bullet : MonoBehaviour {
     }
 
     private void FixedUpdate() {
-        Vector3 vector3 = transform.position;
+        Vector3 position = transform.position;
         moveTimer += Time.deltaTime;
         // The x position closes the remaining gap by moveTimer/movePeriod, capped at 1, so with a
         // 0.1 second period it reaches targetPos.x after about 0.1 seconds; y and z are left
         // unchanged.
-        vector3.x = transform.position.x + (targetPos.x - transform.position.x) * Mathf.Clamp01(moveTimer/movePeriod);
-        transform.position = vector3; 
+        position.x = transform.position.x + (targetPos.x - transform.position.x) * Mathf.Clamp01(moveTimer/movePeriod);
+        transform.position = position; 
     }
 
     public void StartTweenMove(Vector3 targetPos) {

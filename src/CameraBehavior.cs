@@ -36,12 +36,12 @@ public class CameraBehavior : MonoBehaviour
             return;
 
         //采用水平震幅
-        float MaxVibAmplitude = BaseVibrateAmplitude * CurrentVibrateCoeff;
+        float maxAmplitude = BaseVibrateAmplitude * CurrentVibrateCoeff;
         // Offset ranges over plus or minus half the amplitude; at base 0.01 and coefficient 1 that
         // is within plus or minus 0.005 of the viewport.
-        float XVibrateSpeed = (UnityEngine.Random.value - 0.5f) * MaxVibAmplitude;
-        float YVibrateSpeed = (UnityEngine.Random.value - 0.5f) * MaxVibAmplitude;
-        camera.rect = new Rect(XVibrateSpeed, YVibrateSpeed, 1, 1);
+        float offsetX = (UnityEngine.Random.value - 0.5f) * maxAmplitude;
+        float offsetY = (UnityEngine.Random.value - 0.5f) * maxAmplitude;
+        camera.rect = new Rect(offsetX, offsetY, 1, 1);
 
         // Stopwatch
         VibrationTimer -= Time.deltaTime;

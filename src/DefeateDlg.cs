@@ -62,11 +62,11 @@ public class DefeateDlg : MonoBehaviour
                 {
                     // Between 0.5 and 0.8 a key drops with 20 in 100 odds (values 80 to 99); above
                     // 0.8 the odds become 40 in 100.
-                    isKey = Random.Range(0, 100) >= 80 ? true : false;
+                    isKey = Random.Range(0, 100) >= 80;
                 }
                 else
                 {
-                    isKey = Random.Range(0, 100) >= 60 ? true : false;
+                    isKey = Random.Range(0, 100) >= 60;
                 }
 
                 goldGo.SetActive(false);

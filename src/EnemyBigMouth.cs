@@ -16,7 +16,7 @@ public class EnemyBigMouth : EnemyProperty
     [Header("吐出病毒的类型")]
     [HideInInspector]
     public Enemy.HpType hpType = Enemy.HpType.Yellow;
-    float x = 225;
+    float angle = 225;
     void OnEnable()
     {
         // The timer starts at cdTime minus firstTime, so the first spit comes after firstTime.
@@ -54,17 +54,17 @@ public class EnemyBigMouth : EnemyProperty
     void _Spawner(Vector3 pos, GameObject _go, EnemyInfo info, Enemy.EnemyIndex index)
     {
         SceneManager.Instance.AddEnemyNum(1);
-        // x is an angle in degrees. 225 points down and to the left.
-        var v = new Vector3(Mathf.Cos(x * Mathf.PI / 180), Mathf.Sin(x * Mathf.PI / 180));
+        // The angle is in degrees. 225 points down and to the left.
+        var direction = new Vector3(Mathf.Cos(angle * Mathf.PI / 180), Mathf.Sin(angle * Mathf.PI / 180));
         var go = Instantiate(_go, pos, Quaternion.identity);
         go.transform.SetParent(Spawner.Instance.virusRootPos);
-        go.GetComponent<Enemy>().PropertyInitData(info, 0, index, v);
+        go.GetComponent<Enemy>().PropertyInitData(info, 0, index, direction);
         // The angle steps through 225, 247.5, 270, 292.5 and 315 degrees, then resets to 225 once
         // it reaches 337.5.
-        x += 22.5f;
-        if (x >= 330)
+        angle += 22.5f;
+        if (angle >= 330)
         {
-            x = 225;
+            angle = 225;
         }
     }
 }

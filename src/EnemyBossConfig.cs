@@ -147,18 +147,18 @@ public class EnemyBossConfig : AbstractConfig
     /// <summary>
     /// 获取同组的怪物数据
     /// </summary>
-    /// <param name="iGround"></param>
+    /// <param name="iGroup"></param>
     /// <returns></returns>
-    public List<AttackClip> GetInfo(int iGround)
+    public List<AttackClip> GetInfo(int iGroup)
     {
         List<AttackClip> ret = null;
         // Builds the groups lazily, but once built they are not refreshed after a later reset
         // unless initDict is called again.
         if (_dict == null) initDict();
         // An unknown group returns null rather than an empty list, so callers must check for null.
-        if (_dict.ContainsKey(iGround))
+        if (_dict.ContainsKey(iGroup))
         {
-            ret = _dict[iGround];
+            ret = _dict[iGroup];
         }
         return ret;
     }

@@ -53,7 +53,7 @@ public class EnemyInfo
     {
         // Eleven cells are expected in this order; the description cell is taken as text and skill
         // ids come from one comma-separated cell.
-        var clip = new EnemyInfo()
+        var info = new EnemyInfo()
         {
             index = Int32.Parse(list[0]),
                 dec = list[1],
@@ -67,7 +67,7 @@ public class EnemyInfo
                 enemyAttackType = (EnemyAttackType) Int32.Parse(list[9]),
                 bulletNum = Int32.Parse(list[10])
         };
-        return clip;
+        return info;
     }
 
 }

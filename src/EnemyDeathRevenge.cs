@@ -15,7 +15,7 @@ public class EnemyDeathRevenge : EnemyProperty
 	[Header("病毒的分裂次数"), HideInInspector]
 	public int divideNum;
 
-	private float x = 0;
+	private float angle = 0;
 
 	/// <summary>
 	/// 复活病毒时
@@ -37,12 +37,12 @@ public class EnemyDeathRevenge : EnemyProperty
 	{
         // The first child's direction starts at a random angle from 0 to 89 degrees, so each break
         // rotates the ring differently.
-        x = Random.Range(0, 90);
+        angle = Random.Range(0, 90);
 
 		for (int i = 0; i < enemyNumList.Count; i++)
 		{
-            GameObject temp = _enemyListConfig.modeList[Random.Range(0, _enemyListConfig.modeList.Count)];
-			_Spawner(transform.position, temp, _enemyConfig.GetInfo(enemyNumList[i]), new Enemy.EnemyIndex(0, i));
+            GameObject prefab = _enemyListConfig.modeList[Random.Range(0, _enemyListConfig.modeList.Count)];
+			_Spawner(transform.position, prefab, _enemyConfig.GetInfo(enemyNumList[i]), new Enemy.EnemyIndex(0, i));
 		}
 		// This counts every child spawned in the loop above, one per list entry.
 		Spawner.Instance.EnemyTotalNum += enemyNumList.Count;
@@ -52,15 +52,15 @@ public class EnemyDeathRevenge : EnemyProperty
 	{
 		SceneManager.Instance.AddEnemyNum(1);
 
-		Vector3 tempDir = new Vector3(Mathf.Cos(x * Mathf.PI / 180), Mathf.Sin(x * Mathf.PI / 180),0);
+		Vector3 direction = new Vector3(Mathf.Cos(angle * Mathf.PI / 180), Mathf.Sin(angle * Mathf.PI / 180),0);
 		GameObject go = GameObject.Instantiate(_go,pos,Quaternion.identity);
 
         go.transform.SetParent(Spawner.Instance.virusRootPos);
-        go.GetComponent<Enemy>().PropertyInitData(info,0, index, tempDir,0);
+        go.GetComponent<Enemy>().PropertyInitData(info,0, index, direction,0);
 
 		// Each child turns the direction 72 degrees, so five children make an even ring; any more
 		// wrap round and overlap the first ones.
-		x += 72; 
+		angle += 72; 
 	}
 
 }

@@ -8,5 +8,4 @@ public class Layer
     public static int player = 9;
     public static int Enemy = 10;
     public static int LuckBox = 17;
-    public Layer() { }
 }

@@ -93,7 +93,7 @@ public class LuckBox : MonoBehaviour
             SoundSys.Instance.PlaySoundByType(SoundType.eatBuff, 1, 1, 0f);
             // The upper bound is exclusive, so the result is 1..7, which covers every buff from
             // PowerShell to AddFireSpeed and never None or MaxLenth.
-            int index = UnityEngine.Random.Range(1, 8);
+            int index = UnityEngine.Random.Range(1, (int)BuffType.MaxLenth);
 
             BuffType type = (BuffType)index;
 

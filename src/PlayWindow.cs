@@ -198,7 +198,7 @@ public class PlayWindow : MonoBehaviour
         newLevelText.text = "第 " + curLevel + " 关";
     }
 
-    public void WeaponAnimation(LuckBox.BuffType _type,BuffShowType __showType)
+    public void WeaponAnimation(LuckBox.BuffType _type,BuffShowType _showType)
     {
         GameObject go = Instantiate(weaponHintGo, transform);
         go.transform.localScale = Vector3.one;
@@ -221,7 +221,7 @@ public class PlayWindow : MonoBehaviour
 
         for (int i = 0; i < _buffList.Count; i++)
         {
-            if (_buffList[i]._info.showType == __showType)
+            if (_buffList[i]._info.showType == _showType)
             {
                 switch (_buffList[i]._info.showType)
                 {
@@ -281,10 +281,10 @@ public class PlayWindow : MonoBehaviour
         }
     }
 
-    private IEnumerator WeaponStep_1(BuffListInfo __bli)
+    private IEnumerator WeaponStep_1(BuffListInfo _bli)
     {
-        GameObject _obj = __bli.obj;
-        _obj.GetComponent<WeaponHint>().HintAnimationByType(__bli._btType);
+        GameObject _obj = _bli.obj;
+        _obj.GetComponent<WeaponHint>().HintAnimationByType(_bli._btType);
         RectTransform rect = _obj.GetComponent<RectTransform>();
         Image targetImage = _obj.GetComponent<Image>();
 

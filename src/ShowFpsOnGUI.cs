@@ -23,11 +23,11 @@ public class ShowFpsOnGUI : MonoBehaviour
     void OnGUI()
     {
         if (!displayFPSInfo) return;
-        GUIStyle bb = new GUIStyle();
-        bb.normal.background = null;
-        bb.normal.textColor = new Color(1.0f, 1.0f, 1.0f);
-        bb.fontSize = 20;
-        GUI.Label(new Rect(0, 0, 500, 500), "FPS:" + f_Fps.ToString("f2"), bb);
+        GUIStyle style = new GUIStyle();
+        style.normal.background = null;
+        style.normal.textColor = new Color(1.0f, 1.0f, 1.0f);
+        style.fontSize = 20;
+        GUI.Label(new Rect(0, 0, 500, 500), "FPS:" + f_Fps.ToString("f2"), style);
     }
 
     /// <summary>

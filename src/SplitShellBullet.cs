@@ -36,8 +36,8 @@ public class SplitShellBullet : AbstractBullet
     {
         for (var i = 0; i < 2; i++)
         {
-            var b = GameObjectPool.Instance.FetchObject(childBullet);
-            b.transform.position = transform.position;
+            var child = GameObjectPool.Instance.FetchObject(childBullet);
+            child.transform.position = transform.position;
             Vector3 dir = Vector3.up;
             // Even index goes right, odd goes left; the direction is not normalized, so each child
             // moves about 1.04 times childBulletSpeed.
@@ -50,9 +50,9 @@ public class SplitShellBullet : AbstractBullet
                 dir = new Vector3(-0.3f, 1, 0);
             }
             ///直线前向发射
-            var rg = b.GetComponent<Rigidbody>();
+            var rigid = child.GetComponent<Rigidbody>();
             // Child speed comes from the SplitShell weapon config, not from bulletSpeed.
-            rg.velocity = dir * Launch.Instance._weaponConfig.GetInfo(WeaponType.SplitShell).childBulletSpeed;
+            rigid.velocity = dir * Launch.Instance._weaponConfig.GetInfo(WeaponType.SplitShell).childBulletSpeed;
 
         }
     }
