@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -21,11 +20,11 @@ public class AddSpeedDlg : MonoBehaviour
 
         // Listens only while shown; the removal works because a new delegate for the same method
         // and target compares equal.
-        AdControl.Instance.eventDic.RegistEvent(EventCode.AddSpeedEaring, new Action<bool>(CallBallForAndroid));
+        AdControl.Instance.eventDic.RegistEvent(EventCode.AddSpeedEaring, CallBackForAndroid);
     }
     private void OnDisable()
     {
-        AdControl.Instance.eventDic.RemoveEvent(EventCode.AddSpeedEaring, new Action<bool>(CallBallForAndroid));
+        AdControl.Instance.eventDic.RemoveEvent(EventCode.AddSpeedEaring, CallBackForAndroid);
     }
 
     private void Update()
@@ -45,7 +44,7 @@ public class AddSpeedDlg : MonoBehaviour
         {
             if (isSuccess)
             {
-                CallBallForAndroid(isSuccess);
+                CallBackForAndroid(isSuccess);
             }
             else
             {
@@ -57,11 +56,11 @@ public class AddSpeedDlg : MonoBehaviour
 
     public void Btn_OnVedioAddSpeedClick()
     {
-        AdControl.Instance.ShowAd(AdLocation.AddSpeedEaring, CallBallForAndroid);
+        AdControl.Instance.ShowAd(AdLocation.AddSpeedEaring, CallBackForAndroid);
         UIMgr.Instance.ShowTip(UITipId.WaitingTip);
     }
 
-    private void CallBallForAndroid(bool _isSuccess)
+    private void CallBackForAndroid(bool _isSuccess)
     {
         // Both gem and video paths end here, so a failed result does nothing and gem purchases
         // also advance the daily task.

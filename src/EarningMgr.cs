@@ -122,8 +122,7 @@ public class EarningMgr : MonoBehaviour
         }
 
         //最终收益
-        long earningBouns = baseEarning;
-        CurrencyMgr.Instance.AddCurrency(CurrencyType.Gold, earningBouns);
+        CurrencyMgr.Instance.AddCurrency(CurrencyType.Gold, baseEarning);
     }
 
     /// <summary>

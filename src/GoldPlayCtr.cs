@@ -1,8 +1,6 @@
 using UnityEngine;
 
 public class GoldPlayCtr : MonoBehaviour {
-    public GoldPlayCtr() {
-    }
     /// <summary>
     /// Guarded because this object can be enabled before the spawner singleton exists; in that case
     /// the play state is not set.

@@ -4,8 +4,6 @@ public class GoldRain : MonoBehaviour {
     [Header("金币预设")]
     public GameObject goldEffectPrefab;
     private float stepTime;
-    public GoldRain() {
-    }
     private void Start() {
     }
     private void Update() {
@@ -20,11 +18,11 @@ public class GoldRain : MonoBehaviour {
         }
     }
     private void PlayGoldEffect() {
-        GameObject effect = Object.Instantiate<GameObject>(goldEffectPrefab, base.transform);
+        GameObject effect = Object.Instantiate(goldEffectPrefab, transform);
         effect.transform.localScale = Vector3.one;
-        effect.transform.localEulerAngles = Vector3.forward * (float)Random.Range(0, 360);
+        effect.transform.localEulerAngles = Vector3.forward * Random.Range(0, 360);
         // Random.Range with ints excludes 64, so x runs from -640 to 630 in steps of 10.
-        effect.transform.localPosition = Vector3.right * (float)Random.Range(-64, 64) * 10f;
+        effect.transform.localPosition = Vector3.right * Random.Range(-64, 64) * 10f;
         DieTimer dieTimer = effect.AddComponent<DieTimer>();
         dieTimer.dieTime = 3f;
         dieTimer.isHide = false;

@@ -1,5 +1,4 @@
 using DG.Tweening;
-using System;
 using System.Collections;
 using UnityEngine;
 using UnityEngine.UI;
@@ -31,8 +30,6 @@ public class MergePanel : MonoBehaviour
     Coroutine _deleteCorotine;
     bool isFreeLevelUp;
     public static bool isShopFree;
-
-    static Action dl, dm;
 
     private void OnEnable()
     {

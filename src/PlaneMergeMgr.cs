@@ -268,9 +268,7 @@ public class PlaneMergeMgr
 
     private int PriceForJewel(int level)
     {
-        int jewelPrice = 10;
-        jewelPrice = GetPlaneMergeInfo(level).buyJewelNum;
-        return jewelPrice;
+        return GetPlaneMergeInfo(level).buyJewelNum;
     }
 
     private long PriceForGold(int level)

@@ -26,7 +26,6 @@ public class PlaneModeListConfig : ScriptableObject
         
         // Each call returns a new scene instance, not the stored prefab, so the caller owns and
         // must destroy it.
-        var tempGo = Instantiate( listModes[ index - 1 ] );
-        return tempGo;
+        return Instantiate( listModes[ index - 1 ] );
     }
 }

@@ -33,13 +33,13 @@ public class ScrollView : MonoBehaviour
 
         for (int i = 0; i < count; i++)
         {
-            GameObject tmpItem = GameObject.Instantiate(levelItem) as GameObject;
+            GameObject item = GameObject.Instantiate(levelItem);
 
-            tmpItem.transform.SetParent(content);
-            tmpItem.transform.localScale = Vector3.one;
-            tmpItem.transform.GetComponent<RectTransform>().anchoredPosition = new Vector3(x, y, 0);
-            tmpItem.GetComponent<Item>().SetText(i);
-            tmpItem.SetActive(true);
+            item.transform.SetParent(content);
+            item.transform.localScale = Vector3.one;
+            item.transform.GetComponent<RectTransform>().anchoredPosition = new Vector3(x, y, 0);
+            item.GetComponent<Item>().SetText(i);
+            item.SetActive(true);
             x += 240;
         }
 

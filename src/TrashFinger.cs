@@ -35,11 +35,9 @@ public class TrashFinger : MonoBehaviour
         // Result is relative to the canvas centre: a viewport x of 0.75 on a 1080-wide canvas
         // gives 810 - 540 = 270.
         RectTransform rt = canvas.GetComponent<RectTransform>();
-        Vector2 pos0 = canvas.worldCamera.WorldToViewportPoint(trans.position);
+        Vector2 viewportPos = canvas.worldCamera.WorldToViewportPoint(trans.position);
 
-        Vector2 pos1 = new Vector2(pos0.x * rt.sizeDelta.x - rt.sizeDelta.x * 0.5f, pos0.y * rt.sizeDelta.y - rt.sizeDelta.y * 0.5f);
-
-        return pos1;
+        return new Vector2(viewportPos.x * rt.sizeDelta.x - rt.sizeDelta.x * 0.5f, viewportPos.y * rt.sizeDelta.y - rt.sizeDelta.y * 0.5f);
     }
     #endregion
 }

@@ -29,12 +29,9 @@ public class UIPlaneItemAnimation : MonoBehaviour
         // The scale starts at 0.2, overshoots to 1.4, dips to 0.8 and settles at 1, taking 0.35
         // seconds, the same length as the fade.
         transform.localScale = new Vector3(0.2f, 0.2f, 0.2f);
-        var tch = transform.DOScale(new Vector3(1.4f, 1.4f, 1.4f), 0.2f);
-        seq.Append(tch);
-        var tweener = transform.DOScale(new Vector3(0.8f, 0.8f, 0.8f), 0.1f);
-        seq.Append(tweener);
-        var tweener2 = transform.DOScale(new Vector3(1.0f, 1.0f, 1.0f), 0.05f);
-        seq.Append(tweener2);
+        seq.Append(transform.DOScale(new Vector3(1.4f, 1.4f, 1.4f), 0.2f));
+        seq.Append(transform.DOScale(new Vector3(0.8f, 0.8f, 0.8f), 0.1f));
+        seq.Append(transform.DOScale(new Vector3(1.0f, 1.0f, 1.0f), 0.05f));
 
         // The callback runs once all three scale steps finish; a null callback is allowed.
         seq.AppendCallback(() => { cb?.Invoke(); });
@@ -52,10 +49,8 @@ public class UIPlaneItemAnimation : MonoBehaviour
         // Resetting the scale first makes every call bounce from 1 to 1.3 and back.
         transform.localScale = Vector3.one;
         var seq = DOTween.Sequence();
-        var tch = transform.DOScale(new Vector3(1.3f, 1.3f, 1.3f), 0.1f).SetEase(Ease.InCubic);
-        seq.Append(tch);
-        var tweener = transform.DOScale(Vector3.one, 0.05f);
-        seq.Append(tweener);
+        seq.Append(transform.DOScale(new Vector3(1.3f, 1.3f, 1.3f), 0.1f).SetEase(Ease.InCubic));
+        seq.Append(transform.DOScale(Vector3.one, 0.05f));
     }
 
     public void ExChange_AcceptToStart(Vector3 startPos, Vector3 targetPos)
@@ -67,10 +62,8 @@ public class UIPlaneItemAnimation : MonoBehaviour
         Fade(0.2f, 1, 0.15f);
 
         var seq = DOTween.Sequence();
-        var tch = transform.DOScale(new Vector3(1.3f, 1.3f, 1.3f), 0.1f);
-        seq.Append(tch);
-        var tweener = transform.DOScale(Vector3.one, 0.05f);
-        seq.Append(tweener);
+        seq.Append(transform.DOScale(new Vector3(1.3f, 1.3f, 1.3f), 0.1f));
+        seq.Append(transform.DOScale(Vector3.one, 0.05f));
     }
 
     public void ImageScaleTween(Vector3 from, Vector3 to, float duration)

@@ -59,7 +59,7 @@ public class UnLockTip : MonoBehaviour
             // The plane id is used as its level; the merge inputs are shown as the previous id.
             _planeID = p.GetInt();
 
-            planeImage.sprite = Launch.Instance._planeIconListConfig.GetPlaneIcon(_planeID); ;
+            planeImage.sprite = Launch.Instance._planeIconListConfig.GetPlaneIcon(_planeID);
             planeNameText.text = Launch.Instance._planeMergeConfig.GetPlaneMergeInfo(_planeID).name;
 
             Debugger.LogError("GetInt() == " + _planeID);
