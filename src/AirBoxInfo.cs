@@ -7,9 +7,9 @@ public class AirBoxInfo  {
     /// <summary>
     /// boxID holds the plane level to spawn, as passed by the callers.
     /// </summary>
-    public AirBoxInfo(int i, AirBoxType t) {
-        boxID = i;
-        boxType = t;
+    public AirBoxInfo(int id, AirBoxType type) {
+        boxID = id;
+        boxType = type;
     }
 	
 }

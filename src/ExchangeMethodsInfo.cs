@@ -13,10 +13,10 @@ public class ExchangeMethodsInfo
     public Vector3 _targetPos;
     public MergeMethods _methods;
 
-    public ExchangeMethodsInfo(Vector3 st, Vector3 ta, MergeMethods me)
+    public ExchangeMethodsInfo(Vector3 startPos, Vector3 targetPos, MergeMethods methods)
     {
-        _startPos = st;
-        _targetPos = ta;
-        _methods = me;
+        _startPos = startPos;
+        _targetPos = targetPos;
+        _methods = methods;
     }
 }

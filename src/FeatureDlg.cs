@@ -97,11 +97,11 @@ public class FeatureDlg : MonoBehaviour {
     private void MoveYouBody()
     {
         //这一帧的两个手指的位置
-        Vector2 player1 = Input.GetTouch(0).position;
-        Vector2 player2 = Input.GetTouch(1).position;
+        Vector2 touch1 = Input.GetTouch(0).position;
+        Vector2 touch2 = Input.GetTouch(1).position;
 
         //这两根手指，前一帧的距离
-        float zoom = Vector3.Distance(player1, player2);
+        float zoom = Vector3.Distance(touch1, touch2);
         float zoom2 = Vector3.Distance(oldPosition1, oldPosition2);
 
         //distance小于0，说明两手指在靠近缩小；distance大于0，说明拉大。

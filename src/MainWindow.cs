@@ -74,11 +74,6 @@ public class MainWindow : MonoBehaviour
     public static int startNum = 1;
     private GameObject airdropGo;
 
-    public MainWindow()
-    {
-
-    }
-
     private void Awake()
     {
         Instance = this;
@@ -261,12 +256,12 @@ public class MainWindow : MonoBehaviour
 
         // Step is one thirtieth of the gap, so the counter reaches the target in about 30 frames;
         // for 3000 to 6000 gold the step is 100 per frame.
-        double step1 = (targetGold - beforeGold) / 30d;
+        double step = (targetGold - beforeGold) / 30d;
         // A gap under 30 gives a fractional step that truncates to zero and would never move the
         // counter, so it is forced to plus or minus one.
-        if (Mathf.Abs((long)step1) < 1)
+        if (Mathf.Abs((long)step) < 1)
         {
-            step1 = step1 > 0 ? 1 : -1;
+            step = step > 0 ? 1 : -1;
         }
 
         if (beforeGold != targetGold)
@@ -287,9 +282,9 @@ public class MainWindow : MonoBehaviour
         // the counter is set to the target instead of overshooting.
         while (beforeGold != targetGold)
         {
-            if (Mathf.Abs(targetGold - beforeGold) > Mathf.Abs((long)step1))
+            if (Mathf.Abs(targetGold - beforeGold) > Mathf.Abs((long)step))
             {
-                beforeGold += (long)step1;
+                beforeGold += (long)step;
             }
             else
             {
@@ -308,12 +303,12 @@ public class MainWindow : MonoBehaviour
     {
         jewelText.text = Common.ConvertIntToString(beforeJewel);
 
-        double step2 = (targetJewel - beforeJewel) / 30d;
+        double step = (targetJewel - beforeJewel) / 30d;
         // Same rule as for gold, except a zero step becomes +1; this is harmless because the loop
         // does not run when the values are equal.
-        if (Mathf.Abs((long)step2) < 1)
+        if (Mathf.Abs((long)step) < 1)
         {
-            step2 = step2 >= 0 ? 1 : -1;
+            step = step >= 0 ? 1 : -1;
         }
         if (beforeJewel != targetJewel)
         {
@@ -331,9 +326,9 @@ public class MainWindow : MonoBehaviour
 
         while (beforeJewel != targetJewel)
         {
-            if (Mathf.Abs(targetJewel - beforeJewel) > Mathf.Abs((long)step2))
+            if (Mathf.Abs(targetJewel - beforeJewel) > Mathf.Abs((long)step))
             {
-                beforeJewel += (long)step2;
+                beforeJewel += (long)step;
             }
             else
             {
@@ -396,11 +391,11 @@ public class MainWindow : MonoBehaviour
         // after the last slot.
         for (int i = 1; i < 12; ++i)
         {
-            bool t1 = TaskMgr.Instance.ShowTaskNumber(i, out _);
-            bool t2 = TaskMgr.Instance.IsFinishTask(i);
-            isFinish = t1 && !t2;
+            bool isShow = TaskMgr.Instance.ShowTaskNumber(i, out _);
+            bool isAllClaimed = TaskMgr.Instance.IsFinishTask(i);
+            isFinish = isShow && !isAllClaimed;
 
-            if (t1 && !t2)
+            if (isShow && !isAllClaimed)
             {
                 break;
             }
@@ -679,11 +674,11 @@ public class MainWindow : MonoBehaviour
         // unfinished.
         for (int i = 1; i < 12; ++i)
         {
-            bool t1 = TaskMgr.Instance.ShowTaskNumber(i, out _);
-            bool t2 = TaskMgr.Instance.IsFinishTask(i);
-            isFinish = t1 && !t2;
+            bool isShow = TaskMgr.Instance.ShowTaskNumber(i, out _);
+            bool isAllClaimed = TaskMgr.Instance.IsFinishTask(i);
+            isFinish = isShow && !isAllClaimed;
 
-            if (t1 && !t2)
+            if (isShow && !isAllClaimed)
             {
                 break;
             }

@@ -46,10 +46,10 @@ public class MergeGroup : MonoBehaviour
             float time = MergeMgr.Instance.GetGameTimer;
             // Each full 15-second interval of stored game time earns one free box, so 47 seconds
             // gives 3 boxes.
-            int b = (int)(time / totalTime);
-            if (b > 0)
+            int boxCount = (int)(time / totalTime);
+            if (boxCount > 0)
             {
-                for (int i = 0; i < b; i++)
+                for (int i = 0; i < boxCount; i++)
                 {
                     // Box creation stops at the first full board, and the rest of the earned count
                     // is dropped.
@@ -120,9 +120,9 @@ public class MergeGroup : MonoBehaviour
         {
             // Up to 8 slots fill two rows and the first row takes the odd one, so 7 slots give
             // rows of 4 and 3.
-            int num = planeListData.Count % 2;
-            int aa = planeListData.Count / 2;
-            lineCounts = new int[2] { aa + num, aa };
+            int odd = planeListData.Count % 2;
+            int half = planeListData.Count / 2;
+            lineCounts = new int[2] { half + odd, half };
         }
         else
         {
@@ -326,17 +326,17 @@ public class MergeGroup : MonoBehaviour
         }
         // This needs at least one slot. The lowest level wins, and on a tie the earliest slot is
         // kept.
-        Transform minloverObj = _itemList[0].transform;
-        int minloverIndex = _itemList[0].index;
+        Transform minLevelObj = _itemList[0].transform;
+        int minLevelIndex = _itemList[0].index;
         for (int i = 1; i < _itemList.Count; i++)
         {
-            if (_itemList[i].index < minloverIndex)
+            if (_itemList[i].index < minLevelIndex)
             {
-                minloverObj = _itemList[i].transform;
-                minloverIndex = _itemList[i].index;
+                minLevelObj = _itemList[i].transform;
+                minLevelIndex = _itemList[i].index;
             }
         }
         // The finger points at the lowest item only when no move is possible.
-        _mergePanel.TrashFingerShow(!existsGuideAni, minloverObj);
+        _mergePanel.TrashFingerShow(!existsGuideAni, minLevelObj);
     }
 }

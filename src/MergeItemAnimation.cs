@@ -19,7 +19,7 @@ public class MergeItemAnimation : MonoBehaviour
         // The effect is parented under this object; the prefab must carry a MixPlaneEffect
         // component.
         GameObject go = Instantiate(mixPlaneEffect, transform);
-        MixPlaneEffect m = go.GetComponent<MixPlaneEffect>();
-        m.StartMixAnimation(sp);
+        MixPlaneEffect effect = go.GetComponent<MixPlaneEffect>();
+        effect.StartMixAnimation(sp);
     }
 }

@@ -32,7 +32,7 @@ public class ScrollPlaneItem : MonoBehaviour {
  
     }
 
-    public void InitItem(int index,Sprite st)
+    public void InitItem(int index,Sprite icon)
     {
         indexId = index;
         // Index 0 and 41 get no icon, stats or lock state, only both overlays hidden.
@@ -44,7 +44,7 @@ public class ScrollPlaneItem : MonoBehaviour {
         }
        
         PlaneMergeInfo config = Launch.Instance._planeMergeConfig.GetPlaneMergeInfo(index);
-        planeIcon.sprite = st;
+        planeIcon.sprite = icon;
 
         text.text = index.ToString();
         lvText.text = "Lv." + index;
@@ -52,12 +52,12 @@ public class ScrollPlaneItem : MonoBehaviour {
         {
             // percentNumber must hold at least three comma-separated integers, or the indexing
             // below throws.
-            var unclePro = PraseStringToInt(config.percentNumber);
+            var stats = PraseStringToInt(config.percentNumber);
             // The fire value is the sum of all three numbers, e.g. "10,3,2" shows 15 fire, 3
             // speed, 2 move.
-            fireText.text = (unclePro[0] + unclePro[1] + unclePro[2]).ToString();
-            speedText.text = unclePro[1].ToString();
-            moveText.text = unclePro[2].ToString();
+            fireText.text = (stats[0] + stats[1] + stats[2]).ToString();
+            speedText.text = stats[1].ToString();
+            moveText.text = stats[2].ToString();
         }
         // A level is locked only when it is above the highest unlocked level; equal counts as
         // unlocked.

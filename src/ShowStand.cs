@@ -103,13 +103,13 @@ public class ShowStand : MonoBehaviour
                     float scale = newDistance - oldDistance;
                     // A 100-pixel spread gives 0.1 here, but offset is computed and never applied
                     // to any transform; only the camera changes.
-                    float chazhi = scale / 1000f;
+                    float delta = scale / 1000f;
 
                     fieldOffset = scale;
 
                     Vector3 oldScale = transform.localScale;
-                    Vector3 offset = new Vector3(oldScale.x + chazhi, oldScale.y + chazhi,
-                        oldScale.z + chazhi);
+                    Vector3 offset = new Vector3(oldScale.x + delta, oldScale.y + delta,
+                        oldScale.z + delta);
                     if (offset.x >= 0.05f && offset.y >= 0.05f && offset.z >= 0.05f)
                     {
                         offset = Vector3.one * Mathf.Clamp(offset.x, minScale, maxScale);
@@ -252,8 +252,8 @@ public class ShowStand : MonoBehaviour
         cameraAnimation.Play(key);
     }
 
-    public void SetTouchActive(bool __isTouch)
+    public void SetTouchActive(bool _isTouch)
     {
-        isTouch = __isTouch;
+        isTouch = _isTouch;
     }
 }

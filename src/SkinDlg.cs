@@ -112,7 +112,7 @@ public class SkinDlg : MonoBehaviour
         if(!isCreate)
         {
             isCreate = true;
-            float tmepX = 120;
+            float posX = 120;
             float posY = -150;
             int itemCount = 42;
             for (int i = 0; i < itemCount; i++)
@@ -121,7 +121,7 @@ public class SkinDlg : MonoBehaviour
                 go.transform.SetParent(content);
                 go.transform.localScale = Vector3.one;
                 go.transform.localEulerAngles = Vector3.zero;
-                go.transform.localPosition = new Vector3(tmepX, posY, 0);
+                go.transform.localPosition = new Vector3(posX, posY, 0);
                 items.Add(go.GetComponent<ScrollPlaneItem>());
                 Sprite icon = Launch.Instance._planeIconListConfig.GetPlaneIcon(i);
                 go.GetComponent<ScrollPlaneItem>().InitItem(i,icon);

@@ -116,8 +116,8 @@ public class SkinDlgAnimation : MonoBehaviour
 	/// <returns>The animation.</returns>
 	/// <param name="endNum">End number.</param>
 	/// <param name="_text">Text.</param>
-	/// <param name="bfb">Max number.</param>
-	IEnumerator animation_2(float endNum,Text _text,float bfb)
+	/// <param name="maxNumber">Max number.</param>
+	IEnumerator animation_2(float endNum,Text _text,float maxNumber)
 	{
 		yield return new WaitForSeconds(0.3f);
 		// The label must already contain a parseable number, or float.Parse throws.
@@ -125,7 +125,7 @@ public class SkinDlgAnimation : MonoBehaviour
 		float end = endNum;//结束数值
 		// Duration is the change divided by the cap: going from 20 to 80 with cap 100 takes 0.6
 		// seconds.
-		float period = Mathf.Abs(end - start) / bfb;//持续时间
+		float period = Mathf.Abs(end - start) / maxNumber;//持续时间
 		float timer = 0;//计时器
 
 		while (timer < period)
