@@ -111,8 +111,7 @@ public class AndroidUtil
     public int OnExit()
     {
         Debug.LogError("ExitGame");
-        int rtn = UtilMethod<int>(0, "ExitGame");
-        return rtn;
+        return UtilMethod<int>(0, "ExitGame");
     }
 
     public void OnVibrate(int millisecond)
@@ -128,24 +127,24 @@ public class AndroidUtil
     public void sendAD(int adId)
     {
         // The return value is discarded; only the call's side effect matters.
-        int rtn = UtilMethod<int>(0, "sendAD", adId);
+        UtilMethod<int>(0, "sendAD", adId);
     }
 
     public void SendStatisticsData(int id)
     {
-        int rtn = UtilMethod<int>(0, "SendStatisticsData", id);
+        UtilMethod<int>(0, "SendStatisticsData", id);
     }
 
     //发送格式化数据
     public void SendStatisticsData(string param)
     {
-        int rtn = UtilMethod<int>(0, "SendStatisticsData_params", param);
+        UtilMethod<int>(0, "SendStatisticsData_params", param);
     }
 
     //发送抽奖数据
     public void SendStatisticsDataLuck(string param)
     {
-        int rtn = UtilMethod<int>(0, "SendStatisticsData_params_luck", param);
+        UtilMethod<int>(0, "SendStatisticsData_params_luck", param);
     }
 
     public void LoadingAndroidTestData()

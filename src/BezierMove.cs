@@ -85,8 +85,7 @@ public class BezierMove : MonoBehaviour
         for (int i = 0; i < pointCount + 1; i++)
         {
             // Dividing by pointCount gives pointCount+1 points; with 1000, t runs 0, 0.001 … 1.
-            Vector3 v3 = Bezier(from, skewing, to, (float)i / (float)pointCount);
-            linePointList.Add(v3);
+            linePointList.Add(Bezier(from, skewing, to, (float)i / pointCount));
         }
     }
 
@@ -97,11 +96,11 @@ public class BezierMove : MonoBehaviour
     {
         //偏移点=起始点方向向量*旋转的角度+半径
         //方向向量
-        Vector3 dis = (to - from).normalized;
+        Vector3 direction = (to - from).normalized;
         //偏移方向向量
-        Vector3 skewingDis = Quaternion.AngleAxis(skewAngle, Vector3.forward) * dis;
+        Vector3 skewingDirection = Quaternion.AngleAxis(skewAngle, Vector3.forward) * direction;
         //偏移的距离
-        Vector3 skewingMove = skewingDis * skewRedius;
+        Vector3 skewingMove = skewingDirection * skewRedius;
         //得到偏移的控制点
         skewing = skewingMove + from;
     }

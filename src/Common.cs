@@ -48,7 +48,7 @@ public class Common
             // The amount is scaled into its tier and shown with 2 decimals below 10 and 1 decimal
             // from 10 up. For example, 1500 gives "1.50k" and 25300 gives "25.3k". N formatting
             // follows the current culture for separators.
-            float num = (float)number / (float)arrUnit[1];
+            float num = (float)number / arrUnit[1];
             if (num >= 10)
             {
                 numString = string.Format("{0:N1}", num) + "k";
@@ -60,7 +60,7 @@ public class Common
         }
         else if (number < arrUnit[3])
         {
-            float num = (float)number / (float)arrUnit[2];
+            float num = (float)number / arrUnit[2];
             if (num >= 10)
             {
                 numString = string.Format("{0:N1}", num) + "m";
@@ -72,7 +72,7 @@ public class Common
         }
         else if (number < arrUnit[4])
         {
-            float num = (float)number / (float)arrUnit[3];
+            float num = (float)number / arrUnit[3];
             if (num >= 10)
             {
                 numString = string.Format("{0:N1}", num) + "b";
@@ -84,7 +84,7 @@ public class Common
         }
         else if (number < arrUnit[5])
         {
-            float num = (float)number / (float)arrUnit[4];
+            float num = (float)number / arrUnit[4];
             if (num >= 10)
             {
                 numString = string.Format("{0:N1}", num) + "t";
@@ -96,7 +96,7 @@ public class Common
         }
         else if (number < arrUnit[6])
         {
-            float num = (float)number / (float)arrUnit[5];
+            float num = (float)number / arrUnit[5];
             if (num >= 10)
             {
                 numString = string.Format("{0:N1}", num) + "aa";
@@ -110,7 +110,7 @@ public class Common
         {
             // Everything from 10^18 up, including long.MaxValue, ends up here, so the quotient
             // goes past 10 without moving to a higher unit.
-            float num = (float)number / (float)arrUnit[6];
+            float num = (float)number / arrUnit[6];
             if (num >= 10)
             {
                 numString = string.Format("{0:N1}", num) + "ab";

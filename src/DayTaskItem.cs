@@ -93,7 +93,7 @@ public class DayTaskItem : MonoBehaviour
         title.text = _taskInfo.title;
         // Raw ratio, not clamped; a count above the goal gives a value over 1, e.g. 7 / 5 = 1.4,
         // which the Image fill keeps within its own range.
-        fill.fillAmount = (float)TaskMgr.Instance.DayTaskDegreeList[taskID - 1] / (float)taInfo.taskNumber;   // 进度条
+        fill.fillAmount = (float)TaskMgr.Instance.DayTaskDegreeList[taskID - 1] / taInfo.taskNumber;   // 进度条
         // Shows at most the goal, so a count of 7 against a goal of 5 reads "5 / 5".
         numText.text = (TaskMgr.Instance.DayTaskDegreeList[taskID - 1] > taInfo.taskNumber ? taInfo.taskNumber : TaskMgr.Instance.DayTaskDegreeList[taskID - 1]) + " / " + taInfo.taskNumber;
         grayBtn.SetActive(!isFinish);                       // 领取按键开启

@@ -16,9 +16,9 @@ public class SettingDlg : MonoBehaviour
     {
         // Both states are read fresh each time the panel opens, so the switches match
         // SoundManager.
-        bool isVibrate = SoundManager.Instance.GetCurVibrateState() ? true : false;
+        bool isVibrate = SoundManager.Instance.GetCurVibrateState();
         vibrateSwitch.InitData(isVibrate);
-        bool isVoice = SoundManager.Instance.GetCurVoiceState() ? true : false;
+        bool isVoice = SoundManager.Instance.GetCurVoiceState();
         voiceSwitch.InitData(isVoice);
         versionText.text = "v" + VersionMgr.Instance.curVersion;
 

@@ -67,7 +67,7 @@ public class SignInMgr
             {
                 _days++;
                 // The cycle runs days 1 to 7; claiming on day 7 wraps the next day back to 1.
-                if (_days >= 8f)
+                if (_days >= 8)
                 {
                     // 回到最初
                     _days = 1;

@@ -11,11 +11,6 @@ public class SoundManager
     private readonly string Key_SoundEffectStatus = "Key_SoundEffectStatus";
     private readonly string Key_VibrateStatus = "Key_VibrateStatus";
 
-    public SoundManager() 
-    {
-
-    }
-
     public static SoundManager Instance
     {
         get

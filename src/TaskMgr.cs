@@ -9,11 +9,11 @@ public class TaskAwardInfo
     public int taskNumber;
     public int awardNumber;
 
-    public TaskAwardInfo(int t, int a,int g)
+    public TaskAwardInfo(int _taskNumber, int _awardNumber,int _taskGrads)
     {
-        taskNumber = t;
-        awardNumber = a;
-        taskGrads = g;
+        taskNumber = _taskNumber;
+        awardNumber = _awardNumber;
+        taskGrads = _taskGrads;
     }
 }
 /// <summary>
@@ -64,24 +64,21 @@ public class TaskMgr {
     {
         for (int i = 0; i < GetTaskNumber(); i++)
         {
-            List<TaskAwardInfo> _tmpList = new List<TaskAwardInfo>();
+            List<TaskAwardInfo> awardInfos = new List<TaskAwardInfo>();
 
-            string tmp = GetTaskInfo(i + 1).taskList;
             // Threshold and reward lists are paired by position. awardList needs at least as many
             // entries as taskList, or the index throws.
-            string[] tmp2 = tmp.Split(new char[] { ','},StringSplitOptions.RemoveEmptyEntries);
+            string[] taskNumbers = GetTaskInfo(i + 1).taskList.Split(new char[] { ','},StringSplitOptions.RemoveEmptyEntries);
 
-            string tmp3 = GetTaskInfo(i + 1).awardList;
-            string[] tmp4 = tmp3.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
-            if (tmp2.Length > 0 && tmp2 != null)
+            string[] awardNumbers = GetTaskInfo(i + 1).awardList.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
+            if (taskNumbers.Length > 0 && taskNumbers != null)
             {
-                for (int j = 0; j < tmp2.Length; j++)
+                for (int j = 0; j < taskNumbers.Length; j++)
                 {
-                    TaskAwardInfo _tmpTa = new TaskAwardInfo(int.Parse(tmp2[j]), int.Parse(tmp4[j]),j);
-                    _tmpList.Add(_tmpTa);
+                    awardInfos.Add(new TaskAwardInfo(int.Parse(taskNumbers[j]), int.Parse(awardNumbers[j]),j));
                 }
             }
-            taskDic[i + 1] = _tmpList;
+            taskDic[i + 1] = awardInfos;
         }
     }
 
@@ -129,8 +126,6 @@ public class TaskMgr {
     //根据index 获取对应任务完成度  因为设计可能存在多份任务(多份奖励),没领取就不会计下一份的数值;   
     public bool ShowTaskNumber(int index, out TaskAwardInfo _TAInfo)
     {
-        bool Result = false;
-
         int stateIndex = 0;
 
         // Shows the first unclaimed tier, or the last tier once all of them are claimed. The
@@ -148,29 +143,20 @@ public class TaskMgr {
 
         _TAInfo = taskDic[index][stateIndex];
         //任务完成
-        Result = _dayTaskDegreeList[index - 1] >= _TAInfo.taskNumber;
-
-        return Result;
+        return _dayTaskDegreeList[index - 1] >= _TAInfo.taskNumber;
     }
     //是否完成所有阶段数
     public bool IsFinishTask(int index)
     {
-        bool Result = false;
-
         var statueList = _dayTaskStatueList[index - 1];
-        Result = statueList[statueList.Count - 1];
-        
-        return Result;
+        return statueList[statueList.Count - 1];
     }
     //获取上次记录的时间 判断 刷新日常任务数据
     void ComparisonDateTime()
     {
-        string key = Key_MergePlane_TimerRecord;
-        DateTime updateTimerRecord;
-        DateTime iniTimerSetter = DateTime.MinValue;
         // With no saved time, MinValue is used, so the first launch always counts as a new day.
         // Both save and parse use the current culture.
-        updateTimerRecord = DateTime.Parse(PlayerPrefs.GetString(key, iniTimerSetter.ToString()));
+        DateTime updateTimerRecord = DateTime.Parse(PlayerPrefs.GetString(Key_MergePlane_TimerRecord, DateTime.MinValue.ToString()));
 
         if (updateTimerRecord.Date != DateTime.Now.Date)
         {
@@ -280,12 +266,12 @@ public class TaskMgr {
             for (int i = 0; i < statueArray.Length; i++)
             {
                 string[] tempArray = statueArray[i].Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
-                List<bool> _tempBoos = new List<bool>();
+                List<bool> statues = new List<bool>();
                 for (int j = 0; j < tempArray.Length; j++)
                 {
-                    _tempBoos.Add(int.Parse(tempArray[j]) == 1); ;
+                    statues.Add(int.Parse(tempArray[j]) == 1);
                 }
-                _dayTaskStatueList.Add(_tempBoos);
+                _dayTaskStatueList.Add(statues);
             }
         }
     }
@@ -296,7 +282,7 @@ public class TaskMgr {
         {
             return;
         }
-        string tempString_1 = String.Empty;
+        string data = String.Empty;
 
         for (int i = 0; i < _dayTaskStatueList.Count; i++)
         {
@@ -315,15 +301,15 @@ public class TaskMgr {
             }
             if (i == 0)
             {
-                tempString_1 += tempStr;
+                data += tempStr;
             }
             else
             {
-                tempString_1 += "-" + tempStr;
+                data += "-" + tempStr;
             }
         }
 
-        PlayerPrefs.SetString(Key_MergePlane_DayTaskGetStatue, tempString_1);
+        PlayerPrefs.SetString(Key_MergePlane_DayTaskGetStatue, data);
     }
     //压缩成字符串日常任务数据
     void CompressDataToStringForDegree()
@@ -332,19 +318,19 @@ public class TaskMgr {
         {
             return;
         }
-        string tempString_2 = string.Empty;
+        string data = string.Empty;
         for (int i = 0; i < _dayTaskDegreeList.Count; i++)
         {
             if (i == 0)
             {
-                tempString_2 += _dayTaskDegreeList[i];
+                data += _dayTaskDegreeList[i];
             }
             else
             {
-                tempString_2 += ("," + _dayTaskDegreeList[i]);
+                data += ("," + _dayTaskDegreeList[i]);
             }
         }
-        PlayerPrefs.SetString(Key_MergePlane_DayTaskDegree, tempString_2);
+        PlayerPrefs.SetString(Key_MergePlane_DayTaskDegree, data);
     }
 
     public TaskInfo GetTaskInfo(int index)

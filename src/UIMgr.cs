@@ -82,8 +82,7 @@ public class UIMgr : MonoBehaviour
     {
         for (int i = 0; i < uiWindows.Length; i++)
         {
-            NewUIWindow uiWindow = null;
-            uiWindow = uiWindows[i];
+            NewUIWindow uiWindow = uiWindows[i];
            UIWindowID windowID=uiWindow.window;
             if (_dicWindow.TryGetValue(windowID, out uiWindow) == false)
             {
@@ -93,8 +92,7 @@ public class UIMgr : MonoBehaviour
 
         for (int i = 0; i < uiTips.Length; i++)
         {
-            NewUITip uiTip = null;
-            uiTip = uiTips[i];
+            NewUITip uiTip = uiTips[i];
             UITipId tipID = uiTip.tip;
             if (_dicTip.TryGetValue(tipID, out uiTip) == false)
             {
@@ -104,8 +102,7 @@ public class UIMgr : MonoBehaviour
 
         for (int i = 0; i < uiDlgs.Length; i++)
         {
-            NewUIDlg uiDlg = null;
-            uiDlg = uiDlgs[i];
+            NewUIDlg uiDlg = uiDlgs[i];
             UIDlgId dlgId = uiDlg.dlg;
             if (_dicDlg.TryGetValue(dlgId, out uiDlg) == false)
             {

@@ -46,47 +46,36 @@ public class VedioButtonAnimation : MonoBehaviour
 
     private float VedioButtonDoTween()
     {
-        Sequence s = DOTween.Sequence();
-        _sequence = s;
-        Tween t4 = rect.DOScale(1.0f, 0.5f);
-        s.Append(t4);
+        Sequence sequence = DOTween.Sequence();
+        _sequence = sequence;
+        sequence.Append(rect.DOScale(1.0f, 0.5f));
 
-        Tween t1 = rect.DOScale(1.3f, 0.2f);
-        s.Append(t1);
+        sequence.Append(rect.DOScale(1.3f, 0.2f));
 
         float angle = 5;
 
-        Tween t9 = rect.DORotate(Vector3.forward * angle, 0.05f);
-        s.Append(t9);
+        sequence.Append(rect.DORotate(Vector3.forward * angle, 0.05f));
 
-        Tween t10 = rect.DORotate(Vector3.back * angle, 0.1f);
-        s.Append(t10);
+        sequence.Append(rect.DORotate(Vector3.back * angle, 0.1f));
 
-        Tween t11 = rect.DORotate(Vector3.forward * angle, 0.1f);
-        s.Append(t11);
+        sequence.Append(rect.DORotate(Vector3.forward * angle, 0.1f));
 
-        Tween t12 = rect.DORotate(Vector3.back * angle, 0.1f);
-        s.Append(t12);
+        sequence.Append(rect.DORotate(Vector3.back * angle, 0.1f));
 
-        Tween t13 = rect.DORotate(Vector3.forward * angle, 0.1f);
-        s.Append(t13);
+        sequence.Append(rect.DORotate(Vector3.forward * angle, 0.1f));
 
-        Tween t14 = rect.DORotate(Vector3.back * angle, 0.1f);
-        s.Append(t14);
+        sequence.Append(rect.DORotate(Vector3.back * angle, 0.1f));
 
         // Vector3.zero times any angle is still zero, so this step returns the button to upright.
-        Tween t15 = rect.DORotate(Vector3.zero * angle, 0.05f);
-        s.Append(t15);
+        sequence.Append(rect.DORotate(Vector3.zero * angle, 0.05f));
 
-        Tween ttt = rect.DOScale(1.0f, 0.2f);
-        s.Append(ttt);
+        sequence.Append(rect.DOScale(1.0f, 0.2f));
 
         // Tweening to the scale it already has acts as a 1.5 second rest before the next pulse.
-        Tween t2 = this.transform.DOScale(1.0f, 1.5f);
-        s.Append(t2);
+        sequence.Append(this.transform.DOScale(1.0f, 1.5f));
 
         // Includes loops; the steps add up to 3.0 seconds (0.5+0.2+0.05+0.1*5+0.05+0.2+1.5).
-        return s.Duration(true);
+        return sequence.Duration(true);
     }
 
 }
