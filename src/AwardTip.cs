@@ -37,13 +37,13 @@ public class AwardTip : MonoBehaviour
         {
             // A param that is not a TurnTableAwardInfo gives null here, and the next line then
             // throws.
-            TurnTableAwardInfo kv = p.Getobject() as TurnTableAwardInfo;
+            TurnTableAwardInfo info = p.Getobject() as TurnTableAwardInfo;
 
-            awardText.text = kv.message;
+            awardText.text = info.message;
 
-            awardImage.sprite = kv.icon;
+            awardImage.sprite = info.icon;
 
-            awardType = kv.type;
+            awardType = info.type;
         }
     }
 }

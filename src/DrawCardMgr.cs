@@ -155,9 +155,9 @@ public class CardInfo
     /// </summary>
     public long number;
 
-    public CardInfo(CurrencyType t,long l)
+    public CardInfo(CurrencyType currencyType,long number)
     {
-        this.currencyType = t;
-        this.number = l;
+        this.currencyType = currencyType;
+        this.number = number;
     }
 }

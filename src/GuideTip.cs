@@ -83,8 +83,8 @@ public class GuideTip : MonoBehaviour {
     {
         RectTransform canvasTrans = canvas.GetComponent<RectTransform>();
         // Needs the UIMgr canvas to have a world camera assigned.
-        Vector2 vd = canvas.worldCamera.WorldToViewportPoint(trans.position);
-        Vector2 screen = new Vector2(vd.x * canvasTrans.sizeDelta.x - canvasTrans.sizeDelta.x * 0.5f, vd.y * canvasTrans.sizeDelta.y - canvasTrans.sizeDelta.y * 0.5f);
+        Vector2 viewportPos = canvas.worldCamera.WorldToViewportPoint(trans.position);
+        Vector2 screen = new Vector2(viewportPos.x * canvasTrans.sizeDelta.x - canvasTrans.sizeDelta.x * 0.5f, viewportPos.y * canvasTrans.sizeDelta.y - canvasTrans.sizeDelta.y * 0.5f);
         return screen;
     }
 }

@@ -111,10 +111,10 @@ public class LuckDrawDlg : MonoBehaviour
                 // keyNumber is decremented before it is used as an index, so keys are spent from
                 // the last image backwards. This relies on keyNumber staying within keyImages.
                 keyNumber--;
-                var image = keyImages[keyNumber].GetComponent<Animator>();
-                image.enabled = true;
-                image.Play(0);
-                StartCoroutine(ShowVedioButton(image.GetCurrentAnimatorClipInfo(0).Length));
+                var animator = keyImages[keyNumber].GetComponent<Animator>();
+                animator.enabled = true;
+                animator.Play(0);
+                StartCoroutine(ShowVedioButton(animator.GetCurrentAnimatorClipInfo(0).Length));
                 if (isHighest)
                 {
                     StatisticsData.Instance.SendDataLuck(StatisticsID.LuckTableHighestTimes, inputTimes);

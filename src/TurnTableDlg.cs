@@ -213,7 +213,7 @@ public class TurnTableDlg : MonoBehaviour
     {
         // Gold earning per second; 4 hours is per-second earning times 14400, and one day is times
         // 86400.
-        long totalSpeed = PlaneMergeMgr.Instance.TotalGoldEarning();
+        long totalEarning = PlaneMergeMgr.Instance.TotalGoldEarning();
         switch (curType)
         {
             case TurnTableAwardType.None:
@@ -229,7 +229,7 @@ public class TurnTableDlg : MonoBehaviour
                 {
                     AdvertiseMgr.Instance.OnTurnTableFourHourEvent();
                 }
-                CurrencyMgr.Instance.AddCurrency(CurrencyType.Gold, totalSpeed * 4 * 3600);
+                CurrencyMgr.Instance.AddCurrency(CurrencyType.Gold, totalEarning * 4 * 3600);
                 break;
             case TurnTableAwardType.FourPlane:
                 if (AdvertiseMgr.Instance.OnTurnTableFourPlaneEvent != null)
@@ -256,7 +256,7 @@ public class TurnTableDlg : MonoBehaviour
                 {
                     AdvertiseMgr.Instance.OnTurnTableOneDayEvent();
                 }
-                CurrencyMgr.Instance.AddCurrency(CurrencyType.Gold, totalSpeed * 24 * 3600);
+                CurrencyMgr.Instance.AddCurrency(CurrencyType.Gold, totalEarning * 24 * 3600);
                 break;
             default:
                 break;

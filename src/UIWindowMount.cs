@@ -25,27 +25,27 @@ public class UIWindowMount : AbstractUIWindow
         };
     }
 
-    public static void Mount(UIWindowID s,NewUIWindow w)
+    public static void Mount(UIWindowID id,NewUIWindow window)
     {
-        _instance.MountWindow(s,w);
+        _instance.MountWindow(id,window);
     }
 
 
     /// <summary>
     /// A duplicate id is logged and ignored, so the first window mounted for an id stays.
     /// </summary>
-    public void MountWindow(UIWindowID s, NewUIWindow w)
+    public void MountWindow(UIWindowID id, NewUIWindow window)
     {
-        if (mWindows.ContainsKey(s))
+        if (mWindows.ContainsKey(id))
         {
-            Debug.LogError(s+"is mount");
+            Debug.LogError(id+"is mount");
             return;
         }
-        mWindows.Add(s, w);
+        mWindows.Add(id, window);
         // Reparenting keeps the world transform, so the local values are reset afterwards to sit
         // the window at the mount origin.
-        w.getGameObject.transform.SetParent(transform);
-        resetPos(w.getGameObject.transform);
+        window.getGameObject.transform.SetParent(transform);
+        resetPos(window.getGameObject.transform);
     }
 
 
@@ -63,16 +63,16 @@ public class UIWindowMount : AbstractUIWindow
     private void changeWindow(UIWindowID id)
     {
         // Every mounted window other than the requested one is hidden.
-        foreach (var s in mWindows.Keys)
+        foreach (var key in mWindows.Keys)
         {
-            var w = mWindows[s];
-            if (s == id)
+            var window = mWindows[key];
+            if (key == id)
             {
-                w.Show();
+                window.Show();
             }
             else
             {
-                w.Hide();
+                window.Hide();
             }
         }
     }

@@ -9,10 +9,10 @@ public class VedioAwardInfo
     public Sprite icon;
     public string describe;
     public VedioAwardType type;
-    public VedioAwardInfo(Sprite sp, string str,VedioAwardType ty)
+    public VedioAwardInfo(Sprite _icon, string _describe,VedioAwardType _type)
     {
-        icon = sp;
-        describe = str;
-        type = ty;
+        icon = _icon;
+        describe = _describe;
+        type = _type;
     }
 }
