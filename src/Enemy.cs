@@ -998,24 +998,20 @@ public class Enemy : MonoBehaviour
         _rigidbody.velocity = Vector3.zero;
 
         Vector3 curScale = transform.localScale;
-        Sequence sq_1 = DOTween.Sequence();
-        var tween_1 = transform.DOScaleX(curScale.x * 1.4f, 0.2f);
-        sq_1.Append(tween_1);
+        Sequence stretch = DOTween.Sequence();
+        stretch.Append(transform.DOScaleX(curScale.x * 1.4f, 0.2f));
         // The children spawn when the 0.2 s stretch ends, and the sequence after that squashes,
         // lifts by 2 and restores the width.
-        sq_1.AppendCallback(() =>
+        stretch.AppendCallback(() =>
         {
             DivideEnemy(numberList);
         });
         yield return new WaitForSeconds(0.2f);
 
-        Sequence sq_2 = DOTween.Sequence();
-        var tween_2 = transform.DOScaleX(curScale.x * 0.7f, 0.2f);
-        sq_2.Append(tween_2);
-        var tween_3 = transform.DOLocalMoveY(transform.localPosition.y + 2, 0.3f).SetEase(Ease.OutQuad);
-        sq_2.Append(tween_3);
-        var tween_4 = transform.DOScaleX(curScale.x, 0.1f);
-        sq_2.Append(tween_4);
+        Sequence squash = DOTween.Sequence();
+        squash.Append(transform.DOScaleX(curScale.x * 0.7f, 0.2f));
+        squash.Append(transform.DOLocalMoveY(transform.localPosition.y + 2, 0.3f).SetEase(Ease.OutQuad));
+        squash.Append(transform.DOScaleX(curScale.x, 0.1f));
 
         // Motion stays frozen about 0.8 s, longer than the 0.6 s of the second sequence, before
         // cruising resumes.
@@ -1114,23 +1110,23 @@ public class Enemy : MonoBehaviour
         // The cooldown resets only when the cone check passes, so a player outside the cone gets
         // shot as soon as they enter it.
         if (fireCd > Time.time) return;
-        Vector3 fromPos = Player.Instance.transform.position;
+        Vector3 targetPos = Player.Instance.transform.position;
         // The linear volley starts 1.8 units below the block and is aimed at where the player
         // stood when the attack began, not where they are now.
-        Vector3 toPos = transform.position + new Vector3(0.01f * moveSpeed, -1.8f, 0);
+        Vector3 firePos = transform.position + new Vector3(0.01f * moveSpeed, -1.8f, 0);
         // Fires only when the player is within a 60° cone around the block's local down axis, that
         // is 30° either side.
-        float angle = Vector3.Angle(-transform.up, fromPos - transform.position);
+        float angle = Vector3.Angle(-transform.up, targetPos - transform.position);
         
         if (angle > attackViewAngle * 0.5f) return;
 
         switch (enemyAttackType)
         {
             case EnemyAttackType.Linear:
-                StartCoroutine(Linearattack(fromPos, toPos, bulletNum));
+                StartCoroutine(Linearattack(targetPos, firePos, bulletNum));
                 break;
             case EnemyAttackType.Triangle:
-                StartCoroutine(TriangleAttack(fromPos, bulletNum));
+                StartCoroutine(TriangleAttack(targetPos, bulletNum));
                 break;
             default:
                 break;
@@ -1140,26 +1136,26 @@ public class Enemy : MonoBehaviour
     /// <summary>
     /// 直线攻击
     /// </summary>
-    /// <param name="pos"></param>
-    /// <param name="pos2"></param>
+    /// <param name="targetPos"></param>
+    /// <param name="firePos"></param>
     /// <returns></returns>
-    IEnumerator Linearattack(Vector3 pos, Vector3 pos2, int num)
+    IEnumerator Linearattack(Vector3 targetPos, Vector3 firePos, int num)
     {
         for (var i = 0; i < num; i++)
         {
             yield return new WaitForSeconds(0.3f);
             GameObject newBullet = Instantiate(SceneControl.Instance.enemyBullt);
-            newBullet.transform.position = pos2;
+            newBullet.transform.position = firePos;
             Rigidbody rigid = newBullet.GetComponent<Rigidbody>();
             var _pos = newBullet.transform.position;
-            rigid.velocity = new Vector3(pos.x - _pos.x, pos.y - _pos.y, 0f).normalized * bulletSpeed;
+            rigid.velocity = new Vector3(targetPos.x - _pos.x, targetPos.y - _pos.y, 0f).normalized * bulletSpeed;
         }
     }
     /// <summary>
     /// 三角形攻击
     /// </summary>
     /// <returns></returns>
-    IEnumerator TriangleAttack(Vector3 pos, int num)
+    IEnumerator TriangleAttack(Vector3 targetPos, int num)
     {
         for (var i = 0; i < num; i++)
         {
@@ -1169,7 +1165,7 @@ public class Enemy : MonoBehaviour
             newBullet.transform.position = transform.position;
             Rigidbody rigid = newBullet.GetComponent<Rigidbody>();
             var nowPos = newBullet.transform.position;
-            var dir = new Vector3(pos.x - nowPos.x, pos.y - nowPos.y, 0f).normalized;
+            var dir = new Vector3(targetPos.x - nowPos.x, targetPos.y - nowPos.y, 0f).normalized;
             rigid.velocity = dir * bulletSpeed;
 
             GameObject newBullet2 = Instantiate(SceneControl.Instance.enemyBullt);

@@ -28,12 +28,12 @@ public class EnemyPropertyListConfig : ScriptableObject
 
     public GameObject GetMode(string name)
     {
-        GameObject i = null;
-        _dicMode.TryGetValue(name, out i);
-        if (i == null) {
+        GameObject obj = null;
+        _dicMode.TryGetValue(name, out obj);
+        if (obj == null) {
 		    Debugger.LogError("Cannot find image with name " + name);
             return null;
         }
-        return i;
+        return obj;
     }
 }
