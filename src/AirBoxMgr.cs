@@ -125,26 +125,26 @@ public class AirBoxMgr {
     }
     
     private void SaveAirBoxData() {
-        string s = string.Empty;
+        string data = string.Empty;
         if (_airBoxList != null && _airBoxList.Count != 0) {
             for (int i = 0; i < _airBoxList.Count; i++) {
                 // Stored as "id-type;" per box, e.g. level 3 type 1 gives "3-1;".
-                s += _airBoxList[i].boxID + "-" + (int)_airBoxList[i].boxType + ";";
+                data += _airBoxList[i].boxID + "-" + (int)_airBoxList[i].boxType + ";";
             }
         }
-        PlayerPrefs.SetString(Key_MergePlaneSuper_AirBoxList, s);
+        PlayerPrefs.SetString(Key_MergePlaneSuper_AirBoxList, data);
     }
     private void GetAirBoxData() {
         _airBoxList = new List<AirBoxInfo>();
-        string s = PlayerPrefs.GetString(Key_MergePlaneSuper_AirBoxList, string.Empty);
-        string[] sArr = s.Split(new char[] { ';' }, System.StringSplitOptions.RemoveEmptyEntries);
+        string data = PlayerPrefs.GetString(Key_MergePlaneSuper_AirBoxList, string.Empty);
+        string[] boxes = data.Split(new char[] { ';' }, System.StringSplitOptions.RemoveEmptyEntries);
         // Empty or missing data gives an empty list; an entry missing its type part throws on
-        // ss[1].
-        if (sArr.Length != 0 && sArr != null) {
-            for (int i = 0; i < sArr.Length; i++) {
-                string[] ss = sArr[i].Split(new char[] { '-' }, System.StringSplitOptions.RemoveEmptyEntries);
-                if (ss != null && ss.Length != 0){
-                    AirBoxInfo _info = new AirBoxInfo(int.Parse(ss[0]), (AirBoxType)int.Parse(ss[1]));
+        // parts[1].
+        if (boxes.Length != 0 && boxes != null) {
+            for (int i = 0; i < boxes.Length; i++) {
+                string[] parts = boxes[i].Split(new char[] { '-' }, System.StringSplitOptions.RemoveEmptyEntries);
+                if (parts != null && parts.Length != 0){
+                    AirBoxInfo _info = new AirBoxInfo(int.Parse(parts[0]), (AirBoxType)int.Parse(parts[1]));
                     _airBoxList.Add(_info);
                 }
             }
