@@ -62,14 +62,14 @@ public class DrawCardMgr
     {
         List<CardInfo> awardList = new List<CardInfo>();
         //普通关卡，全钻石
-        List<CardInfo> selectItem1 = new List<CardInfo>()
+        List<CardInfo> jewelCards = new List<CardInfo>()
         {
              new CardInfo(CurrencyType.Jewel,4),
               new CardInfo(CurrencyType.Jewel,3),
                new CardInfo(CurrencyType.Jewel,2)
         };
         //关卡除5余3时，含1个钥匙，顺序随机；5的倍数关卡无奖励
-        List<CardInfo> selectItem2 = new List<CardInfo>()
+        List<CardInfo> keyCards = new List<CardInfo>()
         {
             new CardInfo(CurrencyType.Jewel,3),
             new CardInfo(CurrencyType.Jewel,2),
@@ -79,24 +79,24 @@ public class DrawCardMgr
         // with no cards.
         if (curLevel % 5 == 0) return awardList;
         if (curLevel % 5 == 3)
-            awardList = SelectAweardList(selectItem2);
+            awardList = SelectAweardList(keyCards);
         else
-            awardList = SelectAweardList(selectItem1);
+            awardList = SelectAweardList(jewelCards);
 
         return awardList;
     }
     private List<CardInfo> SelectAweardList(List<CardInfo> list)
     {
-        List<CardInfo> tempList = new List<CardInfo>();
+        List<CardInfo> shuffled = new List<CardInfo>();
         // Each pass moves one random element into the new list, giving a random order. The input
         // list is emptied, so it must be a fresh list on every call.
         for (int i = list.Count - 1; i >= 0; i--)
         {
             int randomIndex = Random.Range(0, list.Count);
-            tempList.Add(list[randomIndex]);
+            shuffled.Add(list[randomIndex]);
             list.RemoveAt(randomIndex);
         }
-        return tempList;
+        return shuffled;
     }
 
     /// <summary>

@@ -93,19 +93,19 @@ public class GuideMgr{
         }
     }
     void SaveStageGuideData(){
-        string temp = string.Empty;
+        string data = string.Empty;
         if (stageGuideList.Count != 0 || stageGuideList != null) {
             for (int i = 0; i < stageGuideList.Count; i++) {
-                temp += stageGuideList [i];
+                data += stageGuideList [i];
                 if (i < stageGuideList.Count - 1) {
-                    temp += ",";
+                    data += ",";
                 }
             }
         } else {
             Debugger.LogError ("The list data is null or not instance!");
             return;
         }
-        PlayerPrefs.SetString (Key_MergePlane_StageGuide, temp);
+        PlayerPrefs.SetString (Key_MergePlane_StageGuide, data);
     }
 
     public void ChangeStageGuide(GuideStageType type){
