@@ -851,7 +851,7 @@ public class Enemy : MonoBehaviour
         // The bounds pass through float, so large levels lose precision, and the result is
         // truncated toward zero; a Red at level 2 can therefore come out as 830, below its lower
         // bound.
-        return (long)UnityEngine.Random.Range((float)_downHp, (float)_upHp);
+        return (long)UnityEngine.Random.Range(_downHp, _upHp);
     }
     /// <summary>
     /// 方块分裂时的类型

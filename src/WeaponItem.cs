@@ -27,17 +27,14 @@ public class WeaponItem : MonoBehaviour {
 
         //首先出来背后的星星图片
         Sequence sequence = DOTween.Sequence();
-        Tweener tween1 = gameObject.GetComponent<Image>().DOColor(new Color(1, 1, 1, 1), 0.2f);
-        sequence.Append(tween1);
+        sequence.Append(gameObject.GetComponent<Image>().DOColor(new Color(1, 1, 1, 1), 0.2f));
 
         //之后缩放整体
-        Tweener tween2 = transform.DOScale(1, 0.1f);
         // Appended, so scaling starts only after the 0.2s backdrop fade, giving 0.5s total.
-        sequence.Append(tween2);
+        sequence.Append(transform.DOScale(1, 0.1f));
 
         //缩放完毕之后，出来图片
-        Tweener tween3 = infoImage.DOColor(new Color(1, 1, 1, 1), 0.2f);
-        sequence.Append(tween3);
+        sequence.Append(infoImage.DOColor(new Color(1, 1, 1, 1), 0.2f));
     }
 
 
