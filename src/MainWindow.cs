@@ -268,14 +268,10 @@ public class MainWindow : MonoBehaviour
         {
             goldImage.rectTransform.localScale = Vector3.one;
             Sequence _sequence = DOTween.Sequence();
-            Tweener tweener1 = goldImage.rectTransform.DOScale(1.2f, 0.1f);
-            _sequence.Append(tweener1);
-            Tweener tweener2 = goldImage.rectTransform.DOScale(0.9f, 0.1f);
-            _sequence.Append(tweener2);
-            Tweener tweener3 = goldImage.rectTransform.DOScale(1.2f, 0.1f);
-            _sequence.Append(tweener3);
-            Tweener tweener4 = goldImage.rectTransform.DOScale(1f, 0.1f);
-            _sequence.Append(tweener4);
+            _sequence.Append(goldImage.rectTransform.DOScale(1.2f, 0.1f));
+            _sequence.Append(goldImage.rectTransform.DOScale(0.9f, 0.1f));
+            _sequence.Append(goldImage.rectTransform.DOScale(1.2f, 0.1f));
+            _sequence.Append(goldImage.rectTransform.DOScale(1f, 0.1f));
         }
 
         // Stepping stops exactly on the target: once the remaining gap is no larger than one step,
@@ -314,14 +310,10 @@ public class MainWindow : MonoBehaviour
         {
             jewelImage.rectTransform.localScale = Vector3.one;
             Sequence _sequence = DOTween.Sequence();
-            Tweener tweener1 = jewelImage.rectTransform.DOScale(1.2f, 0.1f);
-            _sequence.Append(tweener1);
-            Tweener tweener2 = jewelImage.rectTransform.DOScale(0.9f, 0.1f);
-            _sequence.Append(tweener2);
-            Tweener tweener3 = jewelImage.rectTransform.DOScale(1.2f, 0.1f);
-            _sequence.Append(tweener3);
-            Tweener tweener4 = jewelImage.rectTransform.DOScale(1f, 0.1f);
-            _sequence.Append(tweener4);
+            _sequence.Append(jewelImage.rectTransform.DOScale(1.2f, 0.1f));
+            _sequence.Append(jewelImage.rectTransform.DOScale(0.9f, 0.1f));
+            _sequence.Append(jewelImage.rectTransform.DOScale(1.2f, 0.1f));
+            _sequence.Append(jewelImage.rectTransform.DOScale(1f, 0.1f));
         }
 
         while (beforeJewel != targetJewel)

@@ -197,10 +197,8 @@ public class MergeItem : MonoBehaviour, IDropHandler, IPointerEnterHandler, IPoi
     IEnumerator NewTweenMove(GameObject obj, Vector3 target)
     {
         Sequence sq = DOTween.Sequence();
-        Tween tween1 = obj.GetComponent<RectTransform>().DOLocalMove(target, 0.15f);
-        sq.Append(tween1);
-        Tween tween2 = obj.GetComponent<RectTransform>().DOLocalMove(Vector3.zero, 0.2f);
-        sq.Append(tween2.SetEase(Ease.OutBack));
+        sq.Append(obj.GetComponent<RectTransform>().DOLocalMove(target, 0.15f));
+        sq.Append(obj.GetComponent<RectTransform>().DOLocalMove(Vector3.zero, 0.2f).SetEase(Ease.OutBack));
         yield return new WaitForSeconds(sq.Duration());
         Destroy(obj);
     }
@@ -234,16 +232,13 @@ public class MergeItem : MonoBehaviour, IDropHandler, IPointerEnterHandler, IPoi
         // over 0.45 s. The callback fires only after the whole sequence ends.
         trans.GetComponent<Image>().color = new Color(1f, 1f, 1f, 0);
         trans.GetComponent<Image>().DOFade(1, 0.35f);
-        Sequence quence = DOTween.Sequence();
+        Sequence sequence = DOTween.Sequence();
         trans.localScale = new Vector3(0.2f, 0.2f, 0.2f);
-        Tweener tween1 = trans.DOScale(new Vector3(1.7f, 1.7f, 1.7f), 0.25f);
-        quence.Append(tween1);
-        Tweener tween2 = trans.DOScale(new Vector3(0.8f, 0.8f, 0.8f), 0.15f);
-        quence.Append(tween2);
-        Tweener tween3 = trans.DOScale(new Vector3(1f, 1f, 1f), 0.05f);
-        quence.Append(tween3);
+        sequence.Append(trans.DOScale(new Vector3(1.7f, 1.7f, 1.7f), 0.25f));
+        sequence.Append(trans.DOScale(new Vector3(0.8f, 0.8f, 0.8f), 0.15f));
+        sequence.Append(trans.DOScale(new Vector3(1f, 1f, 1f), 0.05f));
 
-        quence.AppendCallback(() =>
+        sequence.AppendCallback(() =>
         {
             if (cb != null)
                 cb();

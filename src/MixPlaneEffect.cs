@@ -25,7 +25,7 @@ public class MixPlaneEffect : MonoBehaviour
 
         // Both halves slide to world origin in 0.1 seconds, not to a point relative to this
         // object.
-        Tweener leftMove = leftImg.rectTransform.DOMove(Vector3.zero, 0.1f);
-        Tweener rightMove = rightImg.rectTransform.DOMove(Vector3.zero, 0.1f);
+        leftImg.rectTransform.DOMove(Vector3.zero, 0.1f);
+        rightImg.rectTransform.DOMove(Vector3.zero, 0.1f);
     }
 }

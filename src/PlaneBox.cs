@@ -83,7 +83,7 @@ public class PlaneBox : MonoBehaviour
         lucencyImage.gameObject.SetActive(true);
         // Drop 55 units in 0.15 s, then squash for 0.1 s; the 0.25 s wait below matches this total
         // before the trail is hidden.
-        Sequence seq = DOTween.Sequence()
+        DOTween.Sequence()
             .Append(GetComponent<RectTransform>().DOLocalMove(Vector3.down * 55, 0.15f, false))
             .Append(GetComponent<RectTransform>().DOScale(new Vector3(1.25f, 0.25f, 1), 0.1f));
         yield return new WaitForSeconds(0.25f);
@@ -108,7 +108,7 @@ public class PlaneBox : MonoBehaviour
     {
         isPlayIdle = true;
         // Two squash-and-restore pulses, 0.4 s in total.
-        Sequence seq = DOTween.Sequence()
+        DOTween.Sequence()
             .Append(GetComponent<RectTransform>().DOScale(new Vector3(1.25f, 0.6f, 1), 0.1f))
             .Append(GetComponent<RectTransform>().DOScale(Vector3.one, 0.1f))
             .Append(GetComponent<RectTransform>().DOScale(new Vector3(1.25f, 0.6f, 1), 0.1f))
@@ -127,7 +127,7 @@ public class PlaneBox : MonoBehaviour
     {
         // Waiting one frame lets the current frame finish before the shake starts.
         yield return null;
-        Sequence seq = DOTween.Sequence()
+        DOTween.Sequence()
             .Append(transform.DORotate(Vector3.back * 30, 0.05f))
             .Append(transform.DORotate(Vector3.forward * 10, 0.05f))
             .Append(transform.DORotate(Vector3.back * 30, 0.05f))

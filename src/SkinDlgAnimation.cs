@@ -33,7 +33,6 @@ public class SkinDlgAnimation : MonoBehaviour
 		// An earlier plane's bars and numbers stop here, so only this plane's stats are shown.
 		StopAllCoroutines();
 		planeMergeConfig=config;
-		PlaneMergeInfo maxInfo=planeMergeConfig.MaxPlaneInfo();//配置表中最后的一架飞机
 
 		curinfo=planeMergeConfig.GetPlaneMergeInfo(index+1);//当前飞机配置表的信息
 
