@@ -13,14 +13,11 @@ public class DlgAction : MonoBehaviour
         target.localScale = new Vector3(.2f, .2f, .2f);
 
         // Overshoot to 1.2, dip to 0.9, settle at 1: about 0.35 s in total.
-        var ani = target.DOScale(new Vector3(1.2f, 1.2f, 1.2f), .2f).SetEase(Ease.Unset);
-        seq.Append(ani);
+        seq.Append(target.DOScale(new Vector3(1.2f, 1.2f, 1.2f), .2f).SetEase(Ease.Unset));
 
-        ani = target.DOScale(new Vector3(0.9f, 0.9f, 0.9f), .1f);
-        seq.Append(ani);
+        seq.Append(target.DOScale(new Vector3(0.9f, 0.9f, 0.9f), .1f));
 
-        ani = target.DOScale(new Vector3(1f, 1f, 1f), .05f);
-        seq.Append(ani);
+        seq.Append(target.DOScale(new Vector3(1f, 1f, 1f), .05f));
     }
 
     public void Hide(bool isGuide = false)
@@ -28,11 +25,9 @@ public class DlgAction : MonoBehaviour
         var seq = DOTween.Sequence();
         target.localScale = new Vector3(1, 1, 1);
 
-        var ani = target.DOScale(new Vector3(1.2f, 1.2f, 1.2f), .1f);
-        seq.Append(ani);
+        seq.Append(target.DOScale(new Vector3(1.2f, 1.2f, 1.2f), .1f));
 
-        ani = target.DOScale(new Vector3(0, 0, 0), .1f);
-        seq.Append(ani);
+        seq.Append(target.DOScale(new Vector3(0, 0, 0), .1f));
 
         // The object is deactivated only after the 0.2 s shrink ends, so the scale-out stays
         // visible.
